@@ -1,0 +1,68 @@
+using GameModeConfiguration;
+
+namespace GameModes {
+	/// <summary>
+	/// Adds a configure step that must succeed before Begin. It hides the base Begin and End, so
+	/// calls made through a BaseGameMode reference skip these checks.
+	/// </summary>
+	public abstract class ConfigurableGameMode<TGameModeConfiguration> : BaseGameMode {
+		#region Members
+		private bool						configured;
+		private TGameModeConfiguration		configuration;
+		#endregion
+
+		#region Public functions
+		public ConfigurableGameMode( GameMode gameMode, GameModeGroup group ) :
+			base( gameMode, group ) {
+			configured = false;
+			configuration = default( TGameModeConfiguration );
+		}
+
+		public bool Configured { get { return configured; } }
+		public TGameModeConfiguration Configuration { get { return configuration; } }
+
+		/// <summary>
+		/// After configuring succeeds, later configurations are ignored until End. A failed
+		/// OnConfigure still keeps the conf that was passed in.
+		/// </summary>
+		public bool Configure( TGameModeConfiguration conf ) {
+			if( !configured ) {
+				configuration = conf;
+				configured = OnConfigure( configuration );
+			}
+			return configured;
+		}
+
+		public bool Begin( TGameModeConfiguration conf ) {
+			if( Configure( conf ) ) {
+				return Begin();
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// This bypasses the base running flag, so OnBegin runs again on every call.
+		/// </summary>
+		public bool Begin() {
+			if( configured ) {
+				return OnBegin();
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// This always clears the configuration flag, even if OnEnd fails.
+		/// </summary>
+		public bool End() {
+			configured = false;
+			return OnEnd();
+		}
+		#endregion
+
+		#region Protected functions
+		protected virtual bool OnConfigure( TGameModeConfiguration conf ) {
+			return true;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,6 @@
+#define TRACE_ON
+using UnityEngine;
+using MiniJSON;
+
+namespace Multiplayer {
+}

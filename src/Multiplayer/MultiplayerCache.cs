@@ -1,0 +1,5 @@
+namespace Multiplayer {
+	public class MultiplayerCache {
+		
+	}
+}

@@ -1,0 +1,5 @@
+#define TRACE_ON
+using MiniJSON;
+
+namespace Multiplayer {
+}

@@ -1,0 +1,5 @@
+using SocialLib;
+using SocialLib.MiniJSON;
+
+namespace Multiplayer {
+}
