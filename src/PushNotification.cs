@@ -67,8 +67,21 @@ public class PushNotification {
 	{
 		if( !registering )
 		{
+			Plugins.PushService.RegisterForRemoteNotifications( HandleOnRegistered, HandleOnRegistrationError );
 		}
 
+	}
+
+	void HandleOnRegistered( byte[] token )
+	{
+		_clientToken	  = token;
+		_clientHexToken	  = System.BitConverter.ToString( token ).Replace( "-", string.Empty ).ToLower();
+		Debug.Log( "push token: " + _clientHexToken );
+	}
+
+	void HandleOnRegistrationError( string error )
+	{
+		Debug.Log( "push registration error: " + error );
 	}
 	#endregion
 

@@ -133,7 +133,7 @@ namespace Multiplayer
 			// With AutoDispose the command disposes itself from OnAPICommandComplete. Every other
 			// handler is cleared at that point, so handlers added later on that event are never
 			// raised.
-			if(this.HasOptions(APICommand.CommandOpt.AutoDispose))
+			if(this.HasOptions(CommandOpt.AutoDispose))
 				this.OnAPICommandComplete += this.DisposeAPICommandComplete;
 
 			// This is a new method and does not override the base one, so a call made through a

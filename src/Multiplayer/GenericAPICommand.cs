@@ -131,7 +131,7 @@ namespace Multiplayer
 
 			// The self-dispose handler is attached after any handlers already added, and it clears
 			// the remaining handlers when it runs.
-			if(this.HasOptions(GenericAPICommand.CommandOpt.AutoDispose))
+			if(this.HasOptions(CommandOpt.AutoDispose))
 				this.OnAPICommandComplete += this.DisposeAPICommandComplete;
 
 			base.Execute();

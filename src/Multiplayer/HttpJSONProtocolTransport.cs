@@ -28,7 +28,7 @@ namespace Multiplayer
 
                 // If the request cannot be built, running stays true, so every later Send on this
                 // transport is ignored.
-                if (HttpLibConverter.ToHttpsRequest(protocolData, ref request) == ProtocolTransportError.NoError)
+                if (HttpLibConverter.ToHttpsRequest(protocolData, ref request) == ConverterError.NoError)
                 {
                 // Any non-empty raw body is logged as POST, otherwise GET; this only affects the
                 // log.
@@ -60,7 +60,7 @@ namespace Multiplayer
             {
                 if (!httpsRequest.ResponseData.HasError)
                 {
-                    if (HttpLibConverter.FromHttpRequest(httpsRequest, ref protocolData) == ProtocolTransportError.NoError)
+                    if (HttpLibConverter.FromHttpRequest(httpsRequest, ref protocolData) == ConverterError.NoError)
                     {
                         Multiplayer.Utils.WriteLog("Response success, body: ");
                         Multiplayer.Utils.WriteLog(protocolData.responseJson.serialized);

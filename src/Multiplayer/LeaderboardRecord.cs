@@ -1,4 +1,3 @@
-using ServerAPIClasses;
 using System.Collections.Generic;
 
 namespace Multiplayer

@@ -1,5 +1,3 @@
-using ServerAPIClasses;
-
 namespace Multiplayer
 {
     /// <summary>

@@ -731,7 +731,7 @@ namespace Multiplayer
     /// besides the specific event.
     /// </summary>
     private void HandleOnMatchResponse(MultiplayerResponse<Match> response) {
-      if (response.error.errorType == MultiplayerErrorType.SUCCESS) {
+      if (response.error.errorType == ErrorType.NoError) {
         Utils.Raise(this.OnMatchResponseSuccess, response);
       } else {
         Utils.Raise(this.OnMatchResponseError, response);

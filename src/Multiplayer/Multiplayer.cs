@@ -15,6 +15,7 @@ namespace Multiplayer {
     public enum ConverterError {
         NoError,
         CannotConvert,
+        WrongSerialization,
     }
 	/// <summary>
 	/// ErrorType and MultiplayerCommandError list the same members in the same order, and
@@ -28,6 +29,7 @@ namespace Multiplayer {
 		MalformedResponse,
 		EncodingError,
 		DecodingError,
+		NO_ERROR = NoError,
 	}
 
 	public enum MultiplayerCommandError {
@@ -114,6 +116,7 @@ namespace Multiplayer {
     public enum RequestMethod {
 		Get,
         Post,
+        POST = Post,
     }
 
     /// <summary>
@@ -153,6 +156,8 @@ namespace Multiplayer {
         CLOSED      = 0x03,     //Slot has been finished
         RESIGNED    = 0x04,     //Slot has been resigned
         EXPIRED     = 0x05,     //Slot has been expired
+        EMPTY       = WAITING,  //Slot has been created, not yet joined by its profile
+        Undefined   = -1,       //Slot status missing from the server reply
     }
 
     public enum ServerTurnStatus {
@@ -163,5 +168,6 @@ namespace Multiplayer {
         RUNNING     = 0x04,     //Turn has been sent to server, waiting for server answer
         RESIGNED    = 0x05,     //Turn has been resigned
         EXPIRED     = 0x06,     //Turn has been expired
+        Undefined   = -1,       //Turn status missing from the server reply
     }
 }

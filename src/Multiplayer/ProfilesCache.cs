@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Multiplayer.Policy;
-using Prime31;
 
 namespace Multiplayer
 {
@@ -114,7 +113,7 @@ namespace Multiplayer
 		/// </summary>
 		private void HandleOnProfileResponse(MultiplayerResponse<Profile> response)
 		{
-			if (response.error.errorType == P_Error.Type.NONE)
+			if (response.error.errorType == ErrorType.NoError)
 				Utils.Raise(OnProfileResponseSuccess, response);
 			else
 				Utils.Raise(OnProfileResponseError, response);

@@ -1,5 +1,4 @@
 using SocialLib;
-using SocialLib.MiniJSON;
 
 namespace Multiplayer {
 }

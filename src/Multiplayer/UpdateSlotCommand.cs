@@ -13,11 +13,11 @@ namespace Multiplayer {
             base(PublicID, auth, match, profile, 0, 0, MatchResourcePresets.UpdateTurn, RequestMethod.Post) {
 
             if (closeTurn || closeMatch) {
-                _encMask |= (int) ResourceFields.json_extra_data_close_turn;
+                _encMask |= (int) MatchResourceFields.query_close_turn;
             }
 
             if (closeMatch) {
-                _encMask |= (int) ResourceFields.json_extra_data_close_match;
+                _encMask |= (int) MatchResourceFields.query_close_match;
             }
             
         }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 
-using Multiplayer.Converters.JSON;
-using Multiplayer.Converters.HTTPJSON.Converters;
 using Multiplayer.Converters.HTTPJSON.Data;
 
 
@@ -477,8 +475,8 @@ namespace Multiplayer {
 				                                         1, 
 				                                         32);
 				// The status text must match a ServerProfileStatus member name exactly, or
-				// Enum.Parse throws. An empty status means Online.
-				var statusValue = (statusEnum.Length > 0) ? (ServerProfileStatus)Enum.Parse(typeof(ServerProfileStatus), statusEnum) : ServerProfileStatus.Online;
+				// Enum.Parse throws. An empty status means ACTIVE.
+				var statusValue = (statusEnum.Length > 0) ? (ServerProfileStatus)Enum.Parse(typeof(ServerProfileStatus), statusEnum) : ServerProfileStatus.ACTIVE;
 				
 				profile = new ServerProfile(playerId, 
 				                            profileId, 

@@ -20,7 +20,7 @@ namespace Multiplayer.Policy
 			string serverToken = clientToken;
 			string apnsToken = null;
 		#endif
-			var cmd = UpdatePlayerPushCommand.Create(auth, player, serverToken, apnsToken, countryCode);
+			var cmd = UpdatePlayerPushCommand.Create(auth, player, apnsToken, serverToken, countryCode);
 			cmd.SetOptions(CommandOpt.AutoDispose);
 			for(int i = 0; i < callback.Length; i++)
 				if (callback[i] != null)

@@ -1,4 +1,3 @@
-using GenericAPI;
 using HTTPLib;
 using System.Text;
 

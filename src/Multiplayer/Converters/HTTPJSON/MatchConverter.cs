@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GenericAPI;
 using HTTPLib;
 using Multiplayer.Converters.HTTPJSON.Data;
 

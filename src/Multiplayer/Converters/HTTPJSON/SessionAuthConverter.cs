@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ServerAPIClasses;
 
 namespace Multiplayer.Converters.HTTPJSON
 {
