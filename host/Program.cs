@@ -1,14 +1,21 @@
 // The start: does Unity's part and no more. Starts the game-server stand-in (unless
 // STANDIN_WEB_HOST is set), creates the start object, runs the player loop and reads commands:
 //   click <label>                  IMGUI button (label with spaces where the code has "\n")
-//   send <object> <Method> [arg]   GameObject.Find(object).SendMessage(Method, arg)
+//   send <object> <Method> [arg]   SendMessage(Method, arg) to the object: a name or path as
+//                                  GameObject.Find takes it ("a/b/c"), or a path printed by
+//                                  `screen` ("a/b#2/c": the second active sibling named b).
+//                                  `send <button path> OnClick` is an NGUI press; it is ignored
+//                                  while the object's UIButton is disabled.
 //   frames <n>                     n frames
 //   buttons                        the buttons of the last OnGUI pass
-//   screen                         for now the same as buttons
+//   screen                         the active menu contents (UIMenu.IMenuContent) with their
+//                                  visible labels, buttons, toggles and sliders; with no content
+//                                  (mptest) the buttons of the last OnGUI pass
 //   quit                           (also at the end of input)
 // After each command it runs until idle; Debug.Log lines are printed as they are logged.
-// The host's own lines start with "[host]".
+// The host's own lines start with "[host]"; `screen` prints its own block (see PrintScreen).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -79,8 +86,10 @@ public static class Program
                 else Console.WriteLine("[host] frames needs a number");
                 break;
             case "buttons":
-            case "screen":
                 PrintButtons();
+                break;
+            case "screen":
+                PrintScreen();
                 break;
             default:
                 Console.WriteLine("[host] unknown command: " + command);
@@ -116,15 +125,27 @@ public static class Program
             Console.WriteLine("[host] send <object> <Method> [arg]");
             return;
         }
-        GameObject go = GameObject.Find(objectName);
+        GameObject go = Resolve(objectName);
         if (go == null)
         {
             Console.WriteLine("[host] no active object '" + objectName + "'");
             return;
         }
+        UIButton button = go.GetComponent<UIButton>();
+        if (method == "OnClick" && button != null && !button.isEnabled)
+        {
+            Console.WriteLine("[host] button '" + objectName + "' is disabled: OnClick ignored");
+            return;
+        }
+        if (!HasReceiver(go, method))
+        {
+            Console.WriteLine("[host] no " + method + " on '" + objectName + "'");
+            return;
+        }
         if (rest.Length == 0)
         {
-            go.SendMessage(method);
+            go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+            Console.WriteLine("[host] sent " + method + " to '" + objectName + "'");
             return;
         }
         object arg = rest;
@@ -138,8 +159,169 @@ public static class Program
                 return;
             }
         }
-        go.SendMessage(method, arg);
+        go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+        Console.WriteLine("[host] sent " + method + " " + rest + " to '" + objectName + "'");
     }
+
+    static bool HasReceiver(GameObject go, string method)
+    {
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == method && m.GetParameters().Length <= 1) return true;
+        return false;
+    }
+
+    #region Object paths
+
+    // The active root objects, in creation order.
+    static List<Transform> Roots()
+    {
+        List<Transform> roots = new List<Transform>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform t = (Transform)o;
+            if (t.parent == null) roots.Add(t);
+        }
+        return roots;
+    }
+
+    static List<Transform> ActiveChildren(Transform t)
+    {
+        List<Transform> list = new List<Transform>();
+        for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).gameObject.activeSelf) list.Add(t.GetChild(i));
+        return list;
+    }
+
+    // "a/b/c" from the root; a segment gets "#n" when it is the n-th (n > 1) active sibling of
+    // that name, so every printed path names one object.
+    static string PathOf(Transform t)
+    {
+        List<Transform> level = t.parent == null ? Roots() : ActiveChildren(t.parent);
+        int n = 0;
+        foreach (Transform s in level)
+        {
+            if (s.name == t.name) n++;
+            if (s == t) break;
+        }
+        string segment = n > 1 ? t.name + "#" + n : t.name;
+        return t.parent == null ? segment : PathOf(t.parent) + "/" + segment;
+    }
+
+    // A path as PathOf prints it (walked from the roots), else what GameObject.Find finds.
+    static GameObject Resolve(string path)
+    {
+        string[] parts = Array.FindAll(path.Split('/'), p => p.Length > 0);
+        Transform found = parts.Length > 0 ? Walk(Roots(), parts, 0) : null;
+        return found != null ? found.gameObject : GameObject.Find(path);
+    }
+
+    static Transform Walk(List<Transform> level, string[] parts, int i)
+    {
+        string name = parts[i];
+        int index = 0, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out index)) name = name.Substring(0, hash);
+        else index = 0;
+        int seen = 0;
+        foreach (Transform t in level)
+        {
+            if (t.name != name) continue;
+            seen++;
+            if (index > 0 && seen != index) continue;
+            Transform r = i == parts.Length - 1 ? t : Walk(ActiveChildren(t), parts, i + 1);
+            if (r != null || index > 0) return r;
+        }
+        return null;
+    }
+
+    static string Quoted(string path) { return path.IndexOf(' ') >= 0 ? "\"" + path + "\"" : path; }
+
+    #endregion
+
+    #region Screen
+
+    // For each active menu content (a component deriving from UIMenu.IMenuContent):
+    //   [content] <class> (<path>)
+    //     label <object>: <text>                   enabled, not transparent, non-empty text
+    //     button <object> (<path>) [disabled] -> <Class.Method, ...>
+    //                                              `send <path> OnClick` presses it (runs onClick)
+    //     toggle <object> (<path>): on|off         `send <path> OnClick` flips it
+    //     slider <object> (<path>): <value>
+    // Each widget is listed under the nearest content above it; only active objects are shown.
+    // With no active content: the IMGUI buttons (as `buttons`).
+    static void PrintScreen()
+    {
+        Type content = ContentType();
+        List<Component> contents = new List<Component>();
+        if (content != null)
+            foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(content)) contents.Add((Component)o);
+        if (contents.Count == 0)
+        {
+            PrintButtons();
+            return;
+        }
+        foreach (Component c in contents)
+        {
+            Console.WriteLine("[content] " + c.GetType().Name + " (" + Quoted(PathOf(c.transform)) + ")");
+            foreach (Component w in c.GetComponentsInChildren<Component>())
+            {
+                if (NearestContent(w.transform, content) != c) continue;
+                string line = WidgetLine(w);
+                if (line != null) Console.WriteLine("  " + line);
+            }
+        }
+        if (EngineLoop.GuiButtons.Count > 0) PrintButtons();
+    }
+
+    static string WidgetLine(Component w)
+    {
+        string path = Quoted(PathOf(w.transform));
+        UILabel label = w as UILabel;
+        if (label != null)
+            return label.enabled && label.alpha > 0f && !string.IsNullOrEmpty(label.text)
+                ? "label " + w.name + ": " + label.text.Replace("\r", "").Replace("\n", "\\n") : null;
+        UIButton button = w as UIButton;
+        if (button != null)
+        {
+            string calls = string.Join(", ", button.onClick.ConvertAll(d => d.ToString()));
+            return "button " + w.name + " (" + path + ")" + (button.isEnabled ? "" : " [disabled]") + (calls.Length > 0 ? " -> " + calls : "");
+        }
+        UIToggle toggle = w as UIToggle;
+        if (toggle != null) return "toggle " + w.name + " (" + path + "): " + (toggle.value ? "on" : "off");
+        UIProgressBar bar = w as UIProgressBar;
+        if (bar != null) return (bar is UIScrollBar ? "scrollbar " : "slider ") + w.name + " (" + path + "): " + bar.value.ToString("0.00", CultureInfo.InvariantCulture);
+        return null;
+    }
+
+    static Component NearestContent(Transform t, Type content)
+    {
+        for (; t != null; t = t.parent)
+        {
+            Component[] found = t.gameObject.GetComponents(content);
+            if (found.Length > 0) return found[0];
+        }
+        return null;
+    }
+
+    static Type contentType;
+
+    static Type ContentType()
+    {
+        if (contentType != null) return contentType;
+        contentType = GameType("UIMenu.IMenuContent");
+        if (contentType == null)
+        {
+            try
+            {
+                foreach (Type t in Assembly.Load("Game").GetTypes())
+                    if (t.Name == "IMenuContent" && typeof(MonoBehaviour).IsAssignableFrom(t)) contentType = t;
+            }
+            catch (Exception) { }
+        }
+        return contentType;
+    }
+
+    #endregion
 
     static string NextToken(ref string rest)
     {
@@ -236,9 +418,29 @@ public static class Program
             Console.WriteLine("[host] the game's boot MonoBehaviour 'Boot' is not in the Game assembly yet; try: host mptest");
             return false;
         }
+        // What the scene's prefabs hold: a prefab field's object gets the prefab's component and
+        // stands apart from the screen, as an asset would.
+        EngineLoop.Inspector = component =>
+        {
+            foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                string prefab;
+                if (!Prefabs.TryGetValue(component.GetType().Name + "." + field.Name, out prefab)) continue;
+                GameObject template = (GameObject)field.GetValue(component);
+                template.transform.SetParent(null, false);
+                template.AddComponent(boot.Assembly.GetType(prefab));
+            }
+        };
         new GameObject("Boot").AddComponent(boot);
         return true;
     }
+
+    // The prefabs the scene's fields hold: "Class.field" -> the class of the prefab's component.
+    static readonly System.Collections.Generic.Dictionary<string, string> Prefabs = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "MultiplayerMatchList.matchDescriptionPrefab", "FriendMatchDescriptionController" },
+        { "MultiplayerLeaderboardMC.leaderboardPlayerInfo", "LeaderboardPlayerInfo" },
+    };
 
     // The game-server stand-in (stubs/GameServer) on a free loopback port.
     static GameServer.StandInServer StartServer(out string baseUrl)

@@ -107,7 +107,7 @@ public class FriendMatchDescriptionController : MonoBehaviour
 		case MultiplayerMatchStateEnum.IN_PROGRESS:
 			// A slot state other than ACTIVE or UPDATED leaves matchText empty, so the label gets
 			// the text for an empty key.
-			ServerSlotStatus slotState = m_matchInfo.Match.currentTurn.GetSlotByProfileId(MultiplayerController.Instance.profile.playerId).status;
+			ServerSlotStatus slotState = m_matchInfo.Match.currentTurn.GetSlotByProfileId(MultiplayerController.Instance.profile.serverId).status;
 			string matchText = string.Empty;
 			if(slotState == ServerSlotStatus.ACTIVE)
 			{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Multiplayer;
+using calveTec.Multiplayer;
 
 
 /// <summary>
@@ -204,7 +205,7 @@ public class MultiplayerMatchList : MonoBehaviour
         MultiplayerPlayerStatistics temporaryOpponentStatistics = new MultiplayerPlayerStatistics(0, 0, 0, 0, 0);
 
         // A pending match has no turn data yet, so both sides show 0 goals and zeroed statistics.
-        if (currentMatch.status == ServerMatchStatus.PENDING && iJoinMatchesList != null)
+        if (currentMatch.status == ServerMatchStatus.WAITING && iJoinMatchesList != null)
         {
             MultiplayerMatchTeamInfo multiplayerTeamInfo = new MultiplayerMatchTeamInfo(temporaryPlayerInfo, 0, temporaryPlayerStatistics);
             MultiplayerMatchTeamInfo multiplayerOpponentTeamInfo = new MultiplayerMatchTeamInfo(opponentMultiplayerPlayerInfo, 0, temporaryOpponentStatistics);

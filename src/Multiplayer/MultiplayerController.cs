@@ -3,10 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Multiplayer;
-using Utils.Preferences;
-using StringKeyEx;
 using FootballManagement;
-using Utils;
+using calveTec.Multiplayer;
 
 namespace Multiplayer
 {
@@ -113,7 +111,7 @@ namespace Multiplayer
 					// already holds a token.
 					if (!session.pushRegistered && PushNotification.Instance.registered)
 					{
-						session.RegisterPush( PushNotification.Instance.clientHexToken, PushLanguage.GetCountryCode(), null);
+						session.RegisterPush( PushNotification.Instance.clientHexToken, Utils.PushLanguage.GetCountryCode(), null);
 					}
 					if (connectCallback != null)
 						connectCallback( response );

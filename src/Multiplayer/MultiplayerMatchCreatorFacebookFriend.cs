@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJSON;
+using calveTec.Multiplayer;
 
 namespace Multiplayer
 {

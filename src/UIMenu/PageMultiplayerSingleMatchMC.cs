@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using SocialLib;
 using Multiplayer;
+using calveTec.Multiplayer;
 
 namespace UIMenu
 {
@@ -252,7 +253,7 @@ namespace UIMenu
 			
 			// An UPDATED slot means this player already played this turn, so only waiting is
 			// offered.
-			if(currentInfo.Match.currentTurn.GetSlotByProfileId(MultiplayerController.Instance.profile.playerId).status == ServerSlotStatus.UPDATED)
+			if(currentInfo.Match.currentTurn.GetSlotByProfileId(MultiplayerController.Instance.profile.serverId).status == ServerSlotStatus.UPDATED)
 			{
 				matchInfoLabel.text = LanguageLabelManager.Instance().GetText("Multiplayer-WaitingOpponentTurn");
 				sidebar.MultiplayerSidebar.SetButtonActive(false);

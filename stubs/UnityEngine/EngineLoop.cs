@@ -704,7 +704,11 @@ namespace UnityEngine
             }
         }
 
-        static object CopyValue(object value, Dictionary<Object, Object> map)
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        // As Unity serializes: references to objects inside the copied tree point into the copy;
+        // arrays, lists and [Serializable] classes are copied by value (nesting up to 10 levels).
+        static object CopyValue(object value, Dictionary<Object, Object> map, int depth = 0)
         {
             Object o = value as Object;
             if (!ReferenceEquals(o, null))
@@ -712,19 +716,31 @@ namespace UnityEngine
                 Object mapped;
                 return map.TryGetValue(o, out mapped) ? mapped : o;
             }
+            if (value == null || depth > 10) return value;
+            Type type = value.GetType();
             Array array = value as Array;
             if (array != null)
             {
                 Array copy = (Array)array.Clone();
-                if (typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
-                    for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map), i);
+                if (!type.GetElementType().IsValueType)
+                    for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map, depth + 1), i);
                 return copy;
             }
-            if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList list = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in (IList)value) list.Add(CopyValue(item, map));
+                IList list = (IList)Activator.CreateInstance(type);
+                foreach (object item in (IList)value) list.Add(CopyValue(item, map, depth + 1));
                 return list;
+            }
+            AnimationCurve curve = value as AnimationCurve;
+            if (curve != null) return new AnimationCurve(curve.keys);
+            if (type.IsClass && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
+                && type.Assembly != typeof(object).Assembly)
+            {
+                object copy = memberwiseClone.Invoke(value, null);
+                foreach (FieldInfo f in SerializedFields(type, typeof(object)))
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(copy, CopyValue(f.GetValue(value), map, depth + 1));
+                return copy;
             }
             return value;
         }

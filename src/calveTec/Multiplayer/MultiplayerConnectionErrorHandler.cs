@@ -1,4 +1,5 @@
 using UnityEngine;
+using Multiplayer;
 
 namespace calveTec.Multiplayer
 {
@@ -44,7 +45,7 @@ namespace calveTec.Multiplayer
         {
             // Every broadcast response reaches this handler; only responses carrying an error
             // change the UI.
-            if (response.error.errorType != MultiplayerCommandError.None)
+            if (response.error.errorType != ErrorType.NoError)
             {
                 Debug.Log(response.error);
                 ConnectionLostPopup();

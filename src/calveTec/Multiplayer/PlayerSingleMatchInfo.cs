@@ -1,4 +1,5 @@
 using UnityEngine;
+using Multiplayer;
 
 namespace calveTec.Multiplayer
 {

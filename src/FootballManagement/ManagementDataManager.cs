@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace FootballManagement {
+/// <summary>
+/// The career data: the main player, the teams and the consumables, loaded from Career/StartData on
+/// first access. Changes (energy, money, credits, consumables) are kept in memory.
+/// </summary>
+public class ManagementDataManager {
+  const string START_DATA = "Career/StartData";
+  static ManagementDataManager instance;
+
+  Dictionary<TeamId, Team> teams = new Dictionary<TeamId, Team>();
+  List<ConsumableData> consumables = new List<ConsumableData>();
+
+  public static ManagementDataManager GetInstance() {
+    if(instance == null) {
+      instance = new ManagementDataManager();
+      instance.Load();
+    }
+    return instance;
+  }
+
+  public Player MainPlayer { get; private set; }
+
+  /// <summary>
+  /// Credits one single-player game costs (0: free).
+  /// </summary>
+  internal int CreditsPerPlay { get; private set; }
+
+  internal List<ConsumableData> Consumables { get { return consumables; } }
+
+  /// <summary>
+  /// Null when the id is in neither the loaded teams nor (with LoadTeamsAsset) the teams asset.
+  /// </summary>
+  public Team GetTeamById(TeamId id, TeamNotFoundReaction reaction) {
+    Team team;
+    if(!teams.TryGetValue(id, out team) && reaction == TeamNotFoundReaction.LoadTeamsAsset) {
+      LoadTeamsAsset();
+      teams.TryGetValue(id, out team);
+    }
+    if(team == null) { Debug.LogWarning("ManagementDataManager: no team " + id.teamId + "/" + id.countryId); }
+    return team;
+  }
+
+  public List<ConsumableData> GetConsumablesByType(ConsumableType type) {
+    return consumables.FindAll(c => c.Type == type);
+  }
+
+  #region Loading
+  static Dictionary<string, object> ReadStartData() {
+    TextAsset asset = Resources.Load<TextAsset>(START_DATA);
+    return MiniJSON.Json.Deserialize(asset.text) as Dictionary<string, object>;
+  }
+
+  static Dictionary<string, object> Dict(Dictionary<string, object> d, string key) {
+    return (Dictionary<string, object>) d[key];
+  }
+
+  static int Int(Dictionary<string, object> d, string key) {
+    return Convert.ToInt32(d[key]);
+  }
+
+  static TeamId ReadTeamId(Dictionary<string, object> d) {
+    return new TeamId(Int(d, "teamId"), Int(d, "countryId"));
+  }
+
+  void LoadTeamsAsset() {
+    foreach(object o in (List<object>) ReadStartData()["teams"]) {
+      Dictionary<string, object> t = (Dictionary<string, object>) o;
+      TeamId id = ReadTeamId(t);
+      if(!teams.ContainsKey(id)) { teams.Add(id, new Team(new TeamData { Name = (string) t["name"], CompleteId = id })); }
+    }
+  }
+
+  void Load() {
+    Dictionary<string, object> data = ReadStartData();
+    CreditsPerPlay = Int(data, "creditsPerPlay");
+
+    foreach(object o in (List<object>) data["consumables"]) {
+      Dictionary<string, object> c = (Dictionary<string, object>) o;
+      consumables.Add(new ConsumableData { ID = (string) c["id"], Type = (ConsumableType) Enum.Parse(typeof(ConsumableType), (string) c["type"]),
+        MoneyPrice = Int(c, "moneyPrice"), Value = Int(c, "value") });
+    }
+
+    Dictionary<string, object> p = Dict(data, "mainPlayer");
+    PlayerData playerData = new PlayerData { Name = (string) p["name"], Surname = (string) p["surname"] };
+    playerData.Stats.Level = Int(p, "level");
+    playerData.Stats.energy = Int(p, "energy");
+    playerData.Stats.injuryLevel = Int(p, "injuryLevel");
+    playerData.Stats.money = Int(p, "money");
+    playerData.Stats.credits = Int(p, "credits");
+    foreach(object item in (List<object>) p["items"]) { playerData.items.Add((string) item); }
+    foreach(KeyValuePair<string, object> c in Dict(p, "consumables")) { playerData.consumables[c.Key] = Convert.ToInt32(c.Value); }
+
+    Dictionary<string, object> s = Dict(p, "skills");
+    FootballSkillsData skills = new FootballSkillsData { power = Int(s, "power"), control = Int(s, "control"),
+      technique = Int(s, "technique"), endurance = Int(s, "endurance"), vision = Int(s, "vision") };
+
+    Dictionary<string, object> r = Dict(p, "contract");
+    Contract contract = new Contract();
+    contract.Data.relation = Int(r, "relation");
+    contract.Data.auxiliaryRelation = Int(r, "auxiliaryRelation");
+    contract.Data.auxiliaryRelation2 = Int(r, "auxiliaryRelation2");
+
+    // The club lookup is the first team lookup, so it loads the teams asset.
+    Team club = GetTeamById(ReadTeamId(Dict(p, "club")), TeamNotFoundReaction.LoadTeamsAsset);
+    MainPlayer = new Player(playerData, skills, club, contract);
+
+    Dictionary<string, object> m = Dict(data, "nextMatch");
+    MatchPlayer.GetInstance().ActiveMatchInPlay = new MatchInPlayManagementData(new ScheduledMatch {
+      HomeTeam = GetTeamById(ReadTeamId(Dict(m, "home")), TeamNotFoundReaction.LoadTeamsAsset),
+      AwayTeam = GetTeamById(ReadTeamId(Dict(m, "away")), TeamNotFoundReaction.LoadTeamsAsset) });
+    Debug.Log("Career data loaded: " + playerData.Name + " " + playerData.Surname + ", " + club.Data.Name);
+  }
+  #endregion
+}
+}
