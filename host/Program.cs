@@ -53,6 +53,7 @@ public static class Program
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) continue;
                 if (line == "quit") break;
+                Console.WriteLine("[host] > " + line);
                 Run(line);
                 EngineLoop.RunUntilIdle();
                 Debug.TakeLog();
