@@ -5,8 +5,14 @@
 //                                  GameObject.Find takes it ("a/b/c"), or a path printed by
 //                                  `screen` ("a/b#2/c": the second active sibling named b).
 //                                  `send <button path> OnClick` is an NGUI press; it is ignored
-//                                  while the object's UIButton is disabled.
+//                                  while the object's UIButton is disabled. An argument of a
+//                                  component type (OnTriggerEnter's Collider) is the object at that
+//                                  path: `send Stadio_indoor/Goal OnTriggerEnter Ball`.
+//   hover <object>                 the pointer is over the object (UICamera.hoveredObject: where a
+//                                  drag ends, `send <item> OnDragEnd`); no object: over nothing
 //   frames <n>                     n frames
+//   servererror <code>             the game-server stand-in answers every request with this
+//                                  error code from now on (0: no more errors)
 //   buttons                        the buttons of the last OnGUI pass
 //   screen                         the active menu contents (UIMenu.IMenuContent) with their
 //                                  visible labels, buttons, toggles and sliders; with no content
@@ -25,9 +31,9 @@ public static class Program
     public static int Main(string[] args)
     {
         string mode = args.Length > 0 ? args[0] : "game";
-        if (mode != "game" && mode != "mptest")
+        if (mode != "game" && mode != "mptest" && mode != "testnumbake")
         {
-            Console.WriteLine("usage: host [game|mptest]");
+            Console.WriteLine("usage: host [game|mptest|testnumbake]");
             return 2;
         }
 
@@ -36,13 +42,14 @@ public static class Program
         if (string.IsNullOrEmpty(web))
         {
             server = StartServer(out web);
+            runningServer = server;
             Environment.SetEnvironmentVariable("STANDIN_WEB_HOST", web);
         }
         Console.WriteLine("[host] game server " + web);
 
         try
         {
-            bool created = mode == "mptest" ? CreateMptest() : CreateBoot();
+            bool created = mode == "mptest" ? CreateMptest() : mode == "testnumbake" ? CreateTestnumbake() : CreateBoot();
             if (!created) return 1;
             EngineLoop.RunUntilIdle();
             Debug.TakeLog();
@@ -59,6 +66,9 @@ public static class Program
                 Debug.TakeLog();
                 if (EngineLoop.LastClick != ClickOutcome.None && EngineLoop.LastClick != ClickOutcome.Pending) ReportClick();
             }
+            // Quitting, as Unity does: OnApplicationQuit, then the PlayerPrefs are written.
+            EngineLoop.ApplicationQuit();
+            Debug.TakeLog();
             return 0;
         }
         finally
@@ -66,6 +76,8 @@ public static class Program
             StopServer(server);
         }
     }
+
+    static GameServer.StandInServer runningServer;
 
     static void Run(string line)
     {
@@ -81,6 +93,10 @@ public static class Program
             case "send":
                 Send(rest);
                 break;
+            case "hover":
+                UICamera.hoveredObject = rest.Length == 0 ? null : Resolve(rest);
+                Console.WriteLine(UICamera.hoveredObject != null ? "[host] pointer over '" + rest + "'" : "[host] pointer over nothing");
+                break;
             case "frames":
                 int n;
                 if (int.TryParse(rest, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) && n >= 0) EngineLoop.Frames(n);
@@ -91,6 +107,12 @@ public static class Program
                 break;
             case "screen":
                 PrintScreen();
+                break;
+            case "servererror":
+                int code;
+                if (runningServer == null) Console.WriteLine("[host] the game server is not this host's (STANDIN_WEB_HOST)");
+                else if (int.TryParse(rest, NumberStyles.Integer, CultureInfo.InvariantCulture, out code)) runningServer.ForcedErrorCode = code;
+                else Console.WriteLine("[host] servererror needs an error code (0: none)");
                 break;
             default:
                 Console.WriteLine("[host] unknown command: " + command);
@@ -353,6 +375,11 @@ public static class Program
         {
             if (type == typeof(string) || type == typeof(object)) return text;
             if (type.IsEnum) return Enum.Parse(type, text, true);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = Resolve(text);
+                return go != null ? go.GetComponent(type) : null;
+            }
             if (type == typeof(int)) return int.Parse(text, inv);
             if (type == typeof(long)) return long.Parse(text, inv);
             if (type == typeof(float)) return float.Parse(text, inv);
@@ -378,6 +405,19 @@ public static class Program
             return null;
         }
         return game.GetType(name);
+    }
+
+    // The shirt-number bake test screen (its player configuration is a child made from its field).
+    public static bool CreateTestnumbake()
+    {
+        Type testnumbake = GameType("testnumbake");
+        if (testnumbake == null)
+        {
+            Console.WriteLine("[host] testnumbake is not in the Game assembly (not compiled yet)");
+            return false;
+        }
+        new GameObject("testnumbake").AddComponent(testnumbake);
+        return true;
     }
 
     // The developer test screen: mptest2 with two mptest users (children made from its fields).
@@ -420,27 +460,154 @@ public static class Program
             return false;
         }
         // What the scene's prefabs hold: a prefab field's object gets the prefab's component and
-        // stands apart from the screen, as an asset would.
+        // stands apart from the screen, as an asset would; asset fields get their asset, textures
+        // their material, buttons their click and a few components the object they share.
         EngineLoop.Inspector = component =>
         {
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
+                string asset;
+                if (Assets.TryGetValue(field.FieldType.Name, out asset) && field.GetValue(component) == null)
+                    field.SetValue(component, Resources.Load(asset, field.FieldType));
+                string material;
+                if (Materials.TryGetValue(component.GetType().Name + "." + field.Name, out material))
+                    ((UITexture)field.GetValue(component)).material = new Material(Shader.Find(material)) { name = material };
+                string sibling, method;
+                if (SameObject.TryGetValue(component.GetType().Name + "." + field.Name, out sibling))
+                {
+                    GameObject made = ((Component)field.GetValue(component)).gameObject;
+                    Component on = (Component)component.GetType().GetField(sibling, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(component);
+                    field.SetValue(component, on.gameObject.AddComponent(field.FieldType));
+                    UnityEngine.Object.DestroyImmediate(made);
+                }
+                if (Buttons.TryGetValue(component.GetType().Name + "." + field.Name, out method))
+                    ((UIButton)field.GetValue(component)).onClick.Add(new EventDelegate((MonoBehaviour)component, method));
+                if (Changes.TryGetValue(component.GetType().Name + "." + field.Name, out method))
+                {
+                    object control = field.GetValue(component);
+                    List<EventDelegate> onChange = control is UIToggle ? ((UIToggle)control).onChange : ((UIProgressBar)control).onChange;
+                    onChange.Add(new EventDelegate((MonoBehaviour)component, method));
+                }
+                string extra;
+                if (Extras.TryGetValue(component.GetType().Name + "." + field.Name, out extra))
+                {
+                    object held = field.GetValue(component);
+                    (held as GameObject ?? ((Component)held).gameObject).AddComponent(boot.Assembly.GetType(extra) ?? typeof(UIWidget).Assembly.GetType(extra));
+                }
+                Keyframe[] curve;
+                if (Curves.TryGetValue(component.GetType().Name + "." + field.Name, out curve))
+                    field.SetValue(component, new AnimationCurve(curve));
                 string prefab;
                 if (!Prefabs.TryGetValue(component.GetType().Name + "." + field.Name, out prefab)) continue;
                 GameObject template = (GameObject)field.GetValue(component);
                 template.transform.SetParent(null, false);
-                template.AddComponent(boot.Assembly.GetType(prefab));
+                foreach (string name in prefab.Split(','))
+                    template.AddComponent(boot.Assembly.GetType(name) ?? typeof(UIWidget).Assembly.GetType(name));
             }
+            string own;
+            if (Extras.TryGetValue(component.GetType().Name, out own))
+                component.gameObject.AddComponent(typeof(UIWidget).Assembly.GetType(own));
+            SceneValues(component);
         };
         new GameObject("Boot").AddComponent(boot);
         return true;
     }
 
-    // The prefabs the scene's fields hold: "Class.field" -> the class of the prefab's component.
+    // What the scene's inspector holds for a component of a class with a Resources "Scene/<Class>"
+    // file: the file maps object names to the component's field values (JSON, see JsonUtility).
+    // The scene's further objects of a class the boot makes one of (named after the class) are the
+    // file's other names: the boot's object takes the first name and the others are made beside it.
+    static void SceneValues(Component component)
+    {
+        TextAsset scene = Resources.Load<TextAsset>("Scene/" + component.GetType().Name);
+        if (scene == null) return;
+        using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(scene.text))
+        {
+            List<System.Text.Json.JsonProperty> objects = new List<System.Text.Json.JsonProperty>(doc.RootElement.EnumerateObject());
+            bool bootMade = component.name == component.GetType().Name && !objects.Exists(o => o.Name == component.name);
+            if (bootMade && objects.Count > 0) component.gameObject.name = objects[0].Name;
+            foreach (System.Text.Json.JsonProperty o in objects)
+            {
+                if (o.Name == component.name) JsonUtility.FromJsonOverwrite(o.Value.GetRawText(), component);
+                else if (bootMade)
+                {
+                    GameObject other = new GameObject(o.Name);
+                    other.transform.SetParent(component.transform.parent, false);
+                    other.AddComponent(component.GetType());
+                }
+            }
+        }
+    }
+
+    // The prefabs the scene's fields hold: "Class.field" -> the classes of the prefab's components
+    // (comma-separated, added in that order).
     static readonly System.Collections.Generic.Dictionary<string, string> Prefabs = new System.Collections.Generic.Dictionary<string, string>
     {
         { "MultiplayerMatchList.matchDescriptionPrefab", "FriendMatchDescriptionController" },
         { "MultiplayerLeaderboardMC.leaderboardPlayerInfo", "LeaderboardPlayerInfo" },
+        { "UIGameModes.elemPrefab", "Multiplayer.UIGameModeElem" },
+        { "FacebookFriendsChallengeController.m_challengeFriendContainerPrefab", "FriendContainerController" },
+        { "FacebookFriendsChallengeController.m_inviteFriendsPrefab", "FacebookInviteFriendsButtonController" },
+        { "UIGridFiller.elemPrefab", "UIAchievement" },
+        { "TicketQuestMenuContent.questItemGO", "QuestItemUI" },
+        { "UIInventoryManager.m_itemCellPrefab", "UIDragScrollView" },
+        { "UIInventoryManager.m_itemPrefab", "UISprite,UIDragScrollView,UIInventoryItem,UIInventoryItemDrop" },
+    };
+
+    // Toggles and sliders wired to their component's method: "Class.field" -> the onChange method.
+    static readonly System.Collections.Generic.Dictionary<string, string> Changes = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "OptionsMenuContent.MainVolume", "OnMainVolumeChanged" },
+        { "OptionsMenuContent.MusicVolume", "OnMusicVolumeChanged" },
+        { "OptionsMenuContent.GameFXVolume", "OnGameFXVolumeChanged" },
+        { "OptionsMenuContent.StadiumVolume", "OnStadiumVolumeChanged" },
+        { "OptionsMenuContent.MainCheckbox", "OnMainMuteChanged" },
+        { "OptionsMenuContent.MusicCheckbox", "OnMusicMuteChanged" },
+        { "OptionsMenuContent.GameFXCheckbox", "OnGameFXMuteChanged" },
+        { "OptionsMenuContent.StadiumCheckbox", "OnStadiumMuteChanged" },
+        { "OptionsMenuContent.VibrationCheckbox", "OnVibrationEnableStateChanged" },
+    };
+
+    // Further components a field's object holds: "Class.field" -> the component's class ("Class":
+    // the NGUI component the object of that class holds itself).
+    static readonly System.Collections.Generic.Dictionary<string, string> Extras = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "WindUIContent", "UISprite" },
+        { "WindUIContent.windArrow", "UITexture" },
+        { "UIInventoryManager.m_equippedGrid", "UIInventoryGridType" },
+        { "UIInventoryManager.m_inventoryGrid", "UIInventoryGridType" },
+    };
+
+    // The assets the scene's fields hold, by the field's type: type name -> Resources path of the
+    // asset (a ScriptableObject made from its JSON text).
+    static readonly System.Collections.Generic.Dictionary<string, string> Assets = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "MultiplayerGameModeConfigurator", "Multiplayer/MultiplayerGameModeConfigurator" },
+        { "InventoryClosetItemSettings", "Inventory/InventoryClosetItemSettings" },
+    };
+
+    // The curves the scene's fields hold: "Class.field" -> the keys.
+    static readonly System.Collections.Generic.Dictionary<string, Keyframe[]> Curves = new System.Collections.Generic.Dictionary<string, Keyframe[]>
+    {
+        { "GaugeSystem.speedCurve", new Keyframe[] { new Keyframe(0f, 3f), new Keyframe(1f, 3f) } },
+    };
+
+    // Prefab components that sit on another field's object: "Class.field" -> that other field.
+    static readonly System.Collections.Generic.Dictionary<string, string> SameObject = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "FriendContainerController.m_challengeButtonCollider", "m_challengeButton" },
+    };
+
+    // Prefab buttons wired to their component's method: "Class.field" (a UIButton) -> the method.
+    static readonly System.Collections.Generic.Dictionary<string, string> Buttons = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "FriendContainerController.m_challengeButton", "OnButtonPressed" },
+    };
+
+    // The materials the prefabs' textures hold: "Class.field" (a UITexture) -> the shader's name.
+    static readonly System.Collections.Generic.Dictionary<string, string> Materials = new System.Collections.Generic.Dictionary<string, string>
+    {
+        { "UIGameModeElem.backgroundTexture", "Unlit/Transparent Colored" },
     };
 
     // The game-server stand-in (stubs/GameServer) on a free loopback port.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Schema;
-using Extensions;
 
 /// <summary>
 /// Looks up the CommandScheduler on the "GameplayManager" object at start; throws if that object

@@ -189,7 +189,7 @@ public class DiscountManager: IObservable<DiscountManager>, SmLoader, SmSaver, L
 	/// </summary>
 	/// <param name="simulationType">Simulation type.</param>
 	/// <param name="match">Match.</param>
-	private void HandleOnCompletedMatch(MatchSimulationType simulationType, Match match) 
+	private void HandleOnCompletedMatch(MatchSimulationType simulationType, ScheduledMatch match) 
 	{
 		// The counter is decremented once per completed match. Reaching -1 starts a new random
 		// countdown, so an offer is only possible while it stays at 0.
@@ -432,6 +432,14 @@ public class DiscountManager: IObservable<DiscountManager>, SmLoader, SmSaver, L
 			if(listOfItems.Count>0)
 				items[key]=listOfItems;
 		}
+	}
+
+	/// <summary>
+	/// Adds (or replaces) the items of a category that may be discounted, e.g. a shop page's next level.
+	/// </summary>
+	public void AddItems(string categoryId, List<ItemInfo> categoryItems)
+	{
+		items[categoryId] = categoryItems;
 	}
 
 	#region initializers

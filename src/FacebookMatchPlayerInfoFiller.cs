@@ -1,5 +1,6 @@
 using UnityEngine;
 using FootballManagement;
+using calveTec.Multiplayer;
 
 public class FacebookMatchPlayerInfoFiller : MonoBehaviour
 {

@@ -12,11 +12,27 @@ public class UIConsumableWithCountGrid : MonoBehaviour
 	[SerializeField] Animation timedAnimation;
 
 	List<ConsumableData> consumables = new List<ConsumableData>();
+	System.Action<ConsumableData> onPressed;
 
 	public void SetCosumables(ConsumableType type)
 	{
 		consumables = ManagementDataManager.GetInstance().GetConsumablesByType(type);
 		UpdateAllCount();
+	}
+
+	/// <summary>
+	/// As SetCosumables, for a button with no title: a press (OnClick) hands the consumable to onPressed.
+	/// </summary>
+	public void SetCosumablesWithoutTitle(ConsumableType type, System.Action<ConsumableData> onPressed)
+	{
+		SetCosumables(type);
+		this.onPressed = onPressed;
+		EventDelegate.Add((GetComponent<UIButton>() ?? gameObject.AddComponent<UIButton>()).onClick, OnPressed);
+	}
+
+	void OnPressed()
+	{
+		onPressed(GetConsumable());
 	}
 
 	/// <summary>

@@ -20,4 +20,17 @@ public class UIViewChild : MonoBehaviour
         Vector3 now = view.transform.localPosition + view.transform.InverseTransformPoint(child.position);
         view.MoveRelative(new Vector3(at, -at, 0f) - now);
     }
+
+    /// <summary>
+    /// Whether the child lies outside the view (viewSize long along the scroll direction, its edges
+    /// moved out by displaceX and displaceY); a child in no scroll view is never clipped.
+    /// </summary>
+    public bool IsClipped(Transform child, float displaceX, float displaceY)
+    {
+        UIScrollView view = child.GetComponentInParent<UIScrollView>();
+        if (view == null) return false;
+        Vector3 at = view.transform.localPosition + view.transform.InverseTransformPoint(child.position);
+        if (view.movement == UIScrollView.Movement.Horizontal) return at.x < -displaceX || at.x > viewSize + displaceX;
+        return at.y > displaceY || at.y < -viewSize - displaceY;
+    }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Plugins;
 
 public class iCloudWrapper
 {
@@ -30,6 +31,7 @@ public class iCloudWrapper
         if (!iCloudWrapperCreated)
         {
             iCloudWrapperCreated = true;
+            ICloudDocuments.Create("iCloudWrapper");
         }
     }
 
@@ -38,47 +40,52 @@ public class iCloudWrapper
         if (iCloudWrapperCreated)
         {
             iCloudWrapperCreated = false;
+            ICloudDocuments.Destroy();
         }
     }
 
     /// <summary>
-    /// Always false, whatever the Create/Destroy state; the file methods below ignore their
-    /// arguments.
+    /// False until Create; the plug-in answers the file methods below through the
+    /// "iCloudWrapper" object's iCloudCallback messages.
     /// </summary>
     public bool CloudIsAvailable()
     {
-        bool state = false;
+        bool state = ICloudDocuments.IsAvailable();
         return state;
     }
 
     public bool CloudUbiquityContainerIsAvailable()
     {
-        bool state = false;
+        bool state = ICloudDocuments.UbiquityContainerIsAvailable();
         return state;
     }
 
     public void Syncing()
     {
+        ICloudDocuments.Sync();
     }
 
     /// <summary>
-    /// Always false for any filename, including null.
+    /// False for a name the cloud doesn't hold, including null.
     /// </summary>
     public bool FileExistInCloud(string filename)
     {
-        bool result = false;
+        bool result = ICloudDocuments.FileExists(filename);
         return result;
     }
 
     public void UploadFile(string fileNameToSave, string fullFilePathInDocument)
     {
+        ICloudDocuments.Upload(fileNameToSave, fullFilePathInDocument);
     }
 
     public void DownloadFile(string fileNameToLoad, string fullFilePathInDocument)
     {
+        ICloudDocuments.Download(fileNameToLoad, fullFilePathInDocument);
     }
 
     public void DeleteFile(string fileNameToDelete)
     {
+        ICloudDocuments.Delete(fileNameToDelete);
     }
 }

@@ -13,6 +13,7 @@ public class ManagementDataManager {
 
   Dictionary<TeamId, Team> teams = new Dictionary<TeamId, Team>();
   List<ConsumableData> consumables = new List<ConsumableData>();
+  List<PlayerItemData> playerItems = new List<PlayerItemData>();
 
   public static ManagementDataManager GetInstance() {
     if(instance == null) {
@@ -23,6 +24,11 @@ public class ManagementDataManager {
   }
 
   public Player MainPlayer { get; private set; }
+
+  /// <summary>
+  /// Raised when another player becomes the main player.
+  /// </summary>
+  public event Action OnMainPlayerChange;
 
   /// <summary>
   /// Credits one single-player game costs (0: free).
@@ -48,6 +54,13 @@ public class ManagementDataManager {
     return consumables.FindAll(c => c.Type == type);
   }
 
+  /// <summary>
+  /// The items of that type the shops sell.
+  /// </summary>
+  public List<PlayerItemData> GetPlayerItemsByType(ItemType type) {
+    return playerItems.FindAll(i => i.Type == type);
+  }
+
   #region Loading
   static Dictionary<string, object> ReadStartData() {
     TextAsset asset = Resources.Load<TextAsset>(START_DATA);
@@ -70,7 +83,10 @@ public class ManagementDataManager {
     foreach(object o in (List<object>) ReadStartData()["teams"]) {
       Dictionary<string, object> t = (Dictionary<string, object>) o;
       TeamId id = ReadTeamId(t);
-      if(!teams.ContainsKey(id)) { teams.Add(id, new Team(new TeamData { Name = (string) t["name"], CompleteId = id })); }
+      if(!teams.ContainsKey(id)) {
+        teams.Add(id, new Team(new TeamData { Name = (string) t["name"], CompleteId = id, Type = (TeamType) Enum.Parse(typeof(TeamType), (string) t["type"]) }) {
+          InitialLeague = new CompetitionData { Level = Int(t, "league") } });
+      }
     }
   }
 
@@ -81,7 +97,12 @@ public class ManagementDataManager {
     foreach(object o in (List<object>) data["consumables"]) {
       Dictionary<string, object> c = (Dictionary<string, object>) o;
       consumables.Add(new ConsumableData { ID = (string) c["id"], Type = (ConsumableType) Enum.Parse(typeof(ConsumableType), (string) c["type"]),
-        MoneyPrice = Int(c, "moneyPrice"), Value = Int(c, "value") });
+        MoneyPrice = Int(c, "moneyPrice"), GoldPrice = Int(c, "goldPrice"), Value = Int(c, "value") });
+    }
+    foreach(object o in (List<object>) data["playerItems"]) {
+      Dictionary<string, object> i = (Dictionary<string, object>) o;
+      playerItems.Add(new PlayerItemData { ID = (string) i["id"], Type = (ItemType) Enum.Parse(typeof(ItemType), (string) i["type"]),
+        MoneyPrice = Int(i, "moneyPrice"), GoldPrice = Int(i, "goldPrice") });
     }
 
     Dictionary<string, object> p = Dict(data, "mainPlayer");
@@ -91,6 +112,8 @@ public class ManagementDataManager {
     playerData.Stats.injuryLevel = Int(p, "injuryLevel");
     playerData.Stats.money = Int(p, "money");
     playerData.Stats.credits = Int(p, "credits");
+    playerData.Stats.gold = Int(p, "gold");
+    playerData.Stats.focus = Int(p, "focus");
     foreach(object item in (List<object>) p["items"]) { playerData.items.Add((string) item); }
     foreach(KeyValuePair<string, object> c in Dict(p, "consumables")) { playerData.consumables[c.Key] = Convert.ToInt32(c.Value); }
 

@@ -8,6 +8,9 @@ namespace FootballManagement {
 public class ScheduledMatch {
   public Team HomeTeam;
   public Team AwayTeam;
+  public Team TeamPlayerNotPlaysIn(Player player) {
+    return HomeTeam.PlayerPlaysHere(player) ? AwayTeam : HomeTeam;
+  }
 }
 
 public class TeamInPlayManagementData {
@@ -26,6 +29,12 @@ public class MatchInPlayManagementData {
     HomeTeamData = new TeamInPlayManagementData { Team = match.HomeTeam };
     AwayTeamData = new TeamInPlayManagementData { Team = match.AwayTeam };
   }
+  public TeamInPlayManagementData TeamPlayerPlaysIn(Player player) {
+    return HomeTeamData.Team.PlayerPlaysHere(player) ? HomeTeamData : AwayTeamData;
+  }
+  public TeamInPlayManagementData TeamPlayerNotPlaysIn(Player player) {
+    return HomeTeamData.Team.PlayerPlaysHere(player) ? AwayTeamData : HomeTeamData;
+  }
 }
 
 public class MatchPlayer {
@@ -38,5 +47,15 @@ public class MatchPlayer {
   /// The main player's next match, from the career data.
   /// </summary>
   public MatchInPlayManagementData ActiveMatchInPlay { get; internal set; }
+  /// <summary>
+  /// The online friendly between the two teams (the player's first) becomes the match in play.
+  /// </summary>
+  public void PlayOnlineMatch(TeamId playerTeamId, TeamId adversaryTeamId) {
+    ManagementDataManager data = ManagementDataManager.GetInstance();
+    ActiveMatchInPlay = new MatchInPlayManagementData(new ScheduledMatch {
+      HomeTeam = data.GetTeamById(playerTeamId, TeamNotFoundReaction.LoadTeamsAsset),
+      AwayTeam = data.GetTeamById(adversaryTeamId, TeamNotFoundReaction.LoadTeamsAsset) });
+    UnityEngine.Debug.Log("MatchPlayer: online match " + ActiveMatchInPlay.match.HomeTeam.Data.Name + " - " + ActiveMatchInPlay.match.AwayTeam.Data.Name);
+  }
 }
 }

@@ -40,6 +40,21 @@ namespace GameLogic
 		public static bool HasMoney(int amount) { return MainPlayer.Data.Stats.money >= amount; }
 
 		public static void RemoveMoney(int amount) { MainPlayer.Data.Stats.money -= amount; }
+
+		public static int GetMoney() { return MainPlayer.Data.Stats.money; }
+		#endregion
+
+		#region Gold
+		public static bool HasGold(int amount) { return MainPlayer.Data.Stats.gold >= amount; }
+
+		public static void RemoveGolds(int amount) { MainPlayer.Data.Stats.gold -= amount; }
+		#endregion
+
+		#region Items
+		/// <summary>
+		/// Whether the main player owns the item whose id hashes to itemHash.
+		/// </summary>
+		public static bool HasItem(int itemHash) { return MainPlayer.Data.HasItem(itemHash); }
 		#endregion
 
 		#region Consumables
@@ -49,6 +64,16 @@ namespace GameLogic
 		public static ConsumableData GetConsumable(int consumableHash)
 		{
 			return ManagementDataManager.GetInstance().Consumables.Find(c => c.ID.GetHashCode() == consumableHash);
+		}
+
+		/// <summary>
+		/// Whether the main player owns at least one of the consumable whose id hashes to consumableHash.
+		/// </summary>
+		public static bool HasConsumable(int consumableHash)
+		{
+			ConsumableData consumable = GetConsumable(consumableHash);
+			int count;
+			return consumable != null && MainPlayer.Data.consumables.TryGetValue(consumable.ID, out count) && count > 0;
 		}
 
 		public static void AddConsumable(ConsumableData consumable, int quantity)

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace GameLogic
 {
 	/// <summary>
-	/// The game clock: calls the registered time events once per second of game time. The boot adds it.
+	/// The game clock: calls the registered time events and ticks its timed components once per second of game time. The boot adds it.
 	/// </summary>
 	public class GameTimerHUB : MonoBehaviour
 	{
@@ -21,6 +21,16 @@ namespace GameLogic
 
 		public void UnregisterTimeEvent(Action timeEvent) { onTimeEvent -= timeEvent; }
 
+		readonly GameTimedComponent trainingTime = new GameTimedComponent();
+
+		public GameTimedComponent GetGameTimedComponent(GameTimerComponentsInfo.TIME_TYPE type) { return trainingTime; }
+
+		public string GetTimeWithFormat(GameTimerComponentsInfo.TIME_FORMAT format, float time)
+		{
+			int seconds = (int)time;
+			return string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
+		}
+
 		void Awake()
 		{
 			Instance = this;
@@ -33,6 +43,7 @@ namespace GameLogic
 			{
 				elapsed -= TICK_SECONDS;
 				if(onTimeEvent != null) { onTimeEvent(); }
+				trainingTime.Tick();
 			}
 		}
 

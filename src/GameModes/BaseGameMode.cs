@@ -1,5 +1,3 @@
-using GameModeConfiguration;
-
 namespace GameModes {
 	public abstract class BaseGameMode {
 		#region Members

@@ -1,10 +1,8 @@
 using FootballManagement;
 using MatchDataConverter;
 using MatchSimulator;
-using GameModeConfiguration;
 using Multiplayer;
 using ScheduledTraining;
-using UI.Menu.ControllerAction.StateModel;
 using Utils;
 
 namespace GameModes {

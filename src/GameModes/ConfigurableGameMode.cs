@@ -1,5 +1,3 @@
-using GameModeConfiguration;
-
 namespace GameModes {
 	/// <summary>
 	/// Adds a configure step that must succeed before Begin. It hides the base Begin and End, so

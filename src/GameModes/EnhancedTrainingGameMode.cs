@@ -2,9 +2,6 @@ using UnityEngine;
 using Utils;
 using StaticConf;
 using LifeEvents;
-using FootballGameUtils;
-using SoccerHero.ActionController;
-using LevelManagementUtilities;
 
 namespace GameModes
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameModeConfiguration;
 using Multiplayer;
 
 namespace GameModes {

@@ -1,8 +1,4 @@
 using UnityEngine;
-using ArSoRGameConfig;
-using Tutorial;
-using GameCoachStateMachine;
-using Challenges;
 
 namespace GameModes
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using StaticConf;
-using Com.Tellevia.Tabletop.Model;
 using Utils;
-using TutorialHints;
 using FSMEvents;
 using FootballManagement;
 

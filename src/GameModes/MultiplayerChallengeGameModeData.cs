@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using SoccerHero.ActionController;
 using CJM;
 using FootballManagement;
 using Multiplayer;
-using FootballGameUtils;
 
 namespace GameModes
 {
@@ -35,7 +33,7 @@ namespace GameModes
 
         protected abstract int GetActionHandlerSafeInterruptProgramId();
 
-        public MultiplayerChallengeGameModeData(Match match, ChallengeType challengeType, int startLevel, int maxLevel, int retry)
+        public MultiplayerChallengeGameModeData(Match match, Utils.ChallengeType challengeType, int startLevel, int maxLevel, int retry)
             : base(match, challengeType, startLevel)
         {
             _retry    = retry;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Multiplayer;
 using FootballManagement;
+using Player = FootballManagement.Player;
 
 namespace GameModes
 {
@@ -196,7 +197,7 @@ namespace GameModes
             Profile opponent     = matchInfo.Match.GetOpponentsProfiles(profile.serverId.GetHashCode())[0];
 
             MultiplayerController.Instance.CreateOfflineMatch(matchInfo.Match.type,
-                                                              matchInfo.Match.GetProfileByPlayerId(profile.serverId),
+                                                              matchInfo.Match.GetProfileByServerId(profile.serverId),
                                                               opponent,
                                                               ServerMatchStatus.CLOSED,
                                                               ServerTurnStatus.CLOSED,

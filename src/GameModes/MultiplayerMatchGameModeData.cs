@@ -46,7 +46,7 @@ namespace GameModes
             Profile opponent     = matchInfo.Match.GetOpponentsProfiles(profile.serverId.GetHashCode())[0];
 
             MultiplayerController.Instance.CreateOfflineMatch(matchInfo.Match.type,
-                                                              matchInfo.Match.GetProfileByPlayerId(profile.serverId),
+                                                              matchInfo.Match.GetProfileByServerId(profile.serverId),
                                                               opponent,
                                                               ServerMatchStatus.CLOSED,
                                                               ServerTurnStatus.CLOSED,

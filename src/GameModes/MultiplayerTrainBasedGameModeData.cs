@@ -97,8 +97,9 @@ namespace GameModes
             return false;
         }
 
-        protected virtual void OnEnd()
+        protected override void OnEnd()
         {
+            base.OnEnd();
         }
 
         protected void ScheduleTraining(int level)

@@ -1,12 +1,9 @@
-using Com.Tellevia.Tabletop.Model;
 using System;
 using FootballManagement;
 using LifeEvents;
-using MatchResources;
 using StaticConf;
 using UnityEngine;
 
-using Math = MathPlus.Math;
 using MatchDataConverter;
 
 namespace GameModes

@@ -1,10 +1,7 @@
 using UnityEngine;
 using StaticConf;
 using FootballManagement;
-using Com.Tellevia.Tabletop.Model;
 
-using Math = MathPlus.Math;
-using MatchResources;
 using System;
 using LifeEvents;
 using FSMEvents;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using StaticConf;
-using Com.Tellevia.Tabletop.Model;
 using Utils;
-using TutorialHints;
 using FSMEvents;
-using MatchResources;
 using LifeEvents;
 using FootballManagement;
 using MatchDataConverter;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace LifeEvents
 {
@@ -11,6 +12,10 @@ namespace LifeEvents
         static LifeEventsManager instance;
 
         readonly Dictionary<string, object> events = new Dictionary<string, object>();
+        readonly HashSet<int> extractors = new HashSet<int>();
+        readonly HashSet<int> extractorTags = new HashSet<int>();
+        // When each kind of event last happened (game time), by timestamp name.
+        internal readonly Dictionary<string, float> timestamps = new Dictionary<string, float>();
 
         public static LifeEventsManager Instance
         {
@@ -27,6 +32,29 @@ namespace LifeEvents
         LifeEventsManager()
         {
             events["EventTutorialCommentary"] = new EventTutorialCommentary();
+        }
+
+        /// <summary>
+        /// The extractors pick the events that may happen; a game enables those it needs.
+        /// </summary>
+        public void EnableExtractor(int extractorId)
+        {
+            extractors.Add(extractorId);
+            Debug.Log("LifeEventsManager: extractor " + extractorId + " enabled");
+        }
+
+        public void EnableExtractorByTag(int tag)
+        {
+            extractorTags.Add(tag);
+            Debug.Log("LifeEventsManager: extractors tagged " + tag + " enabled");
+        }
+
+        /// <summary>
+        /// The events whose pages were all shown may be shown again.
+        /// </summary>
+        public void RestoreExaustedPages()
+        {
+            Debug.Log("LifeEventsManager: exausted pages restored");
         }
 
         /// <summary>

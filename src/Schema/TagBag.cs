@@ -7,8 +7,6 @@ using UnityEngine;
 
 using MiniJSON;
 
-using Extensions;
-
 using Schema;
 
 namespace Schema

@@ -13,7 +13,10 @@ namespace StaticConf {
 			ConfBar,
 			ConfCredits,
 			ConfShop,
-			ConfInGameShopInventoryItems
+			ConfInGameShopInventoryItems,
+			ConfGame,
+			ConfInGameTraining,
+			ConfInGameMatch
 		}
 
 		public static class UIColorPreset {

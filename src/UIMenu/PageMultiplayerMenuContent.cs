@@ -106,6 +106,8 @@ namespace UIMenu
 			// gone.
 			if(MultiplayerController.Instance.OfflineMatchInfo == null)
 			{
+				// No chosen opponent (a friend challenged before): the mode cards read "Random opponent".
+				MultiplayerController.Instance.currentOpponentPlayer = null;
 				MultiplayerGameModeMC gameModeMC = UIController.Menu.GetMenuContent<MultiplayerGameModeMC>("MultiplayerGameModeMC".GetHashCode());
 				gameModeMC.OnMatchTypeSelected = (MultiplayerMatchType gameMode) =>{
 					// This local shadows the field, so the field stays null.

@@ -175,7 +175,8 @@ namespace UIMenu
 					UIController.Menu.ShowPopup ("PopupContentChooseMenu".GetHashCode(), new PopupMessageChooseParam {
 						message = LanguageLabelManager.Instance ().GetText ("NoEnoughtMoney") + " " + LanguageLabelManager.Instance ().GetText ("goToShop"),
 						callBackYes = OpenShop,
-						callBackNo = () => { return; }
+						callBackNo = () => { return; },
+						yesEnabled = true, noEnabled = true
 					});
                 }
             }
@@ -204,7 +205,8 @@ namespace UIMenu
 					UIController.Menu.ShowPopup ("PopupContentChooseMenu".GetHashCode(), new PopupMessageChooseParam {
 						message = LanguageLabelManager.Instance ().GetText ("NoEnoughtMoney") + " " + LanguageLabelManager.Instance ().GetText ("goToShop"),
 						callBackYes = OpenShop,
-						callBackNo = () => { return; }
+						callBackNo = () => { return; },
+						yesEnabled = true, noEnabled = true
 					});
                 }
             }

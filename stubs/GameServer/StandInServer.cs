@@ -52,7 +52,7 @@ namespace GameServer
 		/// <summary>"http://127.0.0.1:PORT", no trailing slash.</summary>
 		public string BaseUrl { get; private set; }
 		public int Port { get; private set; }
-		/// <summary>When non-zero, every /api request is answered with this error_code and changes nothing.</summary>
+		/// <summary>When non-zero, every /api request is answered with this error_code and changes nothing (STANDIN_FORCE_ERROR sets it at start).</summary>
 		public int ForcedErrorCode { get; set; }
 		/// <summary>Turns per match; closing the last one closes the match.</summary>
 		public int TurnsPerMatch { get; set; }
@@ -68,6 +68,7 @@ namespace GameServer
 		{
 			TurnsPerMatch = Math.Max(1, EnvInt("STANDIN_MATCH_TURNS", 1));
 			AutoCloseTurns = Environment.GetEnvironmentVariable("STANDIN_AUTO_CLOSE") == "1";
+			ForcedErrorCode = EnvInt("STANDIN_FORCE_ERROR", 0);
 			OAuthUsers = Pairs(Environment.GetEnvironmentVariable("STANDIN_OAUTH_USERS") ?? "prova1:prova1-token,prova2:prova2-token,prova3:prova3-token");
 			OAuthClients = Pairs(Environment.GetEnvironmentVariable("STANDIN_OAUTH_CLIENTS") ?? "demoapp");
 		}
@@ -527,10 +528,10 @@ namespace GameServer
 
 		#region leaderboard
 
-		/// <summary>Records of one match type (or, with none, summed over all types) by points, then wins, then age.</summary>
+		/// <summary>Records of one match type (or, with none or type 0, summed over all types) by points, then wins, then age.</summary>
 		private List<LbRec> Ranked(string type)
 		{
-			var src = type != null ? _board.Where(r => r.Type == type)
+			var src = type != null && type != "0" ? _board.Where(r => r.Type == type)
 				: _board.GroupBy(r => r.ProfileId).Select(g => new LbRec
 				{
 					ProfileId = g.Key, Win = g.Sum(r => r.Win), Draw = g.Sum(r => r.Draw), Lose = g.Sum(r => r.Lose),

@@ -120,6 +120,8 @@ public class UICamera : MonoBehaviour
     public static Camera currentCamera;
     // The object under the pointer: the drop surface when a drag ends.
     public static GameObject hoveredObject;
+    // Where the last press was on screen (the host presses no point: zero).
+    public static Vector2 lastTouchPosition;
 
     void Update()
     {

@@ -5,10 +5,12 @@
 //                           LateUpdate, OnGUI, WaitForEndOfFrame coroutines, deferred Destroys.
 //   Frames(n)               n frames.
 //   RunUntilIdle(max)       frames until idle (see IsIdle); returns the frames run.
-//   Reset()                 destroys every object; resets time, PlayerPrefs memory, the log, Random.
+//   Reset()                 destroys every object; resets time, PlayerPrefs memory, the loaded
+//                           ScriptableObject assets, the log, Random.
 //   ClickButton(label)      the next OnGUI pass's GUI.Button with that label returns true once
 //                           (see LastClick for what happened); GuiButtons = the last pass's buttons.
 //   ApplicationPause(p)     sends OnApplicationPause(p) to every live behaviour.
+//   ApplicationQuit()       sends OnApplicationQuit to every live behaviour and saves PlayerPrefs.
 //   Inspector               called for each component added, after its serialized references are
 //                           made and before Awake: set there what a scene's inspector would hold.
 //
@@ -191,6 +193,7 @@ namespace UnityEngine
             }
             Time.Reset();
             PlayerPrefs.Reset();
+            Resources.Reset();
             Debug.ClearLog();
             Random.InitState(Random.DefaultSeed);
             clicks.Clear();
@@ -214,6 +217,14 @@ namespace UnityEngine
                 MethodInfo m = FindMethod(mb.GetType(), "OnApplicationPause", typeof(bool));
                 if (m != null) Invoke(mb, m, new object[] { paused });
             }
+        }
+
+        // As the player quits: OnApplicationQuit to every live behaviour, then PlayerPrefs are saved.
+        public static void ApplicationQuit()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (mb.live) Call(mb, "OnApplicationQuit");
+            PlayerPrefs.Save();
         }
 
         static void RunStarts()

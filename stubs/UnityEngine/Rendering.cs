@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the renderer-, physics- and audio-side types src uses
 // (Texture, Texture2D, Material, Shader, Font, Camera, Animation, AnimationClip, AnimationCurve, Keyframe,
-// WrapMode, Collider, BoxCollider, Rigidbody, ParticleSystem, AudioListener). Nothing is rendered or
+// WrapMode, Collider, BoxCollider, Collision, Rigidbody, ParticleSystem, AudioListener, AudioSource). Nothing is rendered or
 // simulated: they record what is set. A Texture2D keeps its size and a pixel array (clear until
 // written); ReadPixels has no frame buffer to read, so it copies clear pixels.
 using System;
@@ -228,6 +228,9 @@ namespace UnityEngine
         public bool isTrigger;
     }
 
+    // What a collision message (OnCollisionEnter) is given; no physics runs here to send one.
+    public class Collision { }
+
     public class BoxCollider : Collider
     {
         public Vector3 center;
@@ -262,5 +265,12 @@ namespace UnityEngine
     {
         public static float volume = 1f;
         public static bool pause;
+    }
+
+    // A sound source: its volume (0..1) and mute (nothing is heard here).
+    public class AudioSource : Behaviour
+    {
+        public float volume = 1f;
+        public bool mute;
     }
 }

@@ -260,9 +260,11 @@ namespace UnityEngine
     }
 
     // Loads the assets embedded as "Resources/<path>.<ext>" in the loaded assemblies (src/Game.csproj
-    // embeds src/Resources/**). Text-like files load as TextAsset.
+    // embeds src/Resources/**). Text-like files load as TextAsset; a ScriptableObject type loads
+    // from the JSON text of that path (the same asset object on every load).
     public static class Resources
     {
+        static readonly Dictionary<string, ScriptableObject> assets = new Dictionary<string, ScriptableObject>();
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml" };
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
@@ -270,6 +272,20 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            // A ScriptableObject asset is its JSON text (see JsonUtility), made once per path.
+            if (typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract)
+            {
+                ScriptableObject asset;
+                string key = systemTypeInstance.FullName + ":" + path;
+                if (assets.TryGetValue(key, out asset) && asset != null) return asset;
+                TextAsset json = (TextAsset)Load(path, typeof(TextAsset));
+                if (json == null) return null;
+                asset = (ScriptableObject)Activator.CreateInstance(systemTypeInstance, true);
+                JsonUtility.FromJsonOverwrite(json.text, asset);
+                asset.name = Path.GetFileName(path);
+                assets[key] = asset;
+                return asset;
+            }
             if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
             string prefix = "Resources/" + path.Replace('\\', '/').TrimStart('/');
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
@@ -292,5 +308,7 @@ namespace UnityEngine
         }
 
         public static void UnloadAsset(Object assetToUnload) { }
+
+        internal static void Reset() { assets.Clear(); }
     }
 }

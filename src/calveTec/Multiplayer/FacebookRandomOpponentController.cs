@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using FootballManagement;
 using SocialLib;
 using UnityEngine;
-using calveTec.StaticConf.Game;
+using Multiplayer;
 
 namespace calveTec.Multiplayer
 {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the settings assets a command reads its parameters from.
+/// </summary>
+public class BaseCommandParam : ScriptableObject
+{
+}
