@@ -203,6 +203,7 @@ public static class FB
 
 		string id = "request" + (SentAppRequests.Count + 1);
 		SentAppRequests.Add(new Dictionary<string, object> { { "id", id }, { "message", message }, { "title", title }, { "data", data }, { "to", recipients } });
+		Console.WriteLine("[FB] app request " + id + " sent to " + string.Join(",", recipients));
 		callback(new FBResult(MiniJSON.Json.Serialize(new Dictionary<string, object> { { "request", id }, { "to", recipients } }), null));
 	}
 
