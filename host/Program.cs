@@ -270,6 +270,8 @@ public static class Program
     //                                              `send <path> OnClick` presses it (runs onClick)
     //     toggle <object> (<path>): on|off         `send <path> OnClick` flips it
     //     slider <object> (<path>): <value>
+    //     draggable <object> (<path>): <sprite>    `send <path> OnDragStart`, `hover <surface>`,
+    //                                              `send <path> OnDragEnd` drops it there
     // Each widget is listed under the nearest content above it; only active objects are shown.
     // With no active content: the IMGUI buttons (as `buttons`).
     static void PrintScreen()
@@ -308,6 +310,12 @@ public static class Program
         {
             string calls = string.Join(", ", button.onClick.ConvertAll(d => d.ToString()));
             return "button " + w.name + " (" + path + ")" + (button.isEnabled ? "" : " [disabled]") + (calls.Length > 0 ? " -> " + calls : "");
+        }
+        UIDragDropItem item = w as UIDragDropItem;
+        if (item != null)
+        {
+            UISprite sprite = w.GetComponent<UISprite>();
+            return "draggable " + w.name + " (" + path + ")" + (sprite != null ? ": " + sprite.spriteName : "");
         }
         UIToggle toggle = w as UIToggle;
         if (toggle != null) return "toggle " + w.name + " (" + path + "): " + (toggle.value ? "on" : "off");
@@ -497,6 +505,18 @@ public static class Program
                 Keyframe[] curve;
                 if (Curves.TryGetValue(component.GetType().Name + "." + field.Name, out curve))
                     field.SetValue(component, new AnimationCurve(curve));
+                int count;
+                if (Arrays.TryGetValue(component.GetType().Name + "." + field.Name, out count))
+                {
+                    Array items = Array.CreateInstance(field.FieldType.GetElementType(), count);
+                    for (int i = 0; i < count; i++)
+                    {
+                        GameObject item = new GameObject(field.Name + i);
+                        item.transform.SetParent(component.transform, false);
+                        items.SetValue(item.AddComponent(field.FieldType.GetElementType()), i);
+                    }
+                    field.SetValue(component, items);
+                }
                 string prefab;
                 if (!Prefabs.TryGetValue(component.GetType().Name + "." + field.Name, out prefab)) continue;
                 GameObject template = (GameObject)field.GetValue(component);
@@ -574,6 +594,7 @@ public static class Program
     {
         { "WindUIContent", "UISprite" },
         { "WindUIContent.windArrow", "UITexture" },
+        { "TrainingInfoMenuContent.currentPoint", "TweenPosition" },
         { "UIInventoryManager.m_equippedGrid", "UIInventoryGridType" },
         { "UIInventoryManager.m_inventoryGrid", "UIInventoryGridType" },
     };
@@ -584,6 +605,14 @@ public static class Program
     {
         { "MultiplayerGameModeConfigurator", "Multiplayer/MultiplayerGameModeConfigurator" },
         { "InventoryClosetItemSettings", "Inventory/InventoryClosetItemSettings" },
+    };
+
+    // The arrays of widgets the scene's fields hold: "Class.field" -> how many (each on its own
+    // child object, named after the field and its index).
+    static readonly System.Collections.Generic.Dictionary<string, int> Arrays = new System.Collections.Generic.Dictionary<string, int>
+    {
+        { "TrainingInfoMenuContent.bounceSprite", 3 },
+        { "TrainingInfoMenuContent.kickSprite", 3 },
     };
 
     // The curves the scene's fields hold: "Class.field" -> the keys.

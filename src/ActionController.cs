@@ -14,8 +14,6 @@ public class ActionController : MonoBehaviour {
 	BaseActionParam actionParam;
 	bool running;
 
-	public bool Running { get { return running; } }
-
 	public void BeginAction(int id, BaseActionParam param) {
 		if(running) {
 			return;

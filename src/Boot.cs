@@ -8,6 +8,8 @@ using UIMenu;
 /// </summary>
 public class Boot : MonoBehaviour
 {
+    readonly ActionMonitor actionMonitor = new ActionMonitor();
+
     void Awake()
     {
         // Services and data the menu contents use from their InternalInitialize go here, before
@@ -49,7 +51,55 @@ public class Boot : MonoBehaviour
             content.AddComponent(type);
         }
 
+        // A match's end completes the main player's match; the ticket quest follows the match.
+        FSM.Instance.OnEnteringState += OnEnteringState;
+
         UIController.Menu.ShowContentsAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfMatchSelector);
+    }
+
+    void OnDestroy()
+    {
+        FSM.Instance.OnEnteringState -= OnEnteringState;
+    }
+
+    /// <summary>
+    /// A running ticket quest shows its checklist in the match, which the action monitor keeps up
+    /// to date. At the match's end the quest pays its tickets (when met), the main player completes
+    /// the match in play (the offers count it down) and the offers now due are made: the discount,
+    /// and a ticket quest for the next match.
+    /// </summary>
+    void OnEnteringState(string state)
+    {
+        TicketQuestEventManager quests = TicketQuestEventManager.GetInstance();
+        TicketQuestMenuContent checklist = UIController.Menu.GetMenuContent<TicketQuestMenuContent>("TicketQuestMenuContent".GetHashCode());
+        if (state == StaticConf.FSM.States.MatchStart && quests.HasGenerateTicketQuest())
+        {
+            UIController.Menu.ShowContents(checklist.ContentId);
+            actionMonitor.Start(GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents), checklist.OnEventReceived);
+        }
+        else if (state == StaticConf.FSM.States.MatchEnd)
+        {
+            actionMonitor.Stop();
+            if (quests.HasGenerateTicketQuest())
+            {
+                ShowMessage(quests.QuestSuccess() ? "TicketQuestSuccess" : "TicketQuestFailed");
+                quests.AddReward();
+            }
+            FootballManagement.ManagementDataManager.GetInstance().MainPlayer.CompleteMatch(FootballManagement.MatchSimulationType.Played,
+                FootballManagement.MatchPlayer.GetInstance().ActiveMatchInPlay.match);
+            if (DiscountManager.GetInstance().CanGenerateDiscount()) DiscountManager.GetInstance().GenerateDiscount();
+            if (quests.CanGenerateTicketQuest())
+            {
+                ITicketQuest quest = quests.GetTicketQuest();
+                checklist.Init(quest);
+                ShowMessage(LanguageLabelManager.Instance().GetText("TicketQuestPretestTitle") + ": " + quest.GetShortQuestTitle());
+            }
+        }
+    }
+
+    static void ShowMessage(string text)
+    {
+        UIController.Menu.ShowPopup("PopupContentOk".GetHashCode(), new PopupMessageOkParam { message = LanguageLabelManager.Instance().GetText(text) });
     }
 
     /// <summary>

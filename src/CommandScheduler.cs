@@ -9,12 +9,7 @@ public class CommandScheduler : MonoBehaviour {
 
 	public event Action<int> OnProgramSet;
 
-	int program = -1;
-
-	public int Program { get { return program; } }
-
 	public void SetProgram(int programId) {
-		program = programId;
 		Debug.Log("CommandScheduler: program " + programId);
 		if(OnProgramSet != null) {
 			OnProgramSet(programId);

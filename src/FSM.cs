@@ -34,8 +34,6 @@ public class FSM {
 		currentState = StaticConf.FSM.Conf.initialState;
 	}
 
-	public string CurrentState { get { return currentState; } }
-
 	public void ChangeState(string state) {
 		if(!states.Contains(state)) {
 			Debug.LogError("FSM: no state " + state);

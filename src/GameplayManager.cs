@@ -33,7 +33,7 @@ public class GameplayManager : MonoBehaviour {
 	bool playing;
 	bool match;
 	bool shotRunning;
-	float matchTime;
+	float matchStartTime;
 	GameEvent outcome;
 
 	void Awake() {
@@ -97,7 +97,7 @@ public class GameplayManager : MonoBehaviour {
 		match = launcher.RunningGameMode == GameMode.SingleplayerMatch || launcher.RunningGameMode == GameMode.MultiplayerMatch;
 		runningState = running;
 		endState = end;
-		matchTime = 0f;
+		matchStartTime = Time.time;
 		shotRunning = false;
 		outcome = GameEvent.Unknown;
 		playing = true;
@@ -184,8 +184,7 @@ public class GameplayManager : MonoBehaviour {
 		if(!playing || !match || outcome != GameEvent.Unknown) {
 			return;
 		}
-		matchTime += Time.deltaTime;
-		if(matchTime >= MATCH_TIME) {
+		if(Time.time - matchStartTime >= MATCH_TIME) {
 			gameEvents.NotifyEventAsSystem(GameEvent.Timeout);
 			SetOutcome(GameEvent.Timeout);
 		}

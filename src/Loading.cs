@@ -22,19 +22,8 @@ namespace Loader
 /// </summary>
 public static class Loading
 {
-    public static int Behaviour { get; private set; }
-    public static int Owner { get; private set; }
-    public static string Scene { get; private set; }
-    public static string Background { get; private set; }
-    public static string NextState { get; private set; }
-
     public static void SetBehaviour(int behaviourId, int owner, string scene, string background, string nextState, params int[] keepContentIds)
     {
-        Behaviour = behaviourId;
-        Owner = owner;
-        Scene = scene;
-        Background = background;
-        NextState = nextState;
         Debug.Log("Loading: " + scene + " (" + background + ") then " + nextState);
         UIController.Menu.ShowContentsAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfGame, keepContentIds);
         new CoroutineJob(Load(nextState)).Start(CoroutineJobManager.Instance.GetDefaultPersistentRunner(), false);

@@ -25,11 +25,6 @@ public class MatchResourcesManager
         }
     }
 
-    public bool IsGroupLoaded(string group)
-    {
-        return groups.Contains(group);
-    }
-
     public void LoadGroup(string group)
     {
         if (groups.Add(group))

@@ -97,6 +97,7 @@ namespace UIMenu
 			opponentMatchInfo.ProfilePicture = null;
 			
 			sidebar.MultiplayerSidebar.Deactivate();
+			UIController.Menu.GetMenuContent<StatBarBackButtonMenuContent>("StatBarBackButtonMenuContent".GetHashCode()).ExitCommand = null;
 		}
 		
 		protected override void InternalInitialDeactivate()

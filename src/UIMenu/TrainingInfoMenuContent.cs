@@ -158,8 +158,9 @@ namespace UIMenu
 				numBounce = 0;
 			}
 			
-			// Hard cast: CurrentData.info must be an EnhancedTrainingInfo, or this throws.
-			EnhancedTrainingInfo reactionInfo = (EnhancedTrainingInfo)ScheduledEnhancedTraining.Instance.CurrentData.info;
+			// Hard cast: CurrentData.info must be an EnhancedTrainingInfo, or this throws. A challenge
+			// schedules no enhanced training (no CurrentData): no extra shots then.
+			EnhancedTrainingInfo reactionInfo = ScheduledEnhancedTraining.Instance.IsScheduled ? (EnhancedTrainingInfo)ScheduledEnhancedTraining.Instance.CurrentData.info : null;
 			
 			if(reactionInfo != null)
 			{
