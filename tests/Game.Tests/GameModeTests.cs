@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// Multiplayer matches played from the single match page: the play reaches the game as the
+/// engine delivers it (a touch, the ball in a trigger, game time) and the results reach the server.
+/// </summary>
+public class GameModeTests
+{
+    static readonly string[] SignIn =
+    {
+        "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick",
+        "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick",
+    };
+    const string OpenFirstMatch = "send \"UIRoot/PageMultiplayerMenuContent/matchList/matchesGrid/matchDescriptionPrefab(Clone)\" OnMatchPressed";
+    const string SidebarButton = "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed";
+    const string Touch = "send GameplayManager/SphereTouchDetector OnPress true";
+
+    static List<string> Play(StandInServer server, string user, params string[] commands)
+    {
+        return HostRun.Game(server, user, null, SignIn.Concat(commands).ToArray());
+    }
+
+    static string Http(StandInServer server, string pathAndQuery, string postJson = null)
+    {
+        using (HttpClient client = new HttpClient())
+        {
+            if (postJson == null) return client.GetStringAsync(server.BaseUrl + pathAndQuery).Result;
+            return client.PostAsync(server.BaseUrl + pathAndQuery, new StringContent(postJson, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
+        }
+    }
+
+    static Dictionary<string, object> Match(StandInServer server, string profileId)
+    {
+        var reply = (Dictionary<string, object>)MiniJSON.Json.Deserialize(Http(server, "/api/matches?profile_id=" + profileId));
+        return (Dictionary<string, object>)((List<object>)reply["rows"])[0];
+    }
+
+    /// <summary>Occasion, Success, Failure, PlayerGoal, OpponentGoal of the profile's slot in the last turn.</summary>
+    static int[] Slot(Dictionary<string, object> match, string profileId)
+    {
+        var turn = (Dictionary<string, object>)((List<object>)match["turns"]).Last();
+        var slot = ((List<object>)turn["slots"]).Cast<Dictionary<string, object>>().Single(s => (string)s["profile_id"] == profileId);
+        byte[] data = Convert.FromBase64String((string)((Dictionary<string, object>)slot["slot_data"])["data_buffer"]);
+        return Enumerable.Range(0, 5).Select(i => (int)(short)((data[4 + 2 * i] << 8) | data[5 + 2 * i])).ToArray();
+    }
+
+    /// <summary>prova1 (profile 2000001) and prova2 (2000002) sign in; prova2 challenges prova1.</summary>
+    static StandInServer Challenge(int type)
+    {
+        StandInServer server = StandInServer.Start();
+        Play(server, "prova1");
+        Play(server, "prova2");
+        Http(server, "/api/match?profile_id=2000002", "{\"type\":" + type + ",\"profiles_list\":[{\"profile_id\":\"2000001\"}]}");
+        return server;
+    }
+
+    [Fact]
+    public void AChallengeIsPlayedUntilTimeRunsOutAndClosesWithTheLeaderboard()
+    {
+        StandInServer server = Challenge(4);
+        try
+        {
+            List<string> run = Play(server, "prova1", OpenFirstMatch, SidebarButton, SidebarButton, "screen",
+                Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen",
+                Touch, "send Stadio_indoor/GameArea OnTriggerExit Ball", "frames 1250", "screen");
+            Assert.Contains("label timleftTimerLabel: 00:20", run[6]);
+            // Each success adds its bonus time to the countdown.
+            Assert.Contains("label timleftTimerLabel: 00:2", run[11]);
+            Assert.Contains("label scoreLabel: 150", run[11]);
+            Assert.Contains("GameplayManager: Failure", run[14]);
+            Assert.Contains("Opponent's turn", run[15]);
+            Assert.Equal(new[] { 4, 2, 2, 150, 0 }, Slot(Match(server, "2000001"), "2000001"));
+
+            // prova2 plays its turn: one success, then time runs out; the match closes.
+            run = Play(server, "prova2", OpenFirstMatch, SidebarButton, Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "frames 1250",
+                OpenFirstMatch, "screen");
+            Dictionary<string, object> match = Match(server, "2000002");
+            Assert.Equal("CLOSED", match["status"]);
+            Assert.Contains("label scorePlayer: 50", run[9]);
+            Assert.Contains("label scoreOpponent: 150", run[9]);
+
+            // CalculatePoints: three points for the win, none for the loss.
+            string board = Http(server, "/api/leaderboard?profile_ids=2000001,2000002&match_type=4");
+            Assert.Contains("\"id\":\"2000001\"", board);
+            var rows = ((List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(board))["rows"]).Cast<Dictionary<string, object>>().ToList();
+            Assert.Equal("3", rows[0]["points"].ToString());
+            Assert.Equal("1", rows[0]["win"].ToString());
+            Assert.Equal("0", rows[1]["points"].ToString());
+            Assert.Equal("1", rows[1]["lose"].ToString());
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ATrainingMultipliesItsPointsPerSuccess()
+    {
+        StandInServer server = Challenge(2);
+        try
+        {
+            List<string> run = Play(server, "prova1", OpenFirstMatch, SidebarButton, SidebarButton,
+                Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen",
+                Touch, "send Stadio_indoor/GameArea OnTriggerExit Ball", "screen", "frames 3500");
+            Assert.Contains("label multiplierLabel: x3", run[10]);
+            Assert.Contains("label scoreLabel: 250", run[10]);
+            // A failure sets the multiplier back.
+            Assert.Contains("label multiplierLabel: x1", run[13]);
+            // The time-out counts as one more failed occasion.
+            Assert.Equal(new[] { 4, 2, 2, 250, 0 }, Slot(Match(server, "2000001"), "2000001"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void AnOnlineFriendlySendsItsGoals()
+    {
+        StandInServer server = Challenge(1);
+        try
+        {
+            List<string> run = Play(server, "prova1", OpenFirstMatch, SidebarButton, SidebarButton,
+                Touch, "send Stadio_street/Goal OnTriggerEnter Ball", Touch, "send Stadio_street/OwnGoal OnTriggerEnter Ball",
+                Touch, "send Stadio_street/Goal OnTriggerEnter Ball", "frames 4600");
+            Assert.Contains("GameplayManager: Timeout", string.Join("", run));
+            // Two shots on target, both in; the opponent's goal counts for the other side.
+            Assert.Equal(new[] { 2, 2, 0, 2, 1 }, Slot(Match(server, "2000001"), "2000001"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void AnOfflineMatchSimulatesTheOpponentAndUploadsTheLeaderboard()
+    {
+        StandInServer server = StandInServer.Start();
+        List<string> requests = new List<string>();
+        server.Log = line => { lock (requests) requests.Add(line); };
+        try
+        {
+            Play(server, "prova2");
+            List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick",
+                "send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)#3\" OnPressed", SidebarButton,
+                Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "frames 3000", "screen");
+            Assert.Contains(requests, r => r.StartsWith("POST /api/leaderboard?profile_id=2000002"));
+            Assert.Contains("[content] PageMultiplayerMenuContent", run[9]);
+            Assert.DoesNotContain(requests, r => r.StartsWith("POST /api/match"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void PlayStopsWhenNoCreditsAreLeft()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            Play(server, "prova2");
+            List<string> commands = new List<string>();
+            for (int i = 0; i < 6; i++)
+            {
+                commands.Add("send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick");
+                commands.Add("send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)#3\" OnPressed");
+                commands.Add(SidebarButton);
+                commands.Add("frames 3000");
+            }
+            commands.Add("screen");
+            List<string> run = Play(server, "prova1", commands.ToArray());
+            Assert.Equal(5, run.Count(part => part.Contains("FSM: game_menu -> loading_game_mode") || part.Contains("FSM: intro -> loading_game_mode")));
+            Assert.Contains("label creditsLabel: 0", run.Last());
+            Assert.DoesNotContain("PageMultiplayerSingleMatchMC", run.Last());
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+}
