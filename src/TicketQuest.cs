@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A ticket quest: a goal to reach in the matches, worth event tickets. A quest may hold several
 /// (GetCount, GetQuest); a simple one holds itself.
