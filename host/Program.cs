@@ -62,6 +62,8 @@ public static class Program
                 if (line == "quit") break;
                 Console.WriteLine("[host] > " + line);
                 Run(line);
+                // The game keeps running between two inputs: at least one frame passes.
+                EngineLoop.Frame();
                 EngineLoop.RunUntilIdle();
                 Debug.TakeLog();
                 if (EngineLoop.LastClick != ClickOutcome.None && EngineLoop.LastClick != ClickOutcome.Pending) ReportClick();

@@ -50,6 +50,12 @@ public class GameModeTests
         return Enumerable.Range(0, 5).Select(i => (int)(short)((data[4 + 2 * i] << 8) | data[5 + 2 * i])).ToArray();
     }
 
+    static int TimeLeft(string screen)
+    {
+        string label = "label timleftTimerLabel: 00:";
+        return int.Parse(screen.Substring(screen.IndexOf(label) + label.Length, 2));
+    }
+
     /// <summary>prova1 (profile 2000001) and prova2 (2000002) sign in; prova2 challenges prova1.</summary>
     static StandInServer Challenge(int type)
     {
@@ -67,14 +73,14 @@ public class GameModeTests
         try
         {
             List<string> run = Play(server, "prova1", OpenFirstMatch, SidebarButton, SidebarButton, "screen",
-                Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen",
+                Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen", Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen",
                 Touch, "send Stadio_indoor/GameArea OnTriggerExit Ball", "frames 1250", "screen");
             Assert.Contains("label timleftTimerLabel: 00:20", run[6]);
             // Each success adds its bonus time to the countdown.
-            Assert.Contains("label timleftTimerLabel: 00:2", run[11]);
-            Assert.Contains("label scoreLabel: 150", run[11]);
-            Assert.Contains("GameplayManager: Failure", run[14]);
-            Assert.Contains("Opponent's turn", run[15]);
+            Assert.True(TimeLeft(run[12]) > TimeLeft(run[9]), run[9] + run[12]);
+            Assert.Contains("label scoreLabel: 150", run[12]);
+            Assert.Contains("GameplayManager: Failure", run[15]);
+            Assert.Contains("Opponent's turn", run[16]);
             Assert.Equal(new[] { 4, 2, 2, 150, 0 }, Slot(Match(server, "2000001"), "2000001"));
 
             // prova2 plays its turn: one success, then time runs out; the match closes.

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The career menus run from the start, each run with its own data folder unless one is shared.
+/// </summary>
+public class CareerMenuTests
+{
+    const string Closet = "UIRoot/PageUIInventoryClosetContent/inventoryManager/";
+    const string Coach = "UIRoot/PageStaffPersonalCoachContent/shopContent/";
+
+    static List<string> Game(string data, params string[] commands)
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            return HostRun.Game(server, "prova1", data, commands);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void StaffLevelsCostMoreEachLevelUntilTheMoneyRunsOut()
+    {
+        List<string> run = Game(null, "send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick", "screen",
+            "send " + Coach + "buttonBuyMoney OnClick", "screen",
+            "send " + Coach + "buttonBuyMoney OnClick", "send " + Coach + "buttonBuyMoney OnClick", "screen",
+            "send UIRoot/PopupContentChooseMenu/yesButton OnClick", "screen");
+        Assert.Contains("label PersonalCoach: Personal coach: 0", run[2]);
+        Assert.Contains("label label: 160", run[2]);
+        Assert.Contains("label PersonalCoach: Personal coach: 1", run[4]);
+        Assert.Contains("label moneyLabel: 1340", run[4]);
+        Assert.Contains("label label: 620", run[4]);
+        // Level 3 costs 1.4K: not enough money, the popup offers the shop.
+        Assert.Contains("label PersonalCoach: Personal coach: 2", run[7]);
+        Assert.Contains("label moneyLabel: 720", run[7]);
+        Assert.Contains("You haven't got enough money. Go to the shop?", run[7]);
+        Assert.Contains("[content] NavBarContentShop", run[9]);
+    }
+
+    [Fact]
+    public void OptionsAreKeptAfterARestart()
+    {
+        string data = HostRun.NewDataFolder();
+        Game(data, "send UIRoot/NavBarContentHome/navBar/NavBar-Options OnClick",
+            "send UIRoot/OptionsMenuContent/MainVolume set_value 0.3", "send UIRoot/OptionsMenuContent/MusicCheckbox OnClick",
+            "send UIRoot/OptionsMenuContent/VibrationCheckbox OnClick", "send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick");
+        List<string> run = Game(data, "send UIRoot/NavBarContentHome/navBar/NavBar-Options OnClick", "screen");
+        Assert.Contains("slider MainVolume (UIRoot/OptionsMenuContent/MainVolume): 0.30", run[2]);
+        Assert.Contains("toggle MusicCheckbox (UIRoot/OptionsMenuContent/MusicCheckbox): on", run[2]);
+        Assert.Contains("toggle VibrationCheckbox (UIRoot/OptionsMenuContent/VibrationCheckbox): off", run[2]);
+        Assert.Contains("toggle GameFXCheckbox (UIRoot/OptionsMenuContent/GameFXCheckbox): off", run[2]);
+    }
+
+    [Fact]
+    public void AnAchievementReachedComesFirstAndCompleted()
+    {
+        string data = HostRun.NewDataFolder();
+        List<string> run = Game(data, "send UIRoot/NavBarContentHome/navBar/NavBar-Achievements OnClick", "screen",
+            "send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick", "send " + Coach + "buttonBuyMoney OnClick",
+            "send UIRoot/NavBarContentHome/navBar/NavBar-Achievements OnClick", "screen");
+        Assert.Contains("label titleLabel: Personal coaching\n  label descriptionLabel: Hire a personal coach.\n  label stateLabel: To do", run[2]);
+        // The row updates as the game reports the progress...
+        Assert.Contains("label titleLabel: Personal coaching\n  label descriptionLabel: Hire a personal coach.\n  label stateLabel: Completed", run[6]);
+        // ...and the next time the page lists it first, with the completed ones.
+        run = Game(data, "send UIRoot/NavBarContentHome/navBar/NavBar-Achievements OnClick", "screen");
+        Assert.Contains("[content] PageAchievementContent (UIRoot/PageAchievementContent)\n  label titleLabel: Personal coaching", run[2]);
+    }
+
+    [Fact]
+    public void ClosetItemsAreEquippedUnequippedAndSwapped()
+    {
+        string tape = Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)";
+        List<string> run = Game(null, "send UIRoot/NavBarContentHome/navBar/NavBar-Closet OnClick",
+            "send " + tape + " OnDragStart", "hover " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)#3", "send " + tape + " OnDragEnd", "screen",
+            "send " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone) OnDragStart",
+            "hover " + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)", "send " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone) OnDragEnd", "screen",
+            "send \"" + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)\" OnDragStart",
+            "hover " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)", "send \"" + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)\" OnDragEnd", "screen");
+        Assert.Contains("m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone)): item_kinesio_blue", run[5]);
+        Assert.Contains("label nameLabel: Blue kinesio tape", run[5]);
+        Assert.Contains("label actionLabel: Take off", run[5]);
+        Assert.Contains("m_inventoryGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)): item_kinesio_blue", run[9]);
+        // The pro boots dropped on the classic ones take their place.
+        Assert.Contains("m_equippedGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)): item_shoes_pro", run[13]);
+        Assert.Contains("m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)): item_shoes_classic", run[13]);
+    }
+
+    [Fact]
+    public void ADrinkBoughtWithMoneyRestoresEnergy()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            List<string> run = HostRun.Game(server, "prova1", null, "screen",
+                "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick", "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick", "screen",
+                "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnBuyDrinkPressed", "screen",
+                "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnUseDrinkPressed", "screen",
+                "send UIRoot/StatBarBackButtonMenuContent/backButton OnClick", "screen");
+            Assert.Contains("label inGameEnergyLabel: 80", run[1]);
+            Assert.Contains("label countLabel: 2", run[4]);
+            Assert.Contains("label countLabel: 3", run[6]);
+            Assert.Contains("label moneyLabel: 1300", run[6]);
+            Assert.Contains("label countLabel: 2", run[8]);
+            Assert.Contains("label inGameEnergyLabel: 100", run[10]);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+}
