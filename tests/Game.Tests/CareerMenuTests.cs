@@ -113,4 +113,34 @@ public class CareerMenuTests
             server.Stop();
         }
     }
+    [Fact]
+    public void ATicketQuestIsOfferedAfterTheCountedMatchesAndMetByScoring()
+    {
+        StandInServer server = StandInServer.Start();
+        string data = HostRun.NewDataFolder();
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(data, "StandInGame"));
+        // Three matches to the next ticket offer, no discount offer due.
+        System.IO.File.WriteAllText(System.IO.Path.Combine(data, "StandInGame", "PlayerPrefs.txt"), "i\tsaveMatchTicketOfferRemain\t3\ni\tsaveMatchRemain\t0\n");
+        try
+        {
+            HostRun.Game(server, "prova2", null, "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick", "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick");
+            List<string> commands = new List<string> { "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick", "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick" };
+            for (int i = 0; i < 4; i++)
+            {
+                commands.AddRange(new[] { "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick",
+                    "send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)\" OnPressed", "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed",
+                    "send GameplayManager/SphereTouchDetector OnPress true", "send Stadio_street/Goal OnTriggerEnter Ball",
+                    "send GameplayManager/SphereTouchDetector OnPress true", "send Stadio_street/Goal OnTriggerEnter Ball", "frames 4600", "screen" });
+            }
+            List<string> run = HostRun.Game(server, "prova1", data, commands.ToArray());
+            List<string> screens = run.FindAll(part => part.StartsWith("screen"));
+            Assert.DoesNotContain("Ticket quest", screens[1]);
+            Assert.Contains("label messageLabel: Ticket quest: Goals: 2", screens[2]);
+            Assert.Contains("label messageLabel: Ticket quest met: here are your event tickets!", screens[3]);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
 }
