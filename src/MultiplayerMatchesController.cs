@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Multiplayer;
+using calveTec.Multiplayer;
 using UnityEngine;
 
 /// <summary>
@@ -220,7 +221,7 @@ public class MultiplayerMatchesController : MonoBehaviour
 			#region Pending
 
             // Pending matches have no turn data, so both sides show 0 goals.
-            if (currentMatch.status == ServerMatchStatus.PENDING)
+            if (currentMatch.status == ServerMatchStatus.WAITING)
             {
 				MultiplayerMatchTeamInfo multiplayerTeamInfo = new MultiplayerMatchTeamInfo(temporaryPlayerInfo, 0, temporaryPlayerStatistics);
 				MultiplayerMatchTeamInfo multiplayerOpponentTeamInfo = new MultiplayerMatchTeamInfo(opponentMultiplayerPlayerInfo, 0, temporaryOpponentStatistics);

@@ -58,6 +58,16 @@ namespace LifeEvents
         }
 
         /// <summary>
+        /// A configurator's event, kept under its class name; extractorId is the extractor that
+        /// picks it.
+        /// </summary>
+        internal void RegisterEvent(LifeEvent lifeEvent, int extractorId)
+        {
+            events[lifeEvent.GetType().Name] = lifeEvent;
+            Debug.Log("LifeEventsManager: event " + lifeEvent.GetType().Name + " registered for extractor " + extractorId);
+        }
+
+        /// <summary>
         /// The event with that id, or null.
         /// </summary>
         public object GetEventById(string id)

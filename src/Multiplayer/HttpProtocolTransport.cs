@@ -43,9 +43,9 @@ namespace Multiplayer
             // transport.
             running = false;
 
-            ProtocolTransportError error = HttpLibConverter.FromHttpRequest(httpsRequest, ref protocolData);
+            ConverterError error = HttpLibConverter.FromHttpRequest(httpsRequest, ref protocolData);
 
-            if(error == ProtocolTransportError.NoError)
+            if(error == ConverterError.NoError)
             {
                 if(_receiveCallback != null)
                 {

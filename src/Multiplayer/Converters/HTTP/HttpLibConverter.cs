@@ -1,5 +1,4 @@
 using System;
-using GenericAPI;
 using HTTPLib;
 using System.Collections.Generic;
 using System.Text;
