@@ -43,6 +43,18 @@ public class CareerMenuTests
     }
 
     [Fact]
+    public void ALockedStaffLevelSaysWhyAndCannotBeBought()
+    {
+        List<string> run = Game(null, "send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick",
+            "send " + Coach + "buttonBuyGold OnClick", "send " + Coach + "buttonBuyGold OnClick", "send " + Coach + "buttonBuyGold OnClick", "screen",
+            "send " + Coach + "buttonBuyGold OnClick", "send " + Coach + "buttonBuyMoney OnClick", "screen");
+        Assert.Contains("label PersonalCoach: Personal coach: 3", run[5]);
+        Assert.Contains("label labelItemValue: Locked: reach level 6", run[5]);
+        Assert.Contains("label PersonalCoach: Personal coach: 3", run[8]);
+        Assert.Contains("label moneyLabel: 1500", run[8]);
+    }
+
+    [Fact]
     public void OptionsAreKeptAfterARestart()
     {
         string data = HostRun.NewDataFolder();

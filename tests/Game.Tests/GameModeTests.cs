@@ -90,6 +90,9 @@ public class GameModeTests
             Assert.Equal("CLOSED", match["status"]);
             Assert.Contains("label scorePlayer: 50", run[9]);
             Assert.Contains("label scoreOpponent: 150", run[9]);
+            // A finished match is renewed: a new challenge of the same kind, waiting for prova1.
+            Play(server, "prova2", OpenFirstMatch, SidebarButton);
+            Assert.Contains("\"id\":\"3000002\",\"owner_profile_id\":\"2000002\",\"status\":\"WAITING\",\"type\":4", Http(server, "/api/matches?profile_id=2000001"));
 
             // CalculatePoints: three points for the win, none for the loss.
             string board = Http(server, "/api/leaderboard?profile_ids=2000001,2000002&match_type=4");

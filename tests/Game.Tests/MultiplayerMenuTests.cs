@@ -203,4 +203,49 @@ public class MultiplayerMenuTests
             server.Stop();
         }
     }
+    [Fact]
+    public void ARunningMatchIsResignedFromItsPage()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            Play(server, "prova1");
+            Play(server, "prova2");
+            Post(server, "/api/match?profile_id=2000002", "{\"type\":1,\"profiles_list\":[{\"profile_id\":\"2000001\"}]}");
+            List<string> run = Play(server, "prova1",
+                "send \"UIRoot/PageMultiplayerMenuContent/matchList/matchesGrid/matchDescriptionPrefab(Clone)\" OnMatchPressed",
+                "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed", "screen",
+                "send UIRoot/PageMultiplayerSingleMatchMC OnResignPressed", "screen");
+            Assert.Contains("[content] PageMultiplayerSingleMatchMC", run[5]);
+            Assert.Contains("[content] PageMultiplayerMenuContent", run[7]);
+            Assert.Contains("\"status\":\"RESIGNED\"", Get(server, "/api/matches?profile_id=2000002"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ALeaderboardRowIsChallengedInAChosenMode()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            Play(server, "prova2");
+            Post(server, "/api/leaderboard?profile_id=2000001", "{\"updatedLeaderboard\":[{\"profile_id\":\"2000001\",\"changes\":{\"win\":1,\"draw\":0,\"lose\":0,\"points\":3}}],\"match_type\":\"1\"}");
+            List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerSideBarMC OnLeaderboardButtonPressed",
+                "send \"UIRoot/MultiplayerLeaderboardMC/leaderboardGrid/leaderboardPlayerInfo(Clone)\" OnInviteButtonPressed", "screen",
+                string.Format(ModeCard, 3), "screen");
+            Assert.Contains("label opponent: Test prova2", run[5]);
+            Assert.Contains("[content] PageMultiplayerSingleMatchMC", run[7]);
+            string matches = Get(server, "/api/matches?profile_id=2000001");
+            Assert.Contains("\"type\":3", matches);
+            Assert.Contains("\"owner_profile_id\":\"2000002\"", matches);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
 }
