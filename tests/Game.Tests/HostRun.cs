@@ -37,6 +37,34 @@ public static class HostRun
         }
     }
 
+    /// <summary>
+    /// Runs the first commands, then, once the host has printed <paramref name="waitFor"/>, does
+    /// what another player does meanwhile and runs the rest; returns all that the host printed.
+    /// </summary>
+    public static string GameWhile(StandInServer server, string fbUser, string[] first, string waitFor, Action meanwhile, params string[] rest)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll") + " game");
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["STANDIN_WEB_HOST"] = server.BaseUrl;
+        start.Environment["STANDIN_FB_USER_ID"] = fbUser;
+        start.Environment["XDG_DATA_HOME"] = NewDataFolder();
+        using (Process host = Process.Start(start))
+        {
+            System.Text.StringBuilder output = new System.Text.StringBuilder();
+            host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            host.BeginOutputReadLine();
+            host.StandardInput.Write(string.Join("\n", first) + "\n");
+            host.StandardInput.Flush();
+            for (int i = 0; i < 600 && !output.ToString().Contains(waitFor); i++) System.Threading.Thread.Sleep(50);
+            meanwhile();
+            host.StandardInput.Write(string.Join("\n", rest) + "\nquit\n");
+            host.StandardInput.Close();
+            host.WaitForExit();
+            lock (output) return output.ToString();
+        }
+    }
+
     public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
 
     public static string NewDataFolder()

@@ -248,4 +248,23 @@ public class MultiplayerMenuTests
             server.Stop();
         }
     }
+    [Fact]
+    public void TheMatchListRefreshPicksUpAMatchAnotherPlayerMade()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            Play(server, "prova2");
+            string run = HostRun.GameWhile(server, "prova1", SignIn.Concat(new[] { "screen" }).ToArray(), "No matches yet",
+                () => Post(server, "/api/match?profile_id=2000001", "{\"type\":2,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}"),
+                "frames 850", "screen");
+            string refreshed = run.Substring(run.LastIndexOf("[host] > screen"));
+            Assert.Contains("label categoryLabel: Challenges for you", refreshed);
+            Assert.Contains("label matchLabelType: Points", refreshed);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
 }
