@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -197,5 +198,41 @@ public class GameModeTests
         {
             server.Stop();
         }
+    }
+    [Fact]
+    public void AFreeKickSetsUpTheWallBetweenBallAndNearPost()
+    {
+        StandInServer server = StandInServer.Start();
+        try
+        {
+            Play(server, "prova2");
+            List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick",
+                "send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)#3\" OnPressed", SidebarButton,
+                "send UIRoot/CameraBehaviourButtonContent OnClick");
+            string setup = run[5].Split('\n').First(l => l.StartsWith("CommandScheduler: schema FREEKICKCHALLENGE (FreeKickBehaviour)"));
+            Vector3 ball = Positions(setup, "Ball")[0];
+            Vector3 nearPost = new Vector3(52.5f, 0, 3.66f);
+            List<Vector3> wall = Positions(setup, "Barrier");
+            Assert.Equal(5, wall.Count);
+            // The wall starts on the line from the ball to the near post and stands between them.
+            Assert.Equal(Vector3.Distance(ball, nearPost), Vector3.Distance(ball, wall[0]) + Vector3.Distance(wall[0], nearPost), 1);
+            foreach (Vector3 member in wall) Assert.InRange(member.x, ball.x, nearPost.x);
+            Assert.Contains("CamerasManager: behaviour OnTopView", run[6]);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    static List<Vector3> Positions(string line, string name)
+    {
+        List<Vector3> found = new List<Vector3>();
+        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(line, name + @"\(([-0-9.]+), ([-0-9.]+), ([-0-9.]+)\)"))
+        {
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            found.Add(new Vector3(float.Parse(m.Groups[1].Value, inv), float.Parse(m.Groups[2].Value, inv), float.Parse(m.Groups[3].Value, inv)));
+        }
+        return found;
     }
 }
