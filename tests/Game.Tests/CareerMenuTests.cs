@@ -55,6 +55,35 @@ public class CareerMenuTests
     }
 
     [Fact]
+    public void TheSidebarSaysWhyATiredOrInjuredPlayerIsNotPicked()
+    {
+        FootballManagement.PlayerStats stats = FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.Stats;
+        int energy = stats.energy, injury = stats.injuryLevel;
+        UnityEngine.EngineLoop.Reset();
+        try
+        {
+            Assert.Equal("REGULAR", Reason());
+            stats.energy = 10;
+            Assert.Equal("YOUR ENERGY IS TOO LOW TO BE CALLED UP", Reason());
+            stats.energy = energy;
+            stats.injuryLevel = 2;
+            Assert.Equal("YOU ARE INJURED AND CAN'T BE CALLED UP (2 WEEKS)", Reason());
+        }
+        finally
+        {
+            stats.energy = energy;
+            stats.injuryLevel = injury;
+            UnityEngine.EngineLoop.Reset();
+        }
+    }
+
+    static string Reason()
+    {
+        UISidebarInfo sidebar = new UnityEngine.GameObject("sidebar").AddComponent<UISidebarInfo>();
+        return Run.Field<UILabel>(sidebar, "covocationInfo").text;
+    }
+
+    [Fact]
     public void OptionsAreKeptAfterARestart()
     {
         string data = HostRun.NewDataFolder();
