@@ -84,6 +84,38 @@ public class CareerMenuTests
     }
 
     [Fact]
+    public void AfterTheCountedMatchesADiscountHalvesAStaffPrice()
+    {
+        StandInServer server = StandInServer.Start();
+        string data = HostRun.NewDataFolder();
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(data, "StandInGame"));
+        // One match to the next discount offer.
+        System.IO.File.WriteAllText(System.IO.Path.Combine(data, "StandInGame", "PlayerPrefs.txt"), "i\tsaveMatchRemain\t1\ni\tsaveMatchTicketOfferRemain\t9\n");
+        try
+        {
+            string signIn = "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick\nsend UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick";
+            HostRun.Game(server, "prova2", null, signIn.Split('\n'));
+            // Money spent down to 320: the offer goes to what the player can't afford.
+            List<string> run = HostRun.Game(server, "prova1", data, ("send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick\n" +
+                "send " + Coach + "buttonBuyMoney OnClick\nsend " + Coach + "buttonBuyMoney OnClick\n" + signIn + "\n" +
+                "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnBuyDrinkPressed\nsend UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnBuyDrinkPressed\n" +
+                "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick\nsend \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)\" OnPressed\n" +
+                "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed\nframes 4600\nsend UIRoot/StatBarBackButtonMenuContent/backButton OnClick\n" +
+                "send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick\nsend " + Coach + "buttonBuyMoney OnClick\nsend UIRoot/PopupContentChooseMenu/yesButton OnClick\n" +
+                "send UIRoot/NavBarContentShop/navBar/NavBar-Mentor OnClick\nscreen").Split('\n'));
+            string mentor = run[run.Count - 1];
+            Assert.Contains("label moneyLabel: 320", mentor);
+            Assert.Contains("label labelDiscount: 50%", mentor);
+            Assert.Contains("label label: 470", mentor);
+            Assert.Contains("label oldPriceMoney: 940", mentor);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
     public void OptionsAreKeptAfterARestart()
     {
         string data = HostRun.NewDataFolder();
