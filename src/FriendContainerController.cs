@@ -3,6 +3,7 @@ using UIMenu;
 using Facebook;
 using System;
 using Multiplayer;
+using Match = Multiplayer.Match;
 using FootballManagement;
 
 /// <summary>

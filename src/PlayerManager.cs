@@ -24,6 +24,12 @@ public class PlayerManager
         public void SetTeamShirt() { Debug.Log("PlayerManager: team shirt"); }
         public void SetOpponentShirt(Team team) { Debug.Log("PlayerManager: opponent shirt " + team.Data.Name); }
         public void SetGoalkeepersShirt() { Debug.Log("PlayerManager: goalkeepers shirt"); }
+        /// <summary>The colours of the main player's club.</summary>
+        public void GetCurrentTeamColors(ref Color first, ref Color second, ref Color third)
+        {
+            Color[] colors = ManagementDataManager.GetInstance().MainPlayer.Club.Data.Colors;
+            first = colors[0]; second = colors[1]; third = colors[2];
+        }
     }
 
     public class SkinManager

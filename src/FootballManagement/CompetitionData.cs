@@ -12,5 +12,7 @@ public enum CompetitionType {
 public class CompetitionData {
   public CompetitionType Type;
   public int Level;
+  public string Name;
+  public CompetitionMacroType MacroType;
 }
 }

@@ -79,12 +79,58 @@ public class ManagementDataManager {
     return new TeamId(Int(d, "teamId"), Int(d, "countryId"));
   }
 
+  static Color HexColor(string hex) {
+    int rgb = Convert.ToInt32(hex, 16);
+    return new Color((rgb >> 16) / 255f, ((rgb >> 8) & 255) / 255f, (rgb & 255) / 255f);
+  }
+
+  /// <summary>
+  /// The league the main player's club plays: its phases, their groups with the table (best first)
+  /// and the matches.
+  /// </summary>
+  CompetitionInstance ReadCompetition(Dictionary<string, object> d) {
+    CompetitionInstance competition = new CompetitionInstance { Competition = new CompetitionData { Name = (string) d["name"],
+      Type = CompetitionType.League, Level = Int(d, "level"), MacroType = (CompetitionMacroType) Enum.Parse(typeof(CompetitionMacroType), (string) d["macroType"]) } };
+    foreach(object o in (List<object>) d["phases"]) {
+      Dictionary<string, object> ph = (Dictionary<string, object>) o;
+      CompetitionInstancePhaseData phase = new CompetitionInstancePhaseData { name = (string) ph["name"],
+        type = (CompetitionPhaseType) Enum.Parse(typeof(CompetitionPhaseType), (string) ph["type"]) };
+      foreach(object g in (List<object>) ph["groups"]) {
+        CompetitionInstanceGroup group = new CompetitionInstanceGroup();
+        foreach(object r in (List<object>) ((Dictionary<string, object>) g)["ranking"]) {
+          group.ranking.Add(new RankingData { teamId = ReadTeamId((Dictionary<string, object>) r) });
+        }
+        foreach(object m in (List<object>) ((Dictionary<string, object>) g)["matches"]) {
+          Dictionary<string, object> md = (Dictionary<string, object>) m;
+          group.matches.Add(new MatchData { calendarTime = new WeekOfYear { week = Int(md, "week"), year = Int(md, "year") },
+            leg = (CompetitionLeg) Enum.Parse(typeof(CompetitionLeg), (string) md["leg"]) });
+        }
+        phase.groups.Add(group);
+      }
+      competition.phases.Add(phase);
+    }
+    return competition;
+  }
+
+  /// <summary>
+  /// Places a match in the competition from its 1-based phase, group and match numbers.
+  /// </summary>
+  static T PlaceMatch<T>(T match, CompetitionInstance competition, Dictionary<string, object> d) where T : Match {
+    match.competition = competition;
+    match.phaseNum = Int(d, "phase");
+    match.groupNum = Int(d, "group");
+    match.matchNum = Int(d, "match");
+    match.matchData = competition.GetPhase(match.phaseNum).groups[match.groupNum - 1].matches[match.matchNum - 1];
+    return match;
+  }
+
   void LoadTeamsAsset() {
     foreach(object o in (List<object>) ReadStartData()["teams"]) {
       Dictionary<string, object> t = (Dictionary<string, object>) o;
       TeamId id = ReadTeamId(t);
       if(!teams.ContainsKey(id)) {
-        teams.Add(id, new Team(new TeamData { Name = (string) t["name"], CompleteId = id, Type = (TeamType) Enum.Parse(typeof(TeamType), (string) t["type"]) }) {
+        teams.Add(id, new Team(new TeamData { Name = (string) t["name"], CompleteId = id, Type = (TeamType) Enum.Parse(typeof(TeamType), (string) t["type"]),
+          Colors = ((List<object>) t["colors"]).ConvertAll(c => HexColor((string) c)).ToArray() }) {
           InitialLeague = new CompetitionData { Level = Int(t, "league") } });
       }
     }
@@ -131,10 +177,12 @@ public class ManagementDataManager {
     Team club = GetTeamById(ReadTeamId(Dict(p, "club")), TeamNotFoundReaction.LoadTeamsAsset);
     MainPlayer = new Player(playerData, skills, club, contract);
 
+    CompetitionInstance league = ReadCompetition(Dict(data, "league"));
+    MatchPlayer.GetInstance().PreviousActiveMatchInPlay = PlaceMatch(new Match(), league, Dict(data, "previousMatch"));
     Dictionary<string, object> m = Dict(data, "nextMatch");
-    MatchPlayer.GetInstance().ActiveMatchInPlay = new MatchInPlayManagementData(new ScheduledMatch {
+    MatchPlayer.GetInstance().ActiveMatchInPlay = new MatchInPlayManagementData(PlaceMatch(new ScheduledMatch {
       HomeTeam = GetTeamById(ReadTeamId(Dict(m, "home")), TeamNotFoundReaction.LoadTeamsAsset),
-      AwayTeam = GetTeamById(ReadTeamId(Dict(m, "away")), TeamNotFoundReaction.LoadTeamsAsset) });
+      AwayTeam = GetTeamById(ReadTeamId(Dict(m, "away")), TeamNotFoundReaction.LoadTeamsAsset) }, league, m));
     Debug.Log("Career data loaded: " + playerData.Name + " " + playerData.Surname + ", " + club.Data.Name);
   }
   #endregion

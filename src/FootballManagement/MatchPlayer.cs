@@ -2,12 +2,14 @@ using System;
 
 namespace FootballManagement {
 /// <summary>
-/// A match of the career calendar. (Not named Match: files with both `using Multiplayer;` and
-/// `using FootballManagement;` write Match for Multiplayer.Match.)
+/// A match of the career calendar: a competition match with its two teams.
 /// </summary>
-public class ScheduledMatch {
+public class ScheduledMatch : Match {
   public Team HomeTeam;
   public Team AwayTeam;
+  public Team TeamPlayerPlaysIn(Player player) {
+    return HomeTeam.PlayerPlaysHere(player) ? HomeTeam : AwayTeam;
+  }
   public Team TeamPlayerNotPlaysIn(Player player) {
     return HomeTeam.PlayerPlaysHere(player) ? AwayTeam : HomeTeam;
   }
@@ -46,7 +48,31 @@ public class MatchPlayer {
   /// <summary>
   /// The main player's next match, from the career data.
   /// </summary>
-  public MatchInPlayManagementData ActiveMatchInPlay { get; internal set; }
+  public MatchInPlayManagementData ActiveMatchInPlay {
+    get { return activeMatchInPlay; }
+    internal set {
+      if(activeMatchInPlay != null) { PreviousActiveMatchInPlay = activeMatchInPlay.match; }
+      activeMatchInPlay = value;
+      if(OnActiveMatchUpdate != null) { OnActiveMatchUpdate(value.match.matchNum); }
+    }
+  }
+  MatchInPlayManagementData activeMatchInPlay;
+  /// <summary>
+  /// The match that was in play before the active one.
+  /// </summary>
+  public Match PreviousActiveMatchInPlay { get; internal set; }
+  /// <summary>
+  /// Raised with the match number when another match becomes the match in play.
+  /// </summary>
+  public event Action<int> OnActiveMatchUpdate;
+  /// <summary>
+  /// The match in play when the player's club plays it, else null.
+  /// </summary>
+  public MatchInPlayManagementData GetPlayerNextMatch(Player player) {
+    if(activeMatchInPlay == null) { return null; }
+    ScheduledMatch match = activeMatchInPlay.match;
+    return match.HomeTeam.PlayerPlaysHere(player) || match.AwayTeam.PlayerPlaysHere(player) ? activeMatchInPlay : null;
+  }
   /// <summary>
   /// The online friendly between the two teams (the player's first) becomes the match in play.
   /// </summary>

@@ -11,6 +11,8 @@ public class TeamData {
   public string Name;
   public TeamId CompleteId;
   public TeamType Type;
+  /// <summary>The club colours: first, second and third.</summary>
+  public UnityEngine.Color[] Colors;
 }
 
 /// <summary>

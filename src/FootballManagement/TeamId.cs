@@ -24,6 +24,8 @@ public struct TeamId {
   public bool Equals(TeamId id) {
     return teamId.Equals(id.teamId) && countryId.Equals(id.countryId);
   }
+  public static bool operator ==(TeamId a, TeamId b) { return a.Equals(b); }
+  public static bool operator !=(TeamId a, TeamId b) { return !a.Equals(b); }
   /// <summary>
   /// Equal ids always give equal sums, as Equals requires; for example, (3, 1) hashes to 4.
   /// </summary>

@@ -4,6 +4,7 @@ using System;
 using CJM;
 using FootballManagement;
 using Multiplayer;
+using Match = Multiplayer.Match;
 
 namespace GameModes
 {

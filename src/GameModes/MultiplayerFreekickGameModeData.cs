@@ -1,6 +1,7 @@
 using UnityEngine;
 using FootballManagement;
 using Multiplayer;
+using Match = Multiplayer.Match;
 using Utils;
 
 namespace GameModes

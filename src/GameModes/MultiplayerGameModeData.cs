@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Multiplayer;
+using Match = Multiplayer.Match;
 using FootballManagement;
 using Player = FootballManagement.Player;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Multiplayer;
+using Match = Multiplayer.Match;
 using FootballManagement;
 
 namespace GameModes
