@@ -572,7 +572,7 @@ public static class Program
         { "FacebookFriendsChallengeController.m_inviteFriendsPrefab", "FacebookInviteFriendsButtonController" },
         { "UIGridFiller.elemPrefab", "UIAchievement" },
         { "TicketQuestMenuContent.questItemGO", "QuestItemUI" },
-        { "UIInventoryManager.m_itemCellPrefab", "UIDragScrollView" },
+        { "UIInventoryManager.m_itemCellPrefab", "UIDragScrollView,UIDragDropContainer" },
         { "UIInventoryManager.m_itemPrefab", "UISprite,UIDragScrollView,UIInventoryItem,UIInventoryItemDrop" },
     };
 

@@ -95,7 +95,6 @@ public class FacebookFriendsChallengeController : MonoBehaviour
 			m_gridObjectsList.Add(inviteButtonGO);
 			
 			m_uiGrid.repositionNow 						= true;
-			m_infoLabel.text								= string.Empty;
 		}
 		
 		// Both outcomes reach this point, so the wait screen is always hidden and input always

@@ -46,16 +46,13 @@ public class FriendMatchDescriptionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Full setup for a new opponent: starts the profile picture download and sets the game-mode
-	/// label, which FillInfo never refreshes.
+	/// Full setup for a new opponent: starts the profile picture download, then fills the row.
 	/// </summary>
 	private void Initialize(MultiplayerMatchInfo i_matchInfo, OnMatchPressedDelegate i_MatchPressedFunction, string listTitle = "")
 	{		
 		m_facebookPictureLoader.DownloadFacebookPicture(i_matchInfo.opponent.playerInfo.FacebookID, null, false);
 		FillInfo(i_matchInfo, i_MatchPressedFunction, listTitle);
 		currentMatchState = i_matchInfo.matchStateEnum;
-		// The label key is built by appending the match type to "GameModePrefix".
-		matchLabelType.text= LanguageLabelManager.Instance().GetText("GameModePrefix"+i_matchInfo.Match.type);		
 		UpdateMatchStatus(i_matchInfo.matchStateEnum);
 	}
 
@@ -68,6 +65,8 @@ public class FriendMatchDescriptionController : MonoBehaviour
 		clubName.text = matchInfo.opponent.playerInfo.teamName;
 		level.text = "Lv. " + i_matchInfo.opponent.playerInfo.level.ToString();
 		categoryLabel.text = listTitle;
+		// The label key is built by appending the match type to "GameModePrefix".
+		matchLabelType.text= LanguageLabelManager.Instance().GetText("GameModePrefix"+i_matchInfo.Match.type);		
 		
 		overallRankLabel.text = LanguageLabelManager.Instance().GetText("Multiplayer-Rank") + i_matchInfo.opponent.playerInfo.Rank.ToString();
 		// Both rank labels are filled but kept hidden.

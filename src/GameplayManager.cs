@@ -115,11 +115,10 @@ public class GameplayManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The next action is set up: the scheduler's APPLY_ACTION program, the event counters of the
-	/// action reset, and a new iteration for the trainings.
+	/// The next action is set up: the scheduler's APPLY_ACTION program and a new iteration for the
+	/// trainings.
 	/// </summary>
 	void NextShot() {
-		gameEvents.ResetNotificationCounter();
 		scheduler.SetProgram((int)StaticConf.CommandPrograms.Self.APPLY_ACTION);
 		if(data is MultiplayerTrainBasedGameModeData) {
 			((MultiplayerTrainBasedGameModeData)data).StartIteration();
@@ -133,13 +132,18 @@ public class GameplayManager : MonoBehaviour {
 			return;
 		}
 		shotRunning = true;
+		// One ending event for the action: the limit that the end of the last action dropped, with
+		// its counter reset.
+		gameEvents.ConfigureCardinality(1, GameEvent.Interrupt, GameEvent.Timeout, GameEvent.Goal, GameEvent.OutOfPlay, GameEvent.Intercept, GameEvent.Block);
+		gameEvents.ResetNotificationCounter();
 		actionController.BeginAction(shootActionId, new BaseActionParam());
 		gameEvents.NotifyEventAsHuman(GameEvent.Kick);
 	}
 
 	/// <summary>
 	/// Called while the events are delivered: the outcome is taken the next frame, out of the
-	/// delivery. An opponent's goal (a match only) counts at once and is followed by a new action.
+	/// delivery. An opponent's goal (a match only) counts at once, ends the shot if one is running,
+	/// and is followed by a new action.
 	/// </summary>
 	void OnGameEvent(GameEvent gameEvent, object eventParam) {
 		if(!playing) {
@@ -151,7 +155,7 @@ public class GameplayManager : MonoBehaviour {
 			if(match && multiplayerData != null) {
 				multiplayerData.OpponentGoal++;
 			}
-			if(match && !shotRunning) {
+			if(match) {
 				SetOutcome(GameEvent.Interrupt);
 			}
 			return;

@@ -148,9 +148,8 @@ public class mptest : MonoBehaviour
         if (TheButtons.Button("push\nget token", PushNotification.Instance.registered == false)) {
             PushNotification.Instance.Register();
         }
-        // This button is enabled only when connected and registered, but clicking it does nothing
-        // yet.
         if (TheButtons.Button("push\nsend token", session != null && session.connected == true && PushNotification.Instance.registered == true)) {
+            session.RegisterPush(PushNotification.Instance.clientHexToken, Multiplayer.Utils.PushLanguage.GetCountryCode(), null);
         }
         
         TheButtons.NextColumn();

@@ -286,9 +286,15 @@ public class UIDragScrollView : MonoBehaviour
     }
 }
 
+// A surface that takes dropped items: a released item goes under it.
+public class UIDragDropContainer : MonoBehaviour
+{
+}
+
 // An item that can be dragged and dropped: OnDragStart / OnDrag(delta) / OnDragEnd messages drive
-// it; the drop surface is UICamera.hoveredObject. A release on a surface moves the item under it,
-// otherwise back under the parent it had (mParent); grids above both are repositioned.
+// it; the drop surface is UICamera.hoveredObject. A release over a UIDragDropContainer (the
+// surface or one above it) moves the item under that container, otherwise back under the parent
+// it had (mParent); grids above both are repositioned.
 public class UIDragDropItem : MonoBehaviour
 {
     public enum Restriction { None, Horizontal, Vertical, PressAndHold }
@@ -331,7 +337,8 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void OnDragDropRelease(GameObject surface)
     {
         if (mTrans == null) mTrans = transform;
-        mTrans.parent = surface != null ? surface.transform : mParent;
+        UIDragDropContainer container = surface != null ? surface.GetComponentInParent<UIDragDropContainer>() : null;
+        mTrans.parent = container != null ? container.transform : mParent;
         RepositionGrid(mParent);
         RepositionGrid(mTrans.parent);
     }

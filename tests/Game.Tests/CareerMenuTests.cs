@@ -153,12 +153,12 @@ public class CareerMenuTests
             "send " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone) OnDragStart",
             "hover " + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)", "send " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone) OnDragEnd", "screen",
             "send \"" + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)\" OnDragStart",
-            "hover " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)", "send \"" + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)\" OnDragEnd", "screen");
+            "hover " + Closet + "m_equippedGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)", "send \"" + Closet + "m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)\" OnDragEnd", "screen");
         Assert.Contains("m_equippedGrid/m_itemCellPrefab(Clone)#3/m_itemPrefab(Clone)): item_kinesio_blue", run[5]);
         Assert.Contains("label nameLabel: Blue kinesio tape", run[5]);
         Assert.Contains("label actionLabel: Take off", run[5]);
         Assert.Contains("m_inventoryGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)): item_kinesio_blue", run[9]);
-        // The pro boots dropped on the classic ones take their place.
+        // The pro boots dropped on the classic ones (the item, in its cell) take their place.
         Assert.Contains("m_equippedGrid/m_itemCellPrefab(Clone)/m_itemPrefab(Clone)): item_shoes_pro", run[13]);
         Assert.Contains("m_inventoryGrid/m_itemCellPrefab(Clone)#2/m_itemPrefab(Clone)): item_shoes_classic", run[13]);
     }

@@ -142,8 +142,8 @@ public class GameModeTests
                 Touch, "send Stadio_street/Goal OnTriggerEnter Ball", Touch, "send Stadio_street/OwnGoal OnTriggerEnter Ball",
                 Touch, "send Stadio_street/Goal OnTriggerEnter Ball", "frames 4600");
             Assert.Contains("GameplayManager: Timeout", string.Join("", run));
-            // Two shots on target, both in; the opponent's goal counts for the other side.
-            Assert.Equal(new[] { 2, 2, 0, 2, 1 }, Slot(Match(server, "2000001"), "2000001"));
+            // The opponent's goal ends the second shot (its one ending event): three shots, two in.
+            Assert.Equal(new[] { 3, 2, 1, 2, 1 }, Slot(Match(server, "2000001"), "2000001"));
         }
         finally
         {

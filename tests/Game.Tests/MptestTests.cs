@@ -65,17 +65,18 @@ public class MptestTests
     }
 
     [Fact]
-    public void PushGetTokenRegistersTheDevice()
+    public void PushTokenIsSentToTheServer()
     {
         using (Run run = new Run())
         {
-            if (!PushNotification.Instance.registered)
-            {
-                Assert.Contains(run.Click("push get token"), l => l.StartsWith("push token: "));
-            }
-            Assert.Equal(64, PushNotification.Instance.clientHexToken.Length);
-            run.Frames(1);
+            Connect(run);
+            if (!PushNotification.Instance.registered) run.Click("push get token");
             Assert.False(run.Enabled("push get token"));
+            Session session = SessionOf("user1");
+            run.TakeRequests();
+            run.Click("push send token");
+            Assert.Contains(run.TakeRequests(), r => r.StartsWith("POST /api/player/" + session.playerId + "/push"));
+            Assert.True(session.pushRegistered);
         }
     }
 

@@ -65,6 +65,23 @@ public class MultiplayerMenuTests
     }
 
     [Fact]
+    public void TheFriendsPageSaysWhenTheFriendsListCannotBeHad()
+    {
+        StandInServer server = StandInServer.Start();
+        HostRun.Settings["STANDIN_FB_PERMISSIONS"] = "public_profile";
+        try
+        {
+            List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerMenuContent OnFacebookFriendsClick", "screen");
+            Assert.Contains("label m_infoLabel: Your friends list could not be downloaded.", run[4]);
+        }
+        finally
+        {
+            HostRun.Settings.Remove("STANDIN_FB_PERMISSIONS");
+            server.Stop();
+        }
+    }
+
+    [Fact]
     public void AFriendIsChallengedJoinedAndListed()
     {
         StandInServer server = StandInServer.Start();
@@ -255,11 +272,15 @@ public class MultiplayerMenuTests
         try
         {
             Play(server, "prova2");
-            string run = HostRun.GameWhile(server, "prova1", SignIn.Concat(new[] { "screen" }).ToArray(), "No matches yet",
-                () => Post(server, "/api/match?profile_id=2000001", "{\"type\":2,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}"),
+            Play(server, "prova1");
+            Post(server, "/api/match?profile_id=2000001", "{\"type\":2,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}");
+            string run = HostRun.GameWhile(server, "prova1", SignIn.Concat(new[] { "screen" }).ToArray(), "label matchLabelType: Points",
+                () => Post(server, "/api/match?profile_id=2000001", "{\"type\":3,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}"),
                 "frames 850", "screen");
+            // The new match takes the first row, the one the same opponent's Points match had.
             string refreshed = run.Substring(run.LastIndexOf("[host] > screen"));
             Assert.Contains("label categoryLabel: Challenges for you", refreshed);
+            Assert.Contains("label matchLabelType: Free kicks", refreshed);
             Assert.Contains("label matchLabelType: Points", refreshed);
         }
         finally
