@@ -5,8 +5,8 @@ using FootballManagement;
 // its identifier; Report sends its progress (0..100) through the AchievementConnector. The linked
 // ones (identifier: the class name) are made once by Link and follow the game from then on; the
 // counted ones are made with their service id and target by Create and follow it once started.
-// Only the staff achievements have a game event to follow in this build (the main player's staff
-// levels); the others are linked and wait for theirs.
+// Only the staff achievements follow a game event (the main player's staff levels); the others are
+// linked and wait for theirs.
 namespace Achievements
 {
 	public abstract class Achievement

@@ -1,6 +1,6 @@
 // Stand-in for the game server the multiplayer code talks to (hosts server-test.example and
-// server-test.game-server.example): the HTTP/JSON API of shared/reference/multiplayer-core.md §1d
-// (players, profiles, matches with turns and slots, leaderboards) and the OAuth2 token endpoint,
+// server-test.game-server.example): the HTTP/JSON API the game's commands call (players,
+// profiles, matches with turns and slots, leaderboards) and the OAuth2 token endpoint,
 // kept in memory and served on 127.0.0.1. Every /api reply is HTTP 200 with the JSON envelope
 // {rows, page, rows_per_page, total_count, total_pages, error_code, error_message}.
 using System;
