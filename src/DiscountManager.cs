@@ -189,7 +189,7 @@ public class DiscountManager: IObservable<DiscountManager>, SmLoader, SmSaver, L
 	/// </summary>
 	/// <param name="simulationType">Simulation type.</param>
 	/// <param name="match">Match.</param>
-	private void HandleOnCompletedMatch(MatchSimulationType simulationType, ScheduledMatch match) 
+	private void HandleOnCompletedMatch(MatchSimulationType simulationType, Match match) 
 	{
 		// The counter is decremented once per completed match. Reaching -1 starts a new random
 		// countdown, so an offer is only possible while it stays at 0.

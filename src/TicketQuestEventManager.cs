@@ -45,7 +45,7 @@ public class TicketQuestEventManager : SmLoader, SmSaver, LoaderAndSaver
         ResetTicketEventCounter();
     }
 
-        private void HandleOnCompletedMatch(FootballManagement.MatchSimulationType simulationType, FootballManagement.ScheduledMatch match)
+        private void HandleOnCompletedMatch(FootballManagement.MatchSimulationType simulationType, FootballManagement.Match match)
     {
         // The counter is decremented on every completed match; it sits at 0 for exactly one match
         // (when a quest can be generated) and is re-rolled only on the following match, when it

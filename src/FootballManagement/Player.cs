@@ -118,7 +118,7 @@ public class Player {
   public event Action OnEnergyUpdate;
   public event Action OnInjuryLevelUpdate;
   /// <summary>Raised once for every match the main player completes.</summary>
-  public event Action<MatchSimulationType, ScheduledMatch> OnCompletedMatch;
+  public event Action<MatchSimulationType, Match> OnCompletedMatch;
 
   public PlayerData Data { get; private set; }
   public Team Club { get; private set; }
@@ -162,7 +162,7 @@ public class Player {
     if(HasFocus) { Data.Stats.focus--; }
   }
 
-  internal void CompleteMatch(MatchSimulationType simulationType, ScheduledMatch match) {
+  internal void CompleteMatch(MatchSimulationType simulationType, Match match) {
     if(OnCompletedMatch != null) { OnCompletedMatch(simulationType, match); }
   }
 

@@ -34,7 +34,10 @@ public class ScheduledEnhancedTraining
 
     public bool IsScheduled { get { return current != null; } }
 
-    public ScheduledTrainingData CurrentData { get { return current; } }
+    /// <summary>
+    /// The scheduled training; with none (a challenge, a match), an empty one: no info, level 0.
+    /// </summary>
+    public ScheduledTrainingData CurrentData { get { return current ?? new ScheduledTrainingData(); } }
 
     public EnhancedTrainingData CurrentEnhancedData { get { return current; } }
 

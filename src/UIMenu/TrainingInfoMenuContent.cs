@@ -158,9 +158,8 @@ namespace UIMenu
 				numBounce = 0;
 			}
 			
-			// Hard cast: CurrentData.info must be an EnhancedTrainingInfo, or this throws. A challenge
-			// schedules no enhanced training (no CurrentData): no extra shots then.
-			EnhancedTrainingInfo reactionInfo = ScheduledEnhancedTraining.Instance.IsScheduled ? (EnhancedTrainingInfo)ScheduledEnhancedTraining.Instance.CurrentData.info : null;
+			// Hard cast: CurrentData.info must be an EnhancedTrainingInfo, or this throws.
+			EnhancedTrainingInfo reactionInfo = (EnhancedTrainingInfo)ScheduledEnhancedTraining.Instance.CurrentData.info;
 			
 			if(reactionInfo != null)
 			{
