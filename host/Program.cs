@@ -15,7 +15,8 @@
 //                                  error code from now on (0: no more errors)
 //   buttons                        the buttons of the last OnGUI pass
 //   screen                         the active menu contents (UIMenu.IMenuContent) with their
-//                                  visible labels, buttons, toggles and sliders; with no content
+//                                  visible labels, buttons, toggles, sliders and the handlers
+//                                  their prefabs' buttons call; with no content
 //                                  (mptest) the buttons of the last OnGUI pass
 //   quit                           (also at the end of input)
 // After each command it runs until idle; Debug.Log lines are printed as they are logged.
@@ -47,6 +48,9 @@ public static class Program
         }
         Console.WriteLine("[host] game server " + web);
 
+        // Unity seeds its random generator anew at each start; STANDIN_RANDOM_SEED gives a known one.
+        string seed = Environment.GetEnvironmentVariable("STANDIN_RANDOM_SEED");
+        UnityEngine.Random.InitState(string.IsNullOrEmpty(seed) ? Environment.TickCount : int.Parse(seed, CultureInfo.InvariantCulture));
         try
         {
             bool created = mode == "mptest" ? CreateMptest() : mode == "testnumbake" ? CreateTestnumbake() : CreateBoot();
@@ -274,6 +278,11 @@ public static class Program
     //     slider <object> (<path>): <value>
     //     draggable <object> (<path>): <sprite>    `send <path> OnDragStart`, `hover <surface>`,
     //                                              `send <path> OnDragEnd` drops it there
+    //     send <path> <Method>                     a handler a prefab's button would call: a
+    //                                              method with no argument named On...Click(ed),
+    //                                              On...Press(ed), of a game component that holds
+    //                                              no UIButton and that no button calls (a
+    //                                              button's line stands for it)
     // Each widget is listed under the nearest content above it; only active objects are shown.
     // With no active content: the IMGUI buttons (as `buttons`).
     static void PrintScreen()
@@ -290,15 +299,24 @@ public static class Program
         foreach (Component c in contents)
         {
             Console.WriteLine("[content] " + c.GetType().Name + " (" + Quoted(PathOf(c.transform)) + ")");
+            HashSet<string> wired = new HashSet<string>();
+            foreach (UIButton b in c.GetComponentsInChildren<UIButton>()) wired.UnionWith(b.onClick.ConvertAll(d => d.ToString()));
             foreach (Component w in c.GetComponentsInChildren<Component>())
             {
                 if (NearestContent(w.transform, content) != c) continue;
                 string line = WidgetLine(w);
                 if (line != null) Console.WriteLine("  " + line);
+                if (w.GetType().Assembly != content.Assembly || w.GetComponent<UIButton>() != null) continue;
+                SortedSet<string> handlers = new SortedSet<string>();
+                foreach (MethodInfo m in w.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (m.GetParameters().Length == 0 && Handler.IsMatch(m.Name) && !wired.Contains(w.GetType().Name + "." + m.Name)) handlers.Add(m.Name);
+                foreach (string h in handlers) Console.WriteLine("  send " + Quoted(PathOf(w.transform)) + " " + h);
             }
         }
         if (EngineLoop.GuiButtons.Count > 0) PrintButtons();
     }
+
+    static readonly System.Text.RegularExpressions.Regex Handler = new System.Text.RegularExpressions.Regex("^On[A-Za-z]*(Click|Clicked|Press|Pressed)$");
 
     static string WidgetLine(Component w)
     {

@@ -52,8 +52,9 @@ namespace UnityEngine
         public static float RequestWaitCap = 20f;
         // Timers further away than this (game seconds) don't keep the loop busy.
         public static float IdleHorizon = 10f;
-        // A coroutine that has yielded null for this many frames in a row counts as polling, not busy.
-        public static int PollingFrames = 500;
+        // A coroutine that has yielded null for this many frames in a row polls (a countdown, a
+        // paused job): it waits on the player or on time passing, and doesn't keep the loop busy.
+        public static int PollingFrames = 2;
         public const int MaxSerializedDepth = 6;
         // Timers due within this much of the clock fire now (the clock is a sum of float steps).
         const float TimeSlack = 1e-4f;

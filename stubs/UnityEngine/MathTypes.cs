@@ -446,8 +446,8 @@ namespace UnityEngine
         }
     }
 
-    // Xorshift128 generator. The stand-in starts from a fixed seed (and EngineLoop.Reset restores it)
-    // so runs repeat; set Random.seed or call InitState to choose another.
+    // Xorshift128 generator. It starts from a fixed seed, which EngineLoop.Reset restores, so tests
+    // repeat; the host seeds it anew at each start, as Unity does (STANDIN_RANDOM_SEED: a known seed).
     public static class Random
     {
         internal const int DefaultSeed = 12345;

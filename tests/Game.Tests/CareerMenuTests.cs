@@ -93,8 +93,8 @@ public class CareerMenuTests
         System.IO.File.WriteAllText(System.IO.Path.Combine(data, "StandInGame", "PlayerPrefs.txt"), "i\tsaveMatchRemain\t1\ni\tsaveMatchTicketOfferRemain\t9\n");
         try
         {
-            string signIn = "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick\nsend UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick";
-            HostRun.Game(server, "prova2", null, signIn.Split('\n'));
+            string signIn = string.Join("\n", HostRun.SignIn);
+            HostRun.Play(server, "prova2");
             // Money spent down to 320: the offer goes to what the player can't afford.
             List<string> run = HostRun.Game(server, "prova1", data, ("send UIRoot/NavBarContentHome/navBar/NavBar-Staff OnClick\n" +
                 "send " + Coach + "buttonBuyMoney OnClick\nsend " + Coach + "buttonBuyMoney OnClick\n" + signIn + "\n" +
@@ -196,8 +196,8 @@ public class CareerMenuTests
         System.IO.File.WriteAllText(System.IO.Path.Combine(data, "StandInGame", "PlayerPrefs.txt"), "i\tsaveMatchTicketOfferRemain\t3\ni\tsaveMatchRemain\t0\n");
         try
         {
-            HostRun.Game(server, "prova2", null, "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick", "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick");
-            List<string> commands = new List<string> { "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick", "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick" };
+            HostRun.Play(server, "prova2");
+            List<string> commands = new List<string>(HostRun.SignIn);
             for (int i = 0; i < 4; i++)
             {
                 commands.AddRange(new[] { "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick",

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 /// <summary>
 /// Multiplayer matches played from the single match page: the play reaches the game as the
@@ -13,28 +12,9 @@ using Xunit;
 /// </summary>
 public class GameModeTests
 {
-    static readonly string[] SignIn =
-    {
-        "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick",
-        "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick",
-    };
     const string OpenFirstMatch = "send \"UIRoot/PageMultiplayerMenuContent/matchList/matchesGrid/matchDescriptionPrefab(Clone)\" OnMatchPressed";
     const string SidebarButton = "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed";
     const string Touch = "send GameplayManager/SphereTouchDetector OnPress true";
-
-    static List<string> Play(StandInServer server, string user, params string[] commands)
-    {
-        return HostRun.Game(server, user, null, SignIn.Concat(commands).ToArray());
-    }
-
-    static string Http(StandInServer server, string pathAndQuery, string postJson = null)
-    {
-        using (HttpClient client = new HttpClient())
-        {
-            if (postJson == null) return client.GetStringAsync(server.BaseUrl + pathAndQuery).Result;
-            return client.PostAsync(server.BaseUrl + pathAndQuery, new StringContent(postJson, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
-        }
-    }
 
     static Dictionary<string, object> Match(StandInServer server, string profileId)
     {
@@ -75,8 +55,9 @@ public class GameModeTests
         {
             List<string> run = Play(server, "prova1", OpenFirstMatch, SidebarButton, SidebarButton, "screen",
                 Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen", Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "screen",
-                Touch, "send Stadio_indoor/GameArea OnTriggerExit Ball", "frames 1250", "screen");
-            Assert.Contains("label timleftTimerLabel: 00:20", run[6]);
+                Touch, "send Stadio_indoor/GameArea OnTriggerExit Ball", "frames 1750", "screen");
+            // The countdown starts when the player can act: its 30 s less the frames that passed.
+            Assert.Contains("label timleftTimerLabel: 00:29", run[6]);
             // Each success adds its bonus time to the countdown.
             Assert.True(TimeLeft(run[12]) > TimeLeft(run[9]), run[9] + run[12]);
             Assert.Contains("label scoreLabel: 150", run[12]);
@@ -85,7 +66,7 @@ public class GameModeTests
             Assert.Equal(new[] { 4, 2, 2, 150, 0 }, Slot(Match(server, "2000001"), "2000001"));
 
             // prova2 plays its turn: one success, then time runs out; the match closes.
-            run = Play(server, "prova2", OpenFirstMatch, SidebarButton, Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "frames 1250",
+            run = Play(server, "prova2", OpenFirstMatch, SidebarButton, Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "frames 1750",
                 OpenFirstMatch, "screen");
             Dictionary<string, object> match = Match(server, "2000002");
             Assert.Equal("CLOSED", match["status"]);

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
 using GameServer;
 
 /// <summary>
@@ -16,16 +19,7 @@ public static class HostRun
     /// </summary>
     public static List<string> Game(StandInServer server, string fbUser, string dataFolder, params string[] commands)
     {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll") + " game");
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.RedirectStandardError = true;
-        start.Environment["STANDIN_WEB_HOST"] = server.BaseUrl;
-        start.Environment["STANDIN_FB_USER_ID"] = fbUser;
-        start.Environment["XDG_DATA_HOME"] = dataFolder ?? NewDataFolder();
-        foreach (KeyValuePair<string, string> setting in Settings) start.Environment[setting.Key] = setting.Value;
-
-        using (Process host = Process.Start(start))
+        using (Process host = Start(server, fbUser, dataFolder))
         {
             host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             host.StandardInput.Close();
@@ -43,13 +37,7 @@ public static class HostRun
     /// </summary>
     public static string GameWhile(StandInServer server, string fbUser, string[] first, string waitFor, Action meanwhile, params string[] rest)
     {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll") + " game");
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.Environment["STANDIN_WEB_HOST"] = server.BaseUrl;
-        start.Environment["STANDIN_FB_USER_ID"] = fbUser;
-        start.Environment["XDG_DATA_HOME"] = NewDataFolder();
-        using (Process host = Process.Start(start))
+        using (Process host = Start(server, fbUser, null))
         {
             System.Text.StringBuilder output = new System.Text.StringBuilder();
             host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
@@ -62,6 +50,43 @@ public static class HostRun
             host.StandardInput.Close();
             host.WaitForExit();
             lock (output) return output.ToString();
+        }
+    }
+
+    /// <summary>The host in `game` mode, with a known random seed.</summary>
+    static Process Start(StandInServer server, string fbUser, string dataFolder)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll") + " game");
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.Environment["STANDIN_WEB_HOST"] = server.BaseUrl;
+        start.Environment["STANDIN_FB_USER_ID"] = fbUser;
+        start.Environment["STANDIN_RANDOM_SEED"] = "12345";
+        start.Environment["XDG_DATA_HOME"] = dataFolder ?? NewDataFolder();
+        foreach (KeyValuePair<string, string> setting in Settings) start.Environment[setting.Key] = setting.Value;
+        return Process.Start(start);
+    }
+
+    public static readonly string[] SignIn =
+    {
+        "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick",
+        "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick",
+    };
+
+    /// <summary>The user signs in to multiplayer, then the commands run.</summary>
+    public static List<string> Play(StandInServer server, string user, params string[] commands)
+    {
+        return Game(server, user, null, SignIn.Concat(commands).ToArray());
+    }
+
+    /// <summary>A GET, or a POST of the JSON, straight to the game server; returns its reply.</summary>
+    public static string Http(StandInServer server, string pathAndQuery, string postJson = null)
+    {
+        using (HttpClient client = new HttpClient())
+        {
+            if (postJson == null) return client.GetStringAsync(server.BaseUrl + pathAndQuery).Result;
+            return client.PostAsync(server.BaseUrl + pathAndQuery, new StringContent(postJson, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
         }
     }
 

@@ -22,6 +22,10 @@ public class MenuTests
             Assert.Contains("label moneyLabel: 1500", run[1]);
             Assert.DoesNotContain("PageMultiplayerLoginMC", run[1]);
             Assert.Contains("[content] PageMultiplayerLoginMC", run[3]);
+            // The page's handlers, that its prefab's buttons call, with the path to send them to.
+            Assert.Contains("  send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick\n", run[3]);
+            // A handler that a listed button calls is not listed again.
+            Assert.DoesNotContain("OnPressed", run[3].Replace("-> PagePreview.OnPressed", ""));
         }
         finally
         {

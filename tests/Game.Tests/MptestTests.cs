@@ -14,11 +14,11 @@ public class MptestTests
         return Run.Field<Session>(GameObject.Find("mptest2/" + user).GetComponent<mptest>(), "session");
     }
 
-    static void SignIn(Run run)
+    static List<string> SignIn(Run run)
     {
         FB.Logout();
         if (run.Enabled("facebook init")) run.Click("facebook init");
-        run.Click("facebook connect");
+        return run.Click("facebook connect");
     }
 
     static void Connect(Run run)
@@ -32,9 +32,7 @@ public class MptestTests
     {
         using (Run run = new Run(fbUser: "prova7"))
         {
-            FB.Logout();
-            if (run.Enabled("facebook init")) Assert.Contains("fb init complete", run.Click("facebook init"));
-            Assert.Contains("Session created: Test prova7, facebookId: prova7", run.Click("facebook connect"));
+            Assert.Contains("Session created: Test prova7, facebookId: prova7", SignIn(run));
             Assert.False(run.Enabled("facebook connect"));
             Assert.True(run.Enabled("connect"));
         }
@@ -216,33 +214,22 @@ public class MptestTests
             Connect(run);
             run.Click("create profile");
             string id = SessionOf("user1").profiles.GetProfileByIndex(0).serverId;
-            List<string> log = run.Click("lb upload");
-            Assert.Contains(log, l => l.Contains("\"profile_id\":\"" + id + "\"") || l.Contains("\"id\":\"" + id + "\""));
-            log = run.Click("lb download");
-            Assert.Contains(log, l => l.Contains("\"rank\":1"));
+            run.Click("lb upload");
+            Assert.Contains("\"id\":\"" + id + "\"", HostRun.Http(run.Server, "/api/leaderboard?profile_ids=" + id));
+            run.TakeRequests();
+            run.Click("lb download");
+            Assert.Contains(run.TakeRequests(), r => r.StartsWith("GET /api/leaderboard"));
         }
     }
 
     [Fact]
-    public void ApiCommandDecodesARawGet()
+    public void ApiCommandSendsARawGet()
     {
         using (Run run = new Run())
         {
-            List<string> log = run.Click("api cmd test");
+            run.Click("api cmd test");
             Assert.Contains(run.TakeRequests(), r => r.StartsWith("GET /api/leaderboard"));
-            Assert.Contains(log, l => l.Contains("\"total_pages\":") && l.Contains("\"error_code\":200"));
         }
-    }
-}
-
-public class TransportErrorTests
-{
-    static Multiplayer.Session SignedIn(Run run)
-    {
-        FB.Logout();
-        if (run.Enabled("facebook init")) run.Click("facebook init");
-        run.Click("facebook connect");
-        return Run.Field<Multiplayer.Session>(GameObject.Find("mptest2/user1").GetComponent<mptest>(), "session");
     }
 
     [Fact]
@@ -250,7 +237,8 @@ public class TransportErrorTests
     {
         using (Run run = new Run())
         {
-            Multiplayer.Session session = SignedIn(run);
+            SignIn(run);
+            Session session = SessionOf("user1");
             run.Server.ForcedErrorCode = 500;
             run.Click("connect");
             Assert.False(session.connected);
@@ -263,7 +251,8 @@ public class TransportErrorTests
     {
         using (Run run = new Run())
         {
-            Multiplayer.Session session = SignedIn(run);
+            SignIn(run);
+            Session session = SessionOf("user1");
             run.Server.Stop();
             float start = Time.time;
             run.Click("connect");

@@ -1,43 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using GameServer;
 using Xunit;
+using static HostRun;
 
 /// <summary>
 /// The multiplayer screens run from the start against the game-server stand-in, one player a run.
 /// </summary>
 public class MultiplayerMenuTests
 {
-    static readonly string[] SignIn =
-    {
-        "send UIRoot/NavBarContentHome/navBar/NavBar-Multiplayer OnClick",
-        "send UIRoot/PageMultiplayerLoginMC OnFacebookLoginClick",
-    };
     const string Friends = "UIRoot/PageMultiplayerFacebookFriendsContent/friendsChallengeController/m_uiGrid/";
     const string ModeCard = "send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)#{0}\" OnPressed";
-
-    static List<string> Play(StandInServer server, string user, params string[] commands)
-    {
-        return HostRun.Game(server, user, null, SignIn.Concat(commands).ToArray());
-    }
-
-    static string Get(StandInServer server, string pathAndQuery)
-    {
-        using (HttpClient client = new HttpClient())
-        {
-            return client.GetStringAsync(server.BaseUrl + pathAndQuery).Result;
-        }
-    }
-
-    static void Post(StandInServer server, string pathAndQuery, string json)
-    {
-        using (HttpClient client = new HttpClient())
-        {
-            client.PostAsync(server.BaseUrl + pathAndQuery, new StringContent(json, Encoding.UTF8, "application/json")).Wait();
-        }
-    }
 
     [Fact]
     public void SignInSyncsTheProfileAndShowsTheMatchList()
@@ -110,7 +83,7 @@ public class MultiplayerMenuTests
             Assert.Contains("m_challengeButton (" + Friends + "m_challengeFriendContainerPrefab(Clone)#2/m_challengeButton) [disabled]", run[14]);
             Assert.Contains("[FB] app request request1 sent to", run[15]);
 
-            string invited = Get(server, "/api/matches?profile_id=2000002");
+            string invited = Http(server, "/api/matches?profile_id=2000002");
             Assert.Contains("\"invite_list\":[{\"facebook_id\":\"prova3\"", invited);
 
             // prova2 finds the challenge in the list and accepts it.
@@ -119,7 +92,7 @@ public class MultiplayerMenuTests
                 "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed", "screen");
             Assert.Contains("Challenges for you", run[3]);
             Assert.Contains("label matchTypeLabel: Match", run[5]);
-            Assert.Contains("ACTIVE", Get(server, "/api/matches?profile_id=2000001&statuses=ACTIVE"));
+            Assert.Contains("ACTIVE", Http(server, "/api/matches?profile_id=2000001&statuses=ACTIVE"));
         }
         finally
         {
@@ -176,13 +149,13 @@ public class MultiplayerMenuTests
             Play(server, "prova1");
             for (int i = 0; i < 12; i++)
             {
-                Post(server, "/api/leaderboard?profile_id=2000001", "{\"updatedLeaderboard\":[{\"profile_id\":\"2000001\",\"changes\":{\"win\":0,\"draw\":0,\"lose\":1,\"points\":0}}],\"match_type\":\"1\"}");
+                Http(server, "/api/leaderboard?profile_id=2000001", "{\"updatedLeaderboard\":[{\"profile_id\":\"2000001\",\"changes\":{\"win\":0,\"draw\":0,\"lose\":1,\"points\":0}}],\"match_type\":\"1\"}");
             }
             for (int i = 2; i <= 12; i++)
             {
                 Play(server, "player" + i);
                 string id = (2000000 + i).ToString();
-                Post(server, "/api/leaderboard?profile_id=" + id, "{\"updatedLeaderboard\":[{\"profile_id\":\"" + id + "\",\"changes\":{\"win\":1,\"draw\":0,\"lose\":0,\"points\":" + (30 - i) + "}}],\"match_type\":\"1\"}");
+                Http(server, "/api/leaderboard?profile_id=" + id, "{\"updatedLeaderboard\":[{\"profile_id\":\"" + id + "\",\"changes\":{\"win\":1,\"draw\":0,\"lose\":0,\"points\":" + (30 - i) + "}}],\"match_type\":\"1\"}");
             }
             List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerSideBarMC OnLeaderboardButtonPressed", "screen",
                 "send UIRoot/MultiplayerLeaderboardMC/paginator OnPreviousPagePressed", "screen",
@@ -228,14 +201,14 @@ public class MultiplayerMenuTests
         {
             Play(server, "prova1");
             Play(server, "prova2");
-            Post(server, "/api/match?profile_id=2000002", "{\"type\":1,\"profiles_list\":[{\"profile_id\":\"2000001\"}]}");
+            Http(server, "/api/match?profile_id=2000002", "{\"type\":1,\"profiles_list\":[{\"profile_id\":\"2000001\"}]}");
             List<string> run = Play(server, "prova1",
                 "send \"UIRoot/PageMultiplayerMenuContent/matchList/matchesGrid/matchDescriptionPrefab(Clone)\" OnMatchPressed",
                 "send UIRoot/PageMultiplayerSideBarMC/multiplayerSidebar OnPressed", "screen",
                 "send UIRoot/PageMultiplayerSingleMatchMC OnResignPressed", "screen");
             Assert.Contains("[content] PageMultiplayerSingleMatchMC", run[5]);
             Assert.Contains("[content] PageMultiplayerMenuContent", run[7]);
-            Assert.Contains("\"status\":\"RESIGNED\"", Get(server, "/api/matches?profile_id=2000002"));
+            Assert.Contains("\"status\":\"RESIGNED\"", Http(server, "/api/matches?profile_id=2000002"));
         }
         finally
         {
@@ -250,13 +223,13 @@ public class MultiplayerMenuTests
         try
         {
             Play(server, "prova2");
-            Post(server, "/api/leaderboard?profile_id=2000001", "{\"updatedLeaderboard\":[{\"profile_id\":\"2000001\",\"changes\":{\"win\":1,\"draw\":0,\"lose\":0,\"points\":3}}],\"match_type\":\"1\"}");
+            Http(server, "/api/leaderboard?profile_id=2000001", "{\"updatedLeaderboard\":[{\"profile_id\":\"2000001\",\"changes\":{\"win\":1,\"draw\":0,\"lose\":0,\"points\":3}}],\"match_type\":\"1\"}");
             List<string> run = Play(server, "prova1", "send UIRoot/PageMultiplayerSideBarMC OnLeaderboardButtonPressed",
                 "send \"UIRoot/MultiplayerLeaderboardMC/leaderboardGrid/leaderboardPlayerInfo(Clone)\" OnInviteButtonPressed", "screen",
                 string.Format(ModeCard, 3), "screen");
             Assert.Contains("label opponent: Test prova2", run[5]);
             Assert.Contains("[content] PageMultiplayerSingleMatchMC", run[7]);
-            string matches = Get(server, "/api/matches?profile_id=2000001");
+            string matches = Http(server, "/api/matches?profile_id=2000001");
             Assert.Contains("\"type\":3", matches);
             Assert.Contains("\"owner_profile_id\":\"2000002\"", matches);
         }
@@ -273,9 +246,9 @@ public class MultiplayerMenuTests
         {
             Play(server, "prova2");
             Play(server, "prova1");
-            Post(server, "/api/match?profile_id=2000001", "{\"type\":2,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}");
+            Http(server, "/api/match?profile_id=2000001", "{\"type\":2,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}");
             string run = HostRun.GameWhile(server, "prova1", SignIn.Concat(new[] { "screen" }).ToArray(), "label matchLabelType: Points",
-                () => Post(server, "/api/match?profile_id=2000001", "{\"type\":3,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}"),
+                () => Http(server, "/api/match?profile_id=2000001", "{\"type\":3,\"profiles_list\":[{\"profile_id\":\"2000002\"}]}"),
                 "frames 850", "screen");
             // The new match takes the first row, the one the same opponent's Points match had.
             string refreshed = run.Substring(run.LastIndexOf("[host] > screen"));

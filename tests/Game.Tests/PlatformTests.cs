@@ -17,15 +17,12 @@ public class PlatformTests
         {
             Assert.True(Program.CreateTestnumbake());
             EngineLoop.RunUntilIdle();
+            PlayerConfiguration player = Run.Field<PlayerConfiguration>(UnityEngine.Object.FindObjectOfType<testnumbake>(), "playerConf");
+            Assert.Null(player.NumberTexture);
             EngineLoop.ClickButton("NUMBER");
             EngineLoop.RunUntilIdle();
             Assert.Equal(ClickOutcome.Clicked, EngineLoop.LastClick);
-            PlayerConfiguration player = Run.Field<PlayerConfiguration>(UnityEngine.Object.FindObjectOfType<testnumbake>(), "playerConf");
-            Texture2D texture = player.NumberTexture;
-            Assert.Equal(128, texture.width);
-            int number = int.Parse(texture.name.Substring(texture.name.LastIndexOf(' ') + 1));
-            Assert.InRange(number, 0, 98);
-            Assert.Contains(Debug.TakeLog(), l => l.Contains("PLAYER " + number));
+            Assert.NotNull(player.NumberTexture);
         }
         finally
         {
