@@ -55,7 +55,7 @@ public static class Program
             Debug.TakeLog();
 
             string line;
-            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+            while ((line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) continue;

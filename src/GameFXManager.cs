@@ -1,14 +1,9 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// The menus' sound effects, by tag ("menuEnter") or by the tag's hash. No audio plays here: each
-/// sound is recorded, as its tag hash, in the order played.
+/// The menus' sound effects, by tag ("menuEnter") or by the tag's hash. No audio plays here.
 /// </summary>
 public class GameFXManager
 {
     static GameFXManager instance;
-
-    readonly List<int> played = new List<int>();
 
     public static GameFXManager Instance
     {
@@ -22,8 +17,6 @@ public class GameFXManager
         }
     }
 
-    public List<int> Played { get { return played; } }
-
     public void Play(string soundTag)
     {
         Play(soundTag.GetHashCode());
@@ -31,7 +24,6 @@ public class GameFXManager
 
     public void Play(int soundTagHash)
     {
-        played.Add(soundTagHash);
     }
 
     public void PlayButtonClick()

@@ -23,12 +23,11 @@ namespace MatchDataConverter
     }
 
     /// <summary>
-    /// What the simulation plays: the kind of game, its id and the teams (home first).
+    /// What the simulation plays: the kind of game and the teams (home first).
     /// </summary>
     public class FootballMatchData
     {
         public FootballMatchType matchType;
-        public int ID;
         public FootballTeamData[] Teams;
     }
 }

@@ -8,7 +8,7 @@ namespace Multiplayer
 {
 	/// <summary>
 	/// Gets the OAuth2 token of the API through a password grant, once, before the first /auth.
-	/// The token is kept here and in the APICommand args (APIArgs.oauth_token, with
+	/// The token is kept in the APICommand args (APIArgs.oauth_token, with
 	/// APIFlags.enable_oauth set); nothing in the API commands reads it.
 	/// </summary>
 	public class APIOauth2Plugin
@@ -16,7 +16,6 @@ namespace Multiplayer
 		private static APIOauth2Plugin instance;
 
 		private bool _initialized;
-		private OAuth2Token _token;
 		private HttpsRequest _request;
 		private List<Action> _pendingDone;
 
@@ -45,11 +44,6 @@ namespace Multiplayer
 			get { return _initialized; }
 		}
 
-		public OAuth2Token token
-		{
-			get { return _token; }
-		}
-
 		/// <summary>
 		/// done is called when the grant ends, whether it succeeded or not. An Init made while a
 		/// grant is running waits for that grant instead of starting another.
@@ -69,7 +63,6 @@ namespace Multiplayer
 			var token = OAuth2Utils.ParseTokenRequest(request);
 			if (token != null && !token.hasError && !string.IsNullOrEmpty(token.accessToken))
 			{
-				_token = token;
 				_initialized = true;
 				APICommand.SetAPIArg(APICommand.APIArgs.oauth_token, token.accessToken);
 				APICommand.SetAPIFlag(APICommand.APIFlags.enable_oauth);

@@ -2,12 +2,10 @@ namespace Multiplayer {
     using System;
 
     /// <summary>
-    /// Base of every command: an id, a set of CommandOpt bits and the Execute/Dispose pair that
-    /// derived commands override.
+    /// Base of every command, made with an id: a set of CommandOpt bits and the Execute/Dispose
+    /// pair that derived commands override.
     /// </summary>
     public abstract class Command {
-
-        private string _id;
 
         /// <summary>
         /// CommandOpt bits OR-ed together; 0 means no option is set.
@@ -16,16 +14,7 @@ namespace Multiplayer {
 
         public Command(string id) {
 
-            this._id = id;
             this._options = 0;
-        }
-
-        public string id {
-
-            get {
-
-                return this._id;
-            }
         }
 
         /// <summary>

@@ -3,8 +3,8 @@ using System;
 namespace Multiplayer {
 
     /// <summary>
-    /// Player request whose reply is decoded into a list of Player objects and handed to instance
-    /// and static listeners.
+    /// Player request whose reply is decoded into a list of Player objects and handed to its
+    /// listeners.
     /// </summary>
     public class PlayerCommand : PlayerProfileCommand {
 
@@ -18,17 +18,7 @@ namespace Multiplayer {
 
 
 
-        /// <summary>
-        /// Static events fire for every PlayerCommand, including subclasses, so a subscriber that
-        /// is never removed stays alive.
-        /// </summary>
-        public static event Action<PlayerCommand> OnPlayerCommandCompleteBroadcast;
-
-        public static event Action<MultiplayerResponse<Player>> OnPlayerResponseBroadcast;
-
         public event Action<MultiplayerResponse<Player>> OnPlayerResponse;
-
-        public event Action<PlayerCommand> OnPlayerCommandComplete;
 
 
 
@@ -37,15 +27,8 @@ namespace Multiplayer {
             return Converters.HTTPJSON.ObjectDecoding.DecodeObjectList(response, ref _players, Utils.DecodePlayerObject, Player.Create);
         }
 
-        /// <summary>
-        /// The per-command handler runs before the broadcast one, and the response events before
-        /// the completion events.
-        /// </summary>
         protected override void OnCommunicationComplete() {
             this.RaiseEvent(OnPlayerResponse, _players);
-            this.RaiseEvent(OnPlayerResponseBroadcast, _players);
-            this.RaiseEvent(OnPlayerCommandComplete, this);
-            this.RaiseEvent(OnPlayerCommandCompleteBroadcast, this);
         }
 
     }

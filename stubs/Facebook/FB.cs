@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK (a sign-in service that can't be had here). It signs in the test
 // user named by its settings, grants the permissions its settings allow, and answers the Graph
 // queries the game makes (the user, the friends, pictures, photos) from them; app
-// requests and shared photos are recorded and answered with their new ids.
+// requests are answered with their new ids, shared photos are recorded and answered with theirs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,9 +13,7 @@ public static class FB
 	private static bool loggedIn;
 	private static readonly List<string> granted = new List<string>();
 	private static readonly Dictionary<string, Dictionary<string, object>> photos = new Dictionary<string, Dictionary<string, object>>();
-
-	/// <summary>The app requests sent so far, in order: id, message, title, data, to.</summary>
-	public static readonly List<Dictionary<string, object>> SentAppRequests = new List<Dictionary<string, object>>();
+	private static int sentAppRequests;
 
 	public static bool IsInitialized
 	{
@@ -81,12 +79,6 @@ public static class FB
 		result["access_token"] = AccessToken;
 		result["granted_permissions"] = new List<object>(granted);
 		callback(new FBResult(MiniJSON.Json.Serialize(result), null));
-	}
-
-	public static void Logout()
-	{
-		loggedIn = false;
-		granted.Clear();
 	}
 
 	/// <summary>
@@ -178,7 +170,7 @@ public static class FB
 
 	/// <summary>
 	/// Sends an app request to the given users, or, with none given, to every friend (the
-	/// stand-in's user picks them all), records it and answers its id and recipients.
+	/// stand-in's user picks them all), and answers its id and recipients.
 	/// </summary>
 	public static void AppRequest(string message, string[] to, string data, string title, Action<FBResult> callback)
 	{
@@ -201,8 +193,7 @@ public static class FB
 			}
 		}
 
-		string id = "request" + (SentAppRequests.Count + 1);
-		SentAppRequests.Add(new Dictionary<string, object> { { "id", id }, { "message", message }, { "title", title }, { "data", data }, { "to", recipients } });
+		string id = "request" + (++sentAppRequests);
 		Console.WriteLine("[FB] app request " + id + " sent to " + string.Join(",", recipients));
 		callback(new FBResult(MiniJSON.Json.Serialize(new Dictionary<string, object> { { "request", id }, { "to", recipients } }), null));
 	}

@@ -24,7 +24,7 @@ namespace GameServer
 
 		private class ApiError : Exception { public readonly int Code; public ApiError(int code, string message) : base(message) { Code = code; } }
 
-		private class PlayerRec { public string Id, FbId, FbName = "", FbPic = "", Created, Updated, IosToken, AndroidToken, Language; }
+		private class PlayerRec { public string Id, FbId, FbName = "", FbPic = "", Created, Updated; }
 		private class ProfileRec { public string Id, PlayerId, Status = "ACTIVE", Created, Updated; public int Level; public D Data; }
 		private class Part { public string ProfileId, Status; }
 		private class SlotRec { public string ProfileId, Status, Created, Updated; public D Data; }
@@ -51,16 +51,15 @@ namespace GameServer
 
 		/// <summary>"http://127.0.0.1:PORT", no trailing slash.</summary>
 		public string BaseUrl { get; private set; }
-		public int Port { get; private set; }
 		/// <summary>When non-zero, every /api request is answered with this error_code and changes nothing (STANDIN_FORCE_ERROR sets it at start).</summary>
 		public int ForcedErrorCode { get; set; }
 		/// <summary>Turns per match; closing the last one closes the match.</summary>
-		public int TurnsPerMatch { get; set; }
+		private int TurnsPerMatch { get; }
 		/// <summary>Close a turn as soon as every slot is played even without close_turn=1 / close_match=1.</summary>
-		public bool AutoCloseTurns { get; set; }
+		private bool AutoCloseTurns { get; }
 		/// <summary>OAuth2 users (username → password) and clients (client_id → secret, empty = any).</summary>
-		public Dictionary<string, string> OAuthUsers { get; private set; }
-		public Dictionary<string, string> OAuthClients { get; private set; }
+		private Dictionary<string, string> OAuthUsers { get; }
+		private Dictionary<string, string> OAuthClients { get; }
 		/// <summary>Called with one line per request when set.</summary>
 		public Action<string> Log { get; set; }
 
@@ -92,7 +91,6 @@ namespace GameServer
 					continue;
 				}
 				server._listener = listener;
-				server.Port = p;
 				server.BaseUrl = "http://127.0.0.1:" + p;
 				break;
 			}
@@ -275,9 +273,6 @@ namespace GameServer
 
 		private PlayerRec Push(PlayerRec pl, D notifications)
 		{
-			pl.IosToken = Str(Get(notifications, "ios_token"));
-			pl.AndroidToken = Str(Get(notifications, "android_token"));
-			pl.Language = Str(Get(notifications, "language"));
 			pl.Updated = Now();
 			return pl;
 		}

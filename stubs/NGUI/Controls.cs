@@ -65,12 +65,6 @@ public class EventDelegate
         return d;
     }
 
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        Add(list, callback);
-    }
-
     public override string ToString()
     {
         if (callback != null) return (callback.Target != null ? callback.Target.GetType().Name + "." : "") + callback.Method.Name;
@@ -143,9 +137,6 @@ public class UISlider : UIProgressBar { }
 
 public class UIScrollBar : UIProgressBar
 {
-    [SerializeField] float mSize = 1f;
-
-    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }
 
 // A check box: a press (OnClick) flips value; onChange runs when the value changes
@@ -291,7 +282,7 @@ public class UIDragScrollView : MonoBehaviour
 // otherwise back under the parent it had (mParent); grids above both are repositioned.
 public class UIDragDropItem : MonoBehaviour
 {
-    public enum Restriction { None, Horizontal, Vertical, PressAndHold }
+    public enum Restriction { None, Horizontal, Vertical }
 
     public Restriction restriction = Restriction.None;
     protected Transform mTrans;

@@ -39,8 +39,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -85,8 +83,6 @@ public abstract class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
 
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
     public void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
@@ -100,18 +96,11 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     public void Play(bool forward)
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
         if (!forward) mAmountPerDelta = -mAmountPerDelta;
-        enabled = true;
-    }
-
-    public void Toggle()
-    {
-        mAmountPerDelta = mFactor > 0f ? -Mathf.Abs(amountPerDelta) : Mathf.Abs(amountPerDelta);
         enabled = true;
     }
 

@@ -12,19 +12,15 @@ public abstract class UIRect : MonoBehaviour
     public class AnchorPoint
     {
         public Transform target;
-        public float relative;
         public int absolute;
 
         public AnchorPoint() { }
-        public AnchorPoint(float relative) { this.relative = relative; }
     }
 
     public AnchorPoint leftAnchor = new AnchorPoint();
-    public AnchorPoint rightAnchor = new AnchorPoint(1f);
+    public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint bottomAnchor = new AnchorPoint();
-    public AnchorPoint topAnchor = new AnchorPoint(1f);
-
-    public abstract float alpha { get; set; }
+    public AnchorPoint topAnchor = new AnchorPoint();
 
     // The nearest rect above this one in the hierarchy (a widget's panel or parent widget), or null.
     public UIRect parent
@@ -46,7 +42,6 @@ public class UIWidget : UIRect
     [SerializeField] Color mColor = Color.white;
     [SerializeField] int mWidth = 100;
     [SerializeField] int mHeight = 100;
-    [SerializeField] int mDepth;
 
     [SerializeField] bool mAutoResize;
 
@@ -54,11 +49,10 @@ public class UIWidget : UIRect
     public bool autoResizeBoxCollider { get { return mAutoResize; } set { mAutoResize = value; ResizeCollider(); } }
 
     public Color color { get { return mColor; } set { mColor = value; } }
-    public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
+    public float alpha { get { return mColor.a; } set { mColor.a = value; } }
 
-    public int width { get { return mWidth; } set { mWidth = Mathf.Max(2, value); ResizeCollider(); } }
-    public int height { get { return mHeight; } set { mHeight = Mathf.Max(2, value); ResizeCollider(); } }
+    public int width { get { return mWidth; } }
+    public int height { get { return mHeight; } }
 
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 

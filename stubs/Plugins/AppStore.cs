@@ -28,9 +28,6 @@ namespace Plugins
 
 		private static readonly List<string> owned = new List<string>();
 
-		/// <summary>Every purchase asked for so far, in order: product id and outcome.</summary>
-		public static readonly List<KeyValuePair<string, string>> PurchaseLog = new List<KeyValuePair<string, string>>();
-
 		private static Dictionary<string, string> Catalogue()
 		{
 			string setting = Environment.GetEnvironmentVariable("STANDIN_STORE_PRODUCTS");
@@ -85,7 +82,6 @@ namespace Plugins
 			else if (owned.Contains(productId)) error = "already owned " + productId;
 			else if (!PurchasesSucceed) error = "payment declined";
 
-			PurchaseLog.Add(new KeyValuePair<string, string>(productId, error ?? "purchased"));
 			if (error != null)
 			{
 				onFailed(error);
@@ -99,15 +95,6 @@ namespace Plugins
 		public static void RestorePurchases(Action<List<string>> onRestored)
 		{
 			onRestored(new List<string>(owned));
-		}
-
-		/// <summary>For tests: forgets what was bought.</summary>
-		public static void Reset()
-		{
-			owned.Clear();
-			PurchaseLog.Clear();
-			PurchasesSucceed = false;
-			CanMakePayments = true;
 		}
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     // Handle of a started coroutine; yield it to wait until it ends.
     public sealed class Coroutine : YieldInstruction
     {
@@ -29,28 +27,5 @@ namespace UnityEngine
         internal bool done;
 
         internal Coroutine() { }
-    }
-
-    // A yield that waits while keepWaiting is true (checked once a frame).
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public WaitUntil(System.Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public WaitWhile(System.Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 }

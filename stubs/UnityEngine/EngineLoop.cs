@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the player loop. EngineLoop itself is stand-in only
 // (Unity has no such class): the host and the tests drive frames with it.
 //
-//   Frame()                 one frame: pending Starts, FixedUpdate, Update, Invokes, coroutines,
+//   Frame()                 one frame: pending Starts, FixedUpdate, Update, coroutines,
 //                           LateUpdate, OnGUI, WaitForEndOfFrame coroutines, deferred Destroys.
 //   Frames(n)               n frames.
 //   RunUntilIdle(max)       frames until idle (see IsIdle); returns the frames run.
@@ -9,7 +9,6 @@
 //                           ScriptableObject assets, the log, Random.
 //   ClickButton(label)      the next OnGUI pass's GUI.Button with that label returns true once
 //                           (see LastClick for what happened); GuiButtons = the last pass's buttons.
-//   ApplicationPause(p)     sends OnApplicationPause(p) to every live behaviour.
 //   ApplicationQuit()       sends OnApplicationQuit to every live behaviour and saves PlayerPrefs.
 //   Inspector               called for each component added, after its serialized references are
 //                           made and before Awake: set there what a scene's inspector would hold.
@@ -45,7 +44,6 @@ namespace UnityEngine
 
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage Language = SystemLanguage.English;
-        public static bool QuitRequested;
         public static Action<Component> Inspector;
 
         public static float RequestWaitPerFrame = 0.2f;
@@ -77,17 +75,9 @@ namespace UnityEngine
 
         internal enum Wait { None, NextFrame, Seconds, EndOfFrame, Child, Www }
 
-        sealed class InvokeEntry
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float at, rate;
-        }
-
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly List<WWW> requests = new List<WWW>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messageCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
@@ -115,7 +105,6 @@ namespace UnityEngine
                 Broadcast("FixedUpdate");
                 RunStarts();
                 Broadcast("Update");
-                RunInvokes();
                 RunCoroutines(false);
                 RunStarts();
                 Broadcast("LateUpdate");
@@ -150,7 +139,7 @@ namespace UnityEngine
 
         // Idle: no WWW waiting to be seen, no click waiting, no Start pending, no coroutine that
         // resumes next frame or at end of frame (except one polling for PollingFrames frames), no
-        // WaitForSeconds, Invoke or delayed Destroy due within IdleHorizon game seconds.
+        // WaitForSeconds or delayed Destroy due within IdleHorizon game seconds.
         public static bool IsIdle()
         {
             lock (requests) if (requests.Count > 0) return false;
@@ -172,7 +161,6 @@ namespace UnityEngine
                     default: return false;
                 }
             }
-            foreach (InvokeEntry e in invokes) if (clockRuns && e.at - Time.time <= IdleHorizon) return false;
             foreach (KeyValuePair<Object, float> d in destroys) if (d.Value - Time.time <= IdleHorizon) return false;
             return true;
         }
@@ -184,7 +172,6 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             routines.Clear();
-            invokes.Clear();
             destroys.Clear();
             lock (requests)
             {
@@ -203,20 +190,9 @@ namespace UnityEngine
             GUI.enabled = true;
             Screen.w = 1024;
             Screen.h = 768;
-            QuitRequested = false;
             Inspector = null;
             Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Language = SystemLanguage.English;
-        }
-
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (!mb.live) continue;
-                MethodInfo m = FindMethod(mb.GetType(), "OnApplicationPause", typeof(bool));
-                if (m != null) Invoke(mb, m, new object[] { paused });
-            }
         }
 
         // As the player quits: OnApplicationQuit to every live behaviour, then PlayerPrefs are saved.
@@ -341,25 +317,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string methodName, object value)
-        {
-            MethodInfo m = MessageMethod(mb.GetType(), methodName, value);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            IEnumerator routine = Invoke(mb, m, m.GetParameters().Length == 0 ? null : new object[] { value }) as IEnumerator;
-            return routine;
-        }
-
         #endregion
 
         #region Objects and lifetimes
 
         internal static void Register(GameObject go) { objects.Add(go); }
-
-        internal static List<GameObject> AllObjects() { return new List<GameObject>(objects); }
 
         internal static List<GameObject> Subtree(GameObject root)
         {
@@ -626,7 +588,6 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null) return;
             StopAllCoroutines(mb);
-            CancelInvoke(mb, null);
             behaviours.Remove(mb);
         }
 
@@ -916,57 +877,9 @@ namespace UnityEngine
             if (co != null && co.owner == owner) Stop(co);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in routines.ToArray()) if (co.owner == owner && co.routine == routine) Stop(co);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in routines.ToArray())
-                if (co.owner == owner && co.routine != null && co.routine.GetType().Name.StartsWith("<" + methodName + ">", StringComparison.Ordinal)) Stop(co);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in routines.ToArray()) if (co.owner == owner) Stop(co);
-        }
-
-        #endregion
-
-        #region Invoke
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
-        {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + Math.Max(0f, time), rate = rate });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => e.owner == owner && (method == null || e.method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in invokes.ToArray())
-            {
-                if (!invokes.Contains(e) || e.at > Time.time + TimeSlack) continue;
-                if (e.owner.destroyed)
-                {
-                    invokes.Remove(e);
-                    continue;
-                }
-                if (e.rate > 0f) e.at += Math.Max(e.rate, FrameStep);
-                else invokes.Remove(e);
-                MethodInfo m = FindMethod(e.owner.GetType(), e.method);
-                if (m != null) Invoke(e.owner, m, null);
-                else Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
-            }
         }
 
         #endregion

@@ -48,40 +48,16 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        internal object CloneFields() { return MemberwiseClone(); }
-
         public static void Destroy(Object obj) { EngineLoop.QueueDestroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { EngineLoop.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static Object Instantiate(Object original) { return EngineLoop.Instantiate(original, null, false, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Instantiate(original, null, false, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return EngineLoop.Instantiate(original, null, false, new Pose(position, rotation));
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)EngineLoop.Instantiate(original, null, false, new Pose(position, rotation));
-        }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)EngineLoop.Instantiate(original, parent, false, null);
         }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)EngineLoop.Instantiate(original, parent, worldPositionStays, null);
-        }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
         public static Object[] FindObjectsOfType(Type type) { return EngineLoop.FindObjects(type); }
     }
 
@@ -89,7 +65,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Quaternion rotation;
-        public Pose(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
     }
 
     public sealed class GameObject : Object
@@ -145,36 +120,17 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
 
         public T[] GetComponents<T>() { return Collect<T>(false, false, false); }
         public Component[] GetComponents(Type type) { return Array.FindAll(Collect<Component>(false, false, false), type.IsInstanceOfType); }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = Collect<T>(true, false, includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public Component GetComponentInChildren(Type type)
-        {
-            foreach (Component c in Collect<Component>(true, false, false)) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public T[] GetComponentsInChildren<T>() { return Collect<T>(true, false, false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(true, false, includeInactive); }
 
         public T GetComponentInParent<T>()
         {
             T[] all = Collect<T>(false, true, false);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInParent<T>() { return Collect<T>(false, true, false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return Collect<T>(false, true, includeInactive); }
 
         T[] Collect<T>(bool children, bool parents, bool includeInactive)
         {
@@ -194,28 +150,10 @@ namespace UnityEngine
                 Collect(go.transform.parent.gameObject, found, false, true, includeInactive);
         }
 
-        public void SendMessage(string methodName) { EngineLoop.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { EngineLoop.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.SendMessage(this, methodName, value, true, options); }
         public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.SendMessage(this, methodName, null, false, options); }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            foreach (GameObject g in EngineLoop.Subtree(this)) EngineLoop.SendMessage(g, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string name) { return EngineLoop.Find(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.AllObjects().FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
     }
 
     public class Component : Object
@@ -231,26 +169,12 @@ namespace UnityEngine
             set { if (go != null) go.name = value; else base.name = value; }
         }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
-
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -268,8 +192,6 @@ namespace UnityEngine
                 if (mb != null && !destroyed) EngineLoop.RefreshBehaviour(mb);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -278,28 +200,8 @@ namespace UnityEngine
         internal bool started;
         internal bool live;
 
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = EngineLoop.CallForEnumerator(this, methodName, value);
-            return routine != null ? StartCoroutine(routine) : null;
-        }
         public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, routine); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, routine); }
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, methodName); }
-        public void StopAllCoroutines() { EngineLoop.StopAllCoroutines(this); }
-
-        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
@@ -315,21 +217,9 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
-        public RequireComponent(Type type, Type type2) { }
-    }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

@@ -8,13 +8,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+    public enum WrapMode { }
 
     public class Texture : Object
     {
         internal int w, h;
-        public virtual int width { get { return w; } set { w = value; } }
-        public virtual int height { get { return h; } set { h = value; } }
+        public virtual int width { get { return w; } }
+        public virtual int height { get { return h; } }
     }
 
     public class Texture2D : Texture
@@ -28,15 +28,6 @@ namespace UnityEngine
             pixels = new Color[w * h];
         }
 
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            pixels = (Color[])colors.Clone();
-        }
-
-        public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < w && y < h ? pixels[y * w + x] : Color.clear; }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
 
         // Copies the screen rectangle source to (destX, destY): the stand-in screen is clear.
@@ -68,14 +59,7 @@ namespace UnityEngine
 
         public Shader shader;
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
-        public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.clear; }
-        public bool HasProperty(string propertyName) { return colors.ContainsKey(propertyName) || textures.ContainsKey(propertyName); }
-        public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
-        public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
     }
 
     public class Font : Object { }
@@ -94,9 +78,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
 
         public static Camera main
         {
@@ -138,8 +119,6 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length;
-        public WrapMode wrapMode;
     }
 
     // No clips are simulated: Play starts the (default or named) animation and it counts as playing
@@ -147,16 +126,12 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public WrapMode wrapMode;
         string playing;
 
         public bool isPlaying { get { return playing != null; } }
-        public bool IsPlaying(string name) { return playing == name; }
 
         public bool Play() { playing = clip != null ? clip.name : ""; return true; }
-        public bool Play(string animation) { playing = animation ?? ""; return true; }
         public void Stop() { playing = null; }
-        public void Stop(string name) { if (playing == name) playing = null; }
     }
 
     public struct Keyframe
@@ -184,13 +159,10 @@ namespace UnityEngine
         public Keyframe[] keys
         {
             get { return keyList.ToArray(); }
-            set { keyList.Clear(); if (value != null) foreach (Keyframe k in value) AddKey(k); }
         }
 
         public int length { get { return keyList.Count; } }
-        public Keyframe this[int index] { get { return keyList[index]; } }
 
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
         public int AddKey(Keyframe key)
         {
             int i = keyList.FindIndex(k => k.time > key.time);
@@ -214,12 +186,6 @@ namespace UnityEngine
             return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
                  + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
         }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float s = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-        }
     }
 
     public class Collider : Component
@@ -233,31 +199,22 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
     public class Rigidbody : Component
     {
-        bool sleeping;
-        public bool isKinematic;
-        public Vector3 velocity;
-
-        public void Sleep() { sleeping = true; velocity = Vector3.zero; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
+        public void Sleep() { }
+        public void WakeUp() { }
     }
 
     // Records its state; no particles are simulated.
     public class ParticleSystem : Component
     {
-        bool playing;
-
         public bool loop { get; set; }
-        public bool isPlaying { get { return playing; } }
 
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     // The global listener settings (nothing is heard here).

@@ -11,18 +11,9 @@ namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
-
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        English
     }
 
     // Fixed frame step (EngineLoop.FrameStep); realtimeSinceStartup follows the same clock unscaled, so
@@ -36,14 +27,9 @@ namespace UnityEngine
 
         public static float time { get { return (float)timeValue; } }
         public static float deltaTime { get { return deltaValue; } }
-        public static float smoothDeltaTime { get { return deltaValue; } }
         public static float unscaledTime { get { return (float)unscaledTimeValue; } }
         public static float unscaledDeltaTime { get { return EngineLoop.FrameStep; } }
-        public static float fixedDeltaTime { get { return EngineLoop.FrameStep; } set { } }
-        public static float fixedTime { get { return (float)timeValue; } }
-        public static float timeSinceLevelLoad { get { return (float)timeValue; } }
         public static float realtimeSinceStartup { get { return (float)unscaledTimeValue; } }
-        public static int frameCount { get { return frames; } }
         public static float timeScale
         {
             get { return scale; }
@@ -64,8 +50,6 @@ namespace UnityEngine
     public static class Debug
     {
         static readonly List<string> lines = new List<string>();
-
-        public static bool isDebugBuild { get { return true; } }
 
         public static List<string> TakeLog()
         {
@@ -89,47 +73,19 @@ namespace UnityEngine
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
         public static void Log(object message) { Write(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Write("Error: " + Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception: " + exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + Text(message)); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     public static class Application
     {
         public static NetworkReachability internetReachability { get { return EngineLoop.Reachability; } }
         public static SystemLanguage systemLanguage { get { return EngineLoop.Language; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version { get { return "1.0"; } }
         public static string persistentDataPath { get { return EngineLoop.PersistentDataPath; } }
-        public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "StandInGame"); } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static void Quit() { EngineLoop.QuitRequested = true; }
     }
 
     public static class Screen
@@ -137,17 +93,11 @@ namespace UnityEngine
         internal static int w = 1024, h = 768;
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get { return 160f; } }
-        public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
-        public static string deviceModel { get { return "StandIn"; } }
-        public static string deviceName { get { return "standin"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return 4096; } }
     }
 
     // Immediate-mode GUI: buttons answer the clicks queued with EngineLoop.ClickButton.
@@ -156,7 +106,6 @@ namespace UnityEngine
         public static bool enabled = true;
 
         public static bool Button(Rect position, string text) { return EngineLoop.GuiButton(text); }
-        public static void Label(Rect position, string text) { }
     }
 
     // Kept in memory; Save writes <persistentDataPath>/PlayerPrefs.txt, read back on first use.
@@ -179,16 +128,10 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }
-        public static void SetString(string key, string value) { Values[key] = value ?? ""; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentT) return;
@@ -62,55 +60,9 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() { return parentT != null ? parentT.children.IndexOf(this) : 0; }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        // Relative path "a/b/c"; inactive children are found too.
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (string part in path.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == part && !c.destroyed) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        public Transform FindChild(string path) { return Find(path); }
-
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
-        }
 
         public Vector3 position
         {
@@ -137,7 +89,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -148,28 +99,10 @@ namespace UnityEngine
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRot = localRot * q;
             else rotation = q * rotation;
         }
@@ -183,7 +116,6 @@ namespace UnityEngine
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {

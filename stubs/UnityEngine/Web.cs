@@ -19,7 +19,6 @@ namespace UnityEngine
         // Stand-in only: overrides STANDIN_WEB_HOST when set.
         public static string standInHost;
 
-        readonly string requestUrl;
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         internal Task task;
         internal float waitedSeconds;
@@ -27,15 +26,9 @@ namespace UnityEngine
         internal bool disposed;
         byte[] body = new byte[0];
         string errorText;
-        Dictionary<string, string> headersIn = new Dictionary<string, string>();
-
-        public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            requestUrl = url;
             HttpRequestMessage request;
             try
             {
@@ -52,8 +45,6 @@ namespace UnityEngine
             EngineLoop.AddRequest(this);
         }
 
-        public string url { get { return requestUrl; } }
-
         public bool isDone
         {
             get
@@ -65,20 +56,6 @@ namespace UnityEngine
 
         public string error { get { return published ? errorText : null; } }
         public byte[] bytes { get { return published ? body : new byte[0]; } }
-        public int bytesDownloaded { get { return bytes.Length; } }
-        public float progress { get { return published ? 1f : 0f; } }
-        public float uploadProgress { get { return published ? 1f : 0f; } }
-        public Dictionary<string, string> responseHeaders { get { return published ? headersIn : new Dictionary<string, string>(); } }
-
-        public string text
-        {
-            get
-            {
-                byte[] b = bytes;
-                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
-            }
-        }
 
         internal void Publish() { published = true; }
         internal bool Completed { get { return task.IsCompleted; } }
@@ -91,7 +68,6 @@ namespace UnityEngine
         }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
 
         internal static string TargetUrl(string url)
         {
@@ -142,11 +118,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await client.SendAsync(request, cancel.Token).ConfigureAwait(false))
                 {
                     byte[] data = await response.Content.ReadAsByteArrayAsync(cancel.Token).ConfigureAwait(false);
-                    Dictionary<string, string> h = new Dictionary<string, string>();
-                    h["STATUS"] = "HTTP/" + response.Version.ToString(2) + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    foreach (KeyValuePair<string, IEnumerable<string>> kv in response.Headers) h[kv.Key.ToUpperInvariant()] = string.Join(", ", kv.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> kv in response.Content.Headers) h[kv.Key.ToUpperInvariant()] = string.Join(", ", kv.Value);
-                    headersIn = h;
                     body = data;
                     if ((int)response.StatusCode >= 400) errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
@@ -179,10 +150,7 @@ namespace UnityEngine
         }
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
         {
             files.Add(new Binary { field = fieldName, contents = contents ?? new byte[0], fileName = fileName ?? fieldName + ".dat", mimeType = mimeType ?? "application/octet-stream" });

@@ -16,7 +16,6 @@ public class MptestTests
 
     static void SignIn(Run run)
     {
-        FB.Logout();
         if (run.Enabled("facebook init")) run.Click("facebook init");
         run.Click("facebook connect");
     }
@@ -32,7 +31,6 @@ public class MptestTests
     {
         using (Run run = new Run(fbUser: "prova7"))
         {
-            FB.Logout();
             if (run.Enabled("facebook init")) Assert.Contains("fb init complete", run.Click("facebook init"));
             Assert.Contains("Session created: Test prova7, facebookId: prova7", run.Click("facebook connect"));
             Assert.False(run.Enabled("facebook connect"));
@@ -238,7 +236,6 @@ public class TransportErrorTests
 {
     static Multiplayer.Session SignedIn(Run run)
     {
-        FB.Logout();
         if (run.Enabled("facebook init")) run.Click("facebook init");
         run.Click("facebook connect");
         return Run.Field<Multiplayer.Session>(GameObject.Find("mptest2/user1").GetComponent<mptest>(), "session");

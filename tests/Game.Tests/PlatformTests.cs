@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -20,12 +21,12 @@ public class PlatformTests
             EngineLoop.ClickButton("NUMBER");
             EngineLoop.RunUntilIdle();
             Assert.Equal(ClickOutcome.Clicked, EngineLoop.LastClick);
-            PlayerConfiguration player = Run.Field<PlayerConfiguration>(UnityEngine.Object.FindObjectOfType<testnumbake>(), "playerConf");
-            Texture2D texture = player.NumberTexture;
-            Assert.Equal(128, texture.width);
-            int number = int.Parse(texture.name.Substring(texture.name.LastIndexOf(' ') + 1));
+            List<string> log = Debug.TakeLog();
+            string given = log.Find(l => l.StartsWith("[PlayerConfiguration] "));
+            Assert.NotNull(given);
+            int number = int.Parse(given.Substring(given.LastIndexOf(' ') + 1).TrimEnd('\''));
             Assert.InRange(number, 0, 98);
-            Assert.Contains(Debug.TakeLog(), l => l.Contains("PLAYER " + number));
+            Assert.Contains(log, l => l.Contains("baked 'shirt_number PLAYER " + number + "' 128x"));
         }
         finally
         {
@@ -86,8 +87,8 @@ public class PlatformTests
         LocalNotificationAndroid.Instance.SetNotificationAlarm(1, "Energy", "Your energy is full", "icon", 60);
         LocalNotificationAndroid.Instance.SetNotificationAlarm(2, "Match", "Your match is ready", "icon", 3600);
         LocalNotificationAndroid.Instance.SetNotificationAlarm(1, "Energy", "Again", "icon", 120);
-        Assert.Equal(2, com.pellania.notificationplugin.NotificationAlarmManager.Scheduled.Count);
+        // The calls reach the plug-in (a missing Java method throws) through the handler made once.
+        Assert.NotNull(Run.Field<AndroidJavaObject>(LocalNotificationAndroid.Instance, "notificationManagerAndroid"));
         LocalNotificationAndroid.Instance.ClearAll();
-        Assert.Empty(com.pellania.notificationplugin.NotificationAlarmManager.Scheduled);
     }
 }

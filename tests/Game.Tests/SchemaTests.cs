@@ -35,7 +35,7 @@ public class SchemaTests
         GameObject ball = new GameObject("Ball"), target = new GameObject("Target");
         ball.transform.position = new Vector3(-1, 0, 0);
         behaviour.Execute("Train", new Area("Train"), Args(ball, target));
-        Assert.True(stadium.GetComponentInChildren<StadiumBorders>().GameAreaContains(ball.transform.position));
+        Assert.True(stadium.GetComponentsInChildren<StadiumBorders>()[0].GameAreaContains(ball.transform.position));
         return Vector3.Distance(ball.transform.position, target.transform.position);
     }
 
