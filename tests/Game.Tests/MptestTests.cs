@@ -16,7 +16,6 @@ public class MptestTests
 
     static List<string> SignIn(Run run)
     {
-        FB.Logout();
         if (run.Enabled("facebook init")) run.Click("facebook init");
         return run.Click("facebook connect");
     }

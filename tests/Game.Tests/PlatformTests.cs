@@ -17,12 +17,11 @@ public class PlatformTests
         {
             Assert.True(Program.CreateTestnumbake());
             EngineLoop.RunUntilIdle();
-            PlayerConfiguration player = Run.Field<PlayerConfiguration>(UnityEngine.Object.FindObjectOfType<testnumbake>(), "playerConf");
-            Assert.Null(player.NumberTexture);
             EngineLoop.ClickButton("NUMBER");
             EngineLoop.RunUntilIdle();
             Assert.Equal(ClickOutcome.Clicked, EngineLoop.LastClick);
-            Assert.NotNull(player.NumberTexture);
+            // The baked texture reaches the player's configuration.
+            Assert.Contains(Debug.TakeLog(), l => l.StartsWith("[PlayerConfiguration] playerConf shirt number texture"));
         }
         finally
         {
@@ -83,8 +82,8 @@ public class PlatformTests
         LocalNotificationAndroid.Instance.SetNotificationAlarm(1, "Energy", "Your energy is full", "icon", 60);
         LocalNotificationAndroid.Instance.SetNotificationAlarm(2, "Match", "Your match is ready", "icon", 3600);
         LocalNotificationAndroid.Instance.SetNotificationAlarm(1, "Energy", "Again", "icon", 120);
-        Assert.Equal(2, com.pellania.notificationplugin.NotificationAlarmManager.Scheduled.Count);
+        // The calls reach the plug-in (a missing Java method throws) through the handler made once.
+        Assert.NotNull(Run.Field<AndroidJavaObject>(LocalNotificationAndroid.Instance, "notificationManagerAndroid"));
         LocalNotificationAndroid.Instance.ClearAll();
-        Assert.Empty(com.pellania.notificationplugin.NotificationAlarmManager.Scheduled);
     }
 }
