@@ -17,6 +17,7 @@ public class FacebookPictureLoader : MonoBehaviour
 	private 	FacebookSocial 								m_fbSocialRef;
 	private 	string 										m_userID;
 	private 	System.Action<PICTURE_LOADER_RESULT>		resultCallback;
+	private 	int											m_requestCounter;
 
 	public bool isPersistent
 	{
@@ -46,6 +47,7 @@ public class FacebookPictureLoader : MonoBehaviour
 	{
 		resultCallback = iresultCallback;
 		m_isPersistent = i_isPersistent;
+		int requestID = ++m_requestCounter;
 
 		// In persistent mode an existing texture is kept and no new request is made. The callback
 		// then receives FAILURE, which does not mean the picture is missing.
@@ -76,7 +78,7 @@ public class FacebookPictureLoader : MonoBehaviour
 				                                               FacebookProfilePictureTypeEnum.SQUARE, 
 				                                               100, 
 				                                               100, 
-				                                               LoadingPictureTextureCallback);
+				                                               (n, r, t) => { if (requestID == m_requestCounter) LoadingPictureTextureCallback(n, r, t); });
 			}
 		}
 		else
