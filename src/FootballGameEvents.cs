@@ -179,6 +179,10 @@ public class FootballGameEvents : MonoBehaviour {
 	public bool Busy { get { return eventsDispatcher.Notifying; } }
 
 	private void OnDestroy () {
+		if(actionController != null) {
+			actionController.OnActionBegin -= OnActionBegin;
+			actionController.OnActionEnd -= OnActionEnd;
+		}
 		eventsDispatcher = null;
 		actionController = null;
 	}
