@@ -150,23 +150,27 @@ public static class WaitGameComponents {
 	}
 
 	/// <summary>
-	/// The event accessors use waitComponents directly, which is non-null only while Reset has not
-	/// cleared it since the last Register, Deregister, BeginWait or EndWait.
+	/// The event accessors create waitComponents through CheckWaitComponents when Reset has
+	/// cleared it.
 	/// </summary>
 	public static event Action OnWaitBegin {
 		add {
+			CheckWaitComponents();
 			waitComponents.OnWaitBegin += value;
 		}
 		remove {
+			CheckWaitComponents();
 			waitComponents.OnWaitBegin -= value;
 		}
 	}
 
 	public static event Action OnWaitEnd {
 		add {
+			CheckWaitComponents();
 			waitComponents.OnWaitEnd += value;
 		}
 		remove {
+			CheckWaitComponents();
 			waitComponents.OnWaitEnd -= value;
 		}
 	}
