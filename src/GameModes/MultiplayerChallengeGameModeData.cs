@@ -93,9 +93,13 @@ namespace GameModes
                                                  MIN_MULTIPLIER_LEVEL,
                                                  MAX_MULTIPLIER_LEVEL);
                 Success++;
-                _level++;
-                // Each success moves to the next level at once, before the next iteration begins.
-                ScheduleTraining(_level);
+                // Each success below the maximum level moves to the next level at once, before the
+                // next iteration begins.
+                if (_level < _maxLevel)
+                {
+                    _level++;
+                    ScheduleTraining(_level);
+                }
             }
             else
             {

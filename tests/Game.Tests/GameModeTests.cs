@@ -147,6 +147,16 @@ public class GameModeTests
             Assert.Contains(requests, r => r.StartsWith("POST /api/leaderboard?profile_id=2000002"));
             Assert.Contains("[content] PageMultiplayerMenuContent", run[9]);
             Assert.DoesNotContain(requests, r => r.StartsWith("POST /api/match"));
+
+            // The level rises with each success up to the mode's maximum, 10, and stays there.
+            string[] freeKicks = { "send UIRoot/PageMultiplayerMenuContent OnRandomOpponentClick",
+                "send \"UIRoot/MultiplayerGameModeMC/uiGameModes/elemPrefab(Clone)#3\" OnPressed", SidebarButton };
+            List<string> steps = new List<string>(freeKicks);
+            for (int i = 0; i < 11; i++) steps.AddRange(new[] { Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball" });
+            string levels = string.Concat(Play(server, "prova1", steps.ToArray()));
+            Assert.Contains("FREEKICKCHALLENGE level 10", levels);
+            Assert.DoesNotContain("FREEKICKCHALLENGE level 11", levels);
+
         }
         finally
         {
