@@ -158,7 +158,7 @@ namespace GameModes
             actionController.OnActionBegin += HandleOnActionBegin;
 
 			sphereTouchDetector = GameplayComponents.Instance.GetObjectComponent<SphereTouchDetector>((uint)StaticConf.GameComponentsID.SphereTouchDetector);
-			// OnSphereTouchCallback is not removed in OnEnd.
+			// OnSphereTouch is removed in OnEnd.
 			sphereTouchDetector.OnTouchCallback += OnSphereTouch;
 
 			gameEvents = GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>((uint)StaticConf.GameComponentsID.FootballGameEvents);
@@ -204,6 +204,7 @@ namespace GameModes
 			gameEvents.Unsubscribe(classId);
             actionController.OnActionBegin -= HandleOnActionBegin;
             commandScheduler.OnProgramSet -= HandleOnProgramSet;
+            sphereTouchDetector.OnTouchCallback -= OnSphereTouch;
           
         }
 
