@@ -33,14 +33,14 @@ namespace HTTPLib
 		}
 		
 		/// <summary>
-		/// Compares stored names against the lower-cased argument and returns the first match, or
-		/// null.
+		/// Compares lower-cased stored names against the lower-cased argument and returns the first
+		/// match, or null.
 		/// </summary>
 		public FormParametersDescriptor GetParameter(string parameter)
 		{
 			for (int i = 0; i < parameters.Count; ++i)
 			{
-				if (parameters[i].paramName == parameter.ToLower())
+				if (parameters[i].paramName.ToLower() == parameter.ToLower())
 				{
 					return parameters[i];
 				}
