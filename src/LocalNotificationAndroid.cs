@@ -60,6 +60,7 @@ public class LocalNotificationAndroid
     public void ClearAll()
     {
 #if UNITY_ANDROID
+        CreateAndroidHander();
         if (notificationManagerAndroid != null)
         {
             notificationManagerAndroid.Call("clearAll");
