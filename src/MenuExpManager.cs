@@ -132,6 +132,10 @@ public class MenuExpManager : MonoBehaviour {
 				particle.Play();
 			}
 		}
+		else
+		{
+			OnBarAnimationFinished();
+		}
 	}
 	#endregion
 }

@@ -23,6 +23,12 @@ public class XpBarTests
             Assert.Equal(2, levelUps);
             UISlider slider = Run.Field<UISlider>(Run.Field<UISliderAnimation>(bar, "expBar"), "slider");
             Assert.Equal(0.6f, slider.value, 3);
+
+            // The bar is free again once it ends: the next animation plays.
+            bar.SetAnimationValues(0.1f, 0.2f, 0);
+            bar.PlayAnimation();
+            EngineLoop.Frames(50 * 10);
+            Assert.Equal(0.2f, slider.value, 3);
         }
         finally
         {
