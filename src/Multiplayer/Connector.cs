@@ -19,12 +19,12 @@ namespace Multiplayer {
 		}
 		
 		/// <summary>
-		/// Dispose stores OnDispose's result, so the connector only counts as uninitialized when
-		/// OnDispose returns false.
+		/// Dispose stores the negation of OnDispose's result, so the connector only counts as
+		/// uninitialized when OnDispose returns true.
 		/// </summary>
 		public void Dispose(){
 			if(_initialized){
-				_initialized = OnDispose();
+				_initialized = !OnDispose();
 			}
 		}
 		
