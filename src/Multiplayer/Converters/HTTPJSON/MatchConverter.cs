@@ -27,7 +27,7 @@ namespace Multiplayer.Converters.HTTPJSON {
         /// </summary>
         public static ConverterError DecodeMatchesList(BaseJson baseJson, ref List<ServerMatch> serverMatches) {
             serverMatches.Clear();
-            if (baseJson.valid) {
+            if (baseJson.valid && baseJson.rows != null) {
                 for (int i = 0; i < baseJson.rows.Count; i++) {
                     Dictionary<string, object> jsonMatch = baseJson.rows[i] as Dictionary<string, object>;
                     ServerMatch serverMatch = Utils.DecodeMatchObject(jsonMatch);
