@@ -82,7 +82,7 @@ namespace Multiplayer.Converters.HTTPJSON
         {
             serverProfiles.Clear();
 
-            if (baseJson.valid)
+            if (baseJson.valid && baseJson.rows != null)
             {
                 for (int i = 0; i < baseJson.rows.Count; ++i)
                 {
