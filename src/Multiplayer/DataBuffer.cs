@@ -59,20 +59,20 @@ namespace Multiplayer
             {
                 Buffer.BlockCopy(srcData,srcOffset,_data,dstOffset,count);
                 // The subclass hook runs before external OnSet listeners.
-                OnDataWasSet(srcOffset, count);
-                RaiseOnSet(srcOffset, count);
+                OnDataWasSet(dstOffset, count);
+                RaiseOnSet(dstOffset, count);
             }
         }
 
-        protected virtual void OnDataWasSet(int srcOffset, int count)
+        protected virtual void OnDataWasSet(int dstOffset, int count)
         {
         }
 
-        private void RaiseOnSet(int srcOffset, int count)
+        private void RaiseOnSet(int dstOffset, int count)
         {
             if (OnSet != null)
             {
-                OnSet(srcOffset,count);
+                OnSet(dstOffset,count);
             }
         }
 
