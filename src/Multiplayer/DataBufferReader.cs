@@ -42,12 +42,12 @@ namespace Multiplayer
         }
 
         /// <summary>
-        /// This reads only the single byte at offset 2, while bufferLength reads two bytes there,
-        /// so the two can differ.
+        /// This reads the two-byte length at offset 2 but returns only its low-order byte,
+        /// so lengths above 255 differ from bufferLength.
         /// </summary>
         public static byte GetBufferLength(DataBuffer buffer)
         {
-            return GetByte(buffer, DATA_OFFSET_BUFFER_LENGTH);
+            return (byte)GetInt16(buffer, DATA_OFFSET_BUFFER_LENGTH);
         }
 
         public byte bufferType {
