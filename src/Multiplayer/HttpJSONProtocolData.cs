@@ -98,12 +98,12 @@ namespace Multiplayer
 
             public bool Deserialize()
             {
-                // A JSON array or scalar at the top level fails the cast, leaves deserialized null
-                // and returns false; HasDeserializedContent and Clear then throw until a
-                // dictionary is set again.
-                _deserialized = Json.Deserialize(_serialized) as Dictionary<string, object>;
+                // A JSON array or scalar at the top level fails the cast, leaves deserialized empty
+                // and returns false.
+                Dictionary<string, object> result = Json.Deserialize(_serialized) as Dictionary<string, object>;
+                _deserialized = result != null ? result : new Dictionary<string, object>();
 
-                return _deserialized != null;
+                return result != null;
             }
 
             public void Clear()
