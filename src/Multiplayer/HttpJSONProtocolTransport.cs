@@ -26,8 +26,8 @@ namespace Multiplayer
 
                 HTTPLib.HttpsRequest request = new HTTPLib.HttpsRequest(protocolData.url);
 
-                // If the request cannot be built, running stays true, so every later Send on this
-                // transport is ignored.
+                // If the request cannot be built, running is reset before the error callback, so a
+                // later Send on this transport is accepted.
                 if (HttpLibConverter.ToHttpsRequest(protocolData, ref request) == ConverterError.NoError)
                 {
                 // Any non-empty raw body is logged as POST, otherwise GET; this only affects the
@@ -43,9 +43,13 @@ namespace Multiplayer
                 request.RequestData.Timeout = 0;
                 request.Start(CJM.CoroutineJobManager.Instance.GetRunner(CJM_HTTPS_RUNNER_ID, true, true));
                 }
-                else if (_errorCallback != null)
+                else
                 {
-                    _errorCallback(ProtocolTransportError.MalformedResponse);
+                    running = false;
+                    if (_errorCallback != null)
+                    {
+                        _errorCallback(ProtocolTransportError.MalformedResponse);
+                    }
                 }
             }
         }
