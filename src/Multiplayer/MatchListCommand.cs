@@ -48,7 +48,7 @@ namespace Multiplayer
 			// returned.
 			ConverterError converterError = base.OnDecode();
 			
-		    if( converterError == ConverterError.None )
+		    if( converterError == ConverterError.NoError )
 		    {		
 			    converterError = Multiplayer.Converters.HTTP.MatchConverter.DecodeMatchListRequest(transport.protocolData, ref retrievedMatches);	    
 			}
@@ -58,7 +58,7 @@ namespace Multiplayer
 		protected 	override	void		OnReceiveCallbacks()
 		{			
 			// Listeners get nothing on a decode error.
-			if( DecodingError == ConverterError.None )
+			if( DecodingError == ConverterError.NoError )
 			{
 				RaiseEvent(OnMatchListUpdate, retrievedMatches);					
 				RaiseEvent(OnGlobalMatchListUpdate, retrievedMatches);	

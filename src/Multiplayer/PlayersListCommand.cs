@@ -40,7 +40,7 @@ namespace Multiplayer
 		protected 	override	ConverterError		OnDecode()
 		{		
 			ConverterError converterError = base.OnDecode();
-			if( converterError == ConverterError.None )
+			if( converterError == ConverterError.NoError )
 			{
 				converterError = Converters.HTTP.PlayerConverter.Decode( transport.protocolData, ref _retrievedPlayers);
 
@@ -51,7 +51,7 @@ namespace Multiplayer
 		
 		protected 	override	void		OnReceiveCallbacks()
 		{			
-			if( DecodingError == ConverterError.None )
+			if( DecodingError == ConverterError.NoError )
 			{
 				RaiseEvent(OnPlayersListUpdate, _retrievedPlayers);
 				RaiseEvent(OnGlobalPlayersListUpdate, _retrievedPlayers);

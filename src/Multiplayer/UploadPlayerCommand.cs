@@ -35,7 +35,7 @@ namespace Multiplayer
 			// Decodes on every receive, whatever the base reported, and raises events only on
 			// success.
 			ConverterError converterError = Multiplayer.Converters.HTTP.PlayerConverter.Decode( transport.protocolData, ref _retrievedPlayers);
-			if( converterError == ConverterError.None)
+			if( converterError == ConverterError.NoError)
 			{
 				RaiseEvent(OnUploadPlayer, _retrievedPlayers );
 				RaiseEvent(OnGlobalUploadPlayer, _retrievedPlayers );
