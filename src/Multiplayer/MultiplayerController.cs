@@ -316,6 +316,9 @@ namespace Multiplayer
 					if(onRecordDownload!=null)
 						onRecordDownload.Invoke(response.records);
 					UIController.Menu.HideContents("MultiplayerRefreshDataMC".GetHashCode());
+				}else{
+					if(onRecordDownload!=null)
+						onRecordDownload.Invoke(null);
 				}
 			});
 		}
@@ -638,8 +641,8 @@ namespace Multiplayer
 				Slot slotPlayer1 = match.currentTurn.GetSlotByIndex(0);
 				Slot slotPlayer2 = match.currentTurn.GetSlotByIndex(1);
 				
-				Profile player1Profile = match.GetProfileByServerId(slotPlayer1.profileId);
-				Profile player2Profile = match.GetProfileByServerId(slotPlayer2.profileId);
+				Profile player1Profile = slotPlayer1 != null ? match.GetProfileByServerId(slotPlayer1.profileId) : null;
+				Profile player2Profile = slotPlayer2 != null ? match.GetProfileByServerId(slotPlayer2.profileId) : null;
 				
 				if(slotPlayer1 != null && slotPlayer2 != null && player1Profile != null && player2Profile != null){
 					// Each slot holds both its own goals and the goals it recorded for the other
@@ -726,6 +729,10 @@ namespace Multiplayer
 		private void SendLeaderboard(Action onFinished, Match match, Profile profile){
 			GetPlayerLeaderboardRecord( match.type,  match.GetProfilesIds(),
 				delegate(List<LeaderboardRecord> ranksList) {		// --------------------------------- Downloading player Leaderboard records
+					if(ranksList==null){
+						onFinished();
+						return;
+					}
 					List<LeaderboardRecord> leaderboardRecords = CalculateLeaderboardRecords( match, profile, ranksList );
 					// The upload is skipped when there is nothing to record, and onFinished is
 					// called directly.
@@ -735,10 +742,12 @@ namespace Multiplayer
 						leaderboardRecords,
 						delegate(MultiplayerResponse<LeaderboardRecord> uploadRanksResponse ) 
 						{				// --------------------------------- Uploading leaderboard records
-							// onFinished runs only when the upload reports no error.
+							// onFinished is called whether or not the upload reports an error.
 							if(!uploadRanksResponse.hasError){
 								// ---------------------------------- Finished
 						   			onFinished();
+							}else{
+								onFinished();
 							}
 						});
 					}else{
@@ -763,7 +772,7 @@ namespace Multiplayer
 						{
 							// A CLOSED status here means this player's update was the last one
 							// needed to finish the match.
-							if(m.records[0].status==ServerMatchStatus.CLOSED){ // Check if it was last player who closed the match
+							if(m.records.Count>0 && m.records[0].status==ServerMatchStatus.CLOSED){ // Check if it was last player who closed the match
 								SendLeaderboard( onFinished, currentMatchInfo.Match, m_profile);
 							}else{
 								onFinished();					// --------------------------------- Finished

@@ -230,11 +230,11 @@ namespace UIMenu
 		
 		/// <summary>
 		/// Matched by Facebook id, not list position, since records may come back in any order; at
-		/// most two are read.
+		/// most two are read. A failed download gives no records.
 		/// </summary>
 		void OnPlayersRank(List<LeaderboardRecord> records)
 		{
-			for(int i = 0; i < records.Count && i < 2; i ++)
+			for(int i = 0; records != null && i < records.Count && i < 2; i ++)
 			{
 				if(records[i].profile.facebookId == playerMatchInfo.FacebookId)
 				{

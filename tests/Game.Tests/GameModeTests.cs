@@ -157,6 +157,10 @@ public class GameModeTests
             Assert.Contains("FREEKICKCHALLENGE level 10", levels);
             Assert.DoesNotContain("FREEKICKCHALLENGE level 11", levels);
 
+            // A leaderboard that the server cannot give still ends the wait for the results.
+            string failed = GameWhile(server, "prova1", SignIn.Concat(freeKicks).ToArray(), "challengeTraining_running",
+                () => server.ForcedErrorCode = 500, Touch, "send Stadio_indoor/Goal OnTriggerEnter Ball", "frames 3000", "screen");
+            Assert.Contains("[content] PageMultiplayerMenuContent", failed.Substring(failed.LastIndexOf("> screen")));
         }
         finally
         {
