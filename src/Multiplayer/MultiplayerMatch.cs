@@ -30,7 +30,7 @@ namespace Multiplayer {
 		}
 
 		protected override string GetId() {
-			return serverMatch.ID;
+			return serverMatch != null ? serverMatch.ID : string.Empty;
 		}
 
 		public bool ServerCompliant {
