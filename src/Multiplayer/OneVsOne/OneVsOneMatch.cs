@@ -69,9 +69,12 @@ namespace Multiplayer.OneVsOne {
 
 		/// <summary>
 		/// This reads straight from the slot data rather than the cached array, so it reflects the
-		/// server data even for a player outside the match.
+		/// server data; a player outside the match has no slot and gets 0.
 		/// </summary>
 		public int GetScore(AccountCredentials player) {
+			if (serverMatch.GetPlayer(player) == null) {
+				return 0;
+			}
 			return ServerDataGetScore(player);
 		}
 
