@@ -83,7 +83,7 @@ namespace Multiplayer {
 				var url = BASE_URL;
 				url = AppendPathElem(url, "/player/{player_id}");
 				if (!string.IsNullOrEmpty(profileId)) {
-					url = AppendPathElem(url, "/profile/{profile-id}");
+					url = AppendPathElem(url, "/profile/{profile_id}");
 				} else {
 					url = AppendPathElem(url, "/profiles");
 				}
