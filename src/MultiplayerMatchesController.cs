@@ -361,8 +361,8 @@ public class MultiplayerMatchesController : MonoBehaviour
         m_gridObjectsList.Add(go_matchCategoryLabel);
 
         UILabel matchCategoryLabelInfo = go_matchCategoryLabel.GetComponent<UILabel>();
-        // The caller already passes translated text, and it is looked up again here as a key.
-        matchCategoryLabelInfo.text = LanguageLabelManager.Instance().GetText(i_text);
+        // The caller already passes translated text, so it is shown as it is.
+        matchCategoryLabelInfo.text = i_text;
     }
 
     void InstantiateFriendDescriptionsInGrid(List<MultiplayerMatchInfo> i_matchInfoList)
