@@ -190,6 +190,8 @@ namespace Schema
                     dirNorm = dirFromTarget / magnitude;
 
                     distance -= distanceBetweenTagerAndBall * levelMultiplier;
+                    if (distance <= 0)
+                        break;
 
                     Vector3 posInFrontPlayer = centerOfRotation + dirNorm * distance;
                     ball.position = posInFrontPlayer;
