@@ -140,8 +140,8 @@ namespace Schema
             Vector3 dirBallPenalty  = (ball.position - centerBall3d).normalized;
 
             // Moves the ball outward from the goal centre in 0.1 steps until it leaves the penalty
-            // area. Only the ball moves; the later placement still uses realBallPos taken before
-            // this loop.
+            // area. realBallPos is refreshed after this loop so the later placement uses the final
+            // ball position.
             while (keepBallOutsidePenaltyArea && areaRect.Contains(ballPos2d))
             {
                 #region CORRECT BALL POSITION
@@ -153,6 +153,8 @@ namespace Schema
                 ballPos2d.y = ball.position.z;
                 #endregion
             }
+
+            realBallPos = ball.position;
 
             float cornerDistL = Vector3.Distance(realBallPos, goalPostTL);
             float cornerDistR = Vector3.Distance(realBallPos, goalPostTR);
