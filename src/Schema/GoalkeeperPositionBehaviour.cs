@@ -47,8 +47,8 @@ namespace Schema
             Vector3 axisCross       = Vector3.Cross(Vector3.up, goalToBrasilian).normalized;
 
             float ballGoalAngle     = Vector3.Angle(ballToGoal, goalToBrasilian);
-            // Uses the ball's world position, not its offset from the goal, to pick the side.
-            float crossSign         = Mathf.Sign(Vector3.Dot(ballTarget.position, axisCross));
+            // Uses the ball's offset from the goal to pick the side.
+            float crossSign         = Mathf.Sign(Vector3.Dot(ballToGoal, axisCross));
                
             // Angles at or beyond angleParam give the full shift, e.g. 22.5 of 45 degrees gives
             // half of half the goal width.
