@@ -151,8 +151,8 @@ namespace Schema
             pointToCheck.y = obj.transform.position.z;
 
             // Checks both pairs of opposite sides, once per axis of the rectangle, and hides the
-            // object if either check reports it between them.
-            bool isBetween =    GeometryTool.BetweenTwoLine(line1Point1, line2Point1, line1Point2, line2Point2, pointToCheck) ||
+            // object only if both checks report it between them.
+            bool isBetween =    GeometryTool.BetweenTwoLine(line1Point1, line2Point1, line1Point2, line2Point2, pointToCheck) &&
                                 GeometryTool.BetweenTwoLine(line1Point1, line1Point2, line2Point1, line2Point2, pointToCheck);
 
             // Objects outside the zone are switched back on, so a previous run's hidden players
