@@ -90,6 +90,7 @@ public class MinigameBallEntranceContent : IMenuContent {
 	#region BUTTON
 	public void OnFocusButtonPressed()
 	{
+		if (focusTime || focusLocked) { return; }
 		GameplayComponents.Instance.GetObjectComponent<MinigameManager>(StaticConf.GameComponentsID.MinigameManager).ActivateFocus();
 		ButtonPressed();
 	}
