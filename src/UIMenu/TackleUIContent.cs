@@ -61,6 +61,7 @@ namespace UIMenu
 				hitSprite.color = Color.red;
 			// Restarts the hide countdown; Update must be enabled for the marker to hide again.
 			timeCounter = 0;
+			enabled = true;
 		}
 		
 		public void HideUI()			
@@ -73,7 +74,7 @@ namespace UIMenu
 			// Skipped while paused, which also avoids dividing by a zero time scale.
 			if(Time.timeScale > 0)
 			{
-				timeCounter += Time.time/Time.timeScale;
+				timeCounter += Time.deltaTime/Time.timeScale;
 				
 				if(timeCounter >= hideTimer)
 				{
