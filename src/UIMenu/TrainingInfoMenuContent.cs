@@ -258,14 +258,22 @@ namespace UIMenu
 			GameLogic.GameTimedComponent timedComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.TIME_TYPE.TIME_TRAINING);
 			timedComponent.UnregisterUpdateSecond(UpdateUILabel);
 			ScheduledEnhancedTraining.Instance.OnIterationIncrease -= OnExtraKicksEventUpdate;
+			TrainingWatchers trainingWatchers = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher);
+			trainingWatchers.UpdateTrainTime -= OnGameTimeUpdate;
+			if(enablePointsUI)
+			{
+				trainingWatchers.trainingWatcherComponents.trainingPointsWatcher.UpdateTrainPoints -= OnPointsUpdate;
+			}
 			
 			if(mpTrainGameModeData != null)
 			{
 				mpTrainGameModeData.OnUpdateTimer -= OnTimeLeftUpdate;
+				mpTrainGameModeData.OnScoreUpdated -= OnScoreUpdate;
 			}
 			if(mpChallengeGameModeData != null)
 			{
 				mpChallengeGameModeData.OnUpdateTimer -= OnTimeLeftUpdate;
+				mpChallengeGameModeData.OnScoreUpdated -= OnScoreUpdate;
 			}
 			
 			// Cleared so the next activation looks the game mode data up again.
