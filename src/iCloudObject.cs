@@ -214,6 +214,12 @@ public class iCloudObject : MonoBehaviour {
                 return;
             }
         }
+        if (this.currentData.iCloudFilename.Count == 0) {
+            if (LoadFromCloudCompleted != null) {
+                LoadFromCloudCompleted(true);
+            }
+            return;
+        }
         for (int i = 0; i < this.currentData.iCloudFilename.Count; ++i) {
             iCloudWrapper.Instance.DownloadFile(this.currentData.iCloudFilename[i], this.currentData.fileNameAndPath[i]);
         }
