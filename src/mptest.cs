@@ -189,8 +189,8 @@ public class mptest : MonoBehaviour
 
         TheButtons.NextColumn();
 
-        if (TheButtons.Button("get matches", session != null && session.connected == true)) {
-            // Profile 0 is read here even though the button does not check that a profile exists.
+        if (TheButtons.Button("get matches", session != null && session.connected == true && session.profiles.profilesCount > 0)) {
+            // Profile 0 is read here, so the button needs at least one profile.
             Profile profile = session.profiles.GetProfileByIndex(0);
             session.matches.RetrieveMatches(profile);
         }
