@@ -2,7 +2,7 @@ using FootballManagement;
 using Utils;
 
 /// <summary>
-/// Command to give the player a determined SKILL FAT prize (Btchniaue feat or power feat)
+/// Command to give the player a determined SKILL FAT prize (technique feat or power feat)
 /// </summary>
 public class ItemFeatPrizeCommandParam : PrizeCommandParam
 {
