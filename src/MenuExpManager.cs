@@ -114,7 +114,8 @@ public class MenuExpManager : MonoBehaviour {
 
 	/// <summary>
 	/// This runs after each bar animation stops. The bar resets to 0 and the next pass starts;
-	/// level-up callbacks fire only when the particle option is on.
+	/// level-up callbacks fire only when the particle option is on. After the last pass the
+	/// animation finishes.
 	/// </summary>
 	void OnParticleFinished()
 	{
