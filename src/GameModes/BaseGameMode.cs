@@ -36,7 +36,7 @@ namespace GameModes {
 		/// Returns true when the mode is stopped, which includes the case where it was never
 		/// running.
 		/// </summary>
-		public bool End() {
+		public virtual bool End() {
 			if( running ) {
 				running = !OnEnd();
 			}

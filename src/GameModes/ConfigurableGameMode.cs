@@ -1,7 +1,7 @@
 namespace GameModes {
 	/// <summary>
-	/// Adds a configure step that must succeed before Begin. It hides the base Begin and End, so
-	/// calls made through a BaseGameMode reference skip these checks.
+	/// Adds a configure step that must succeed before Begin. It hides the base Begin, so a Begin
+	/// made through a BaseGameMode reference skips the configured check.
 	/// </summary>
 	public abstract class ConfigurableGameMode<TGameModeConfiguration> : BaseGameMode {
 		#region Members
@@ -38,12 +38,9 @@ namespace GameModes {
 			return false;
 		}
 
-		/// <summary>
-		/// This bypasses the base running flag, so OnBegin runs again on every call.
-		/// </summary>
 		public bool Begin() {
 			if( configured ) {
-				return OnBegin();
+				return base.Begin();
 			}
 			return false;
 		}
@@ -51,9 +48,9 @@ namespace GameModes {
 		/// <summary>
 		/// This always clears the configuration flag, even if OnEnd fails.
 		/// </summary>
-		public bool End() {
+		public override bool End() {
 			configured = false;
-			return OnEnd();
+			return base.End();
 		}
 		#endregion
 
