@@ -55,9 +55,9 @@ namespace Multiplayer
 			{
 				RaiseEvent(OnPlayersListUpdate, _retrievedPlayers);
 				RaiseEvent(OnGlobalPlayersListUpdate, _retrievedPlayers);
-			    // Base callbacks run only on success and after this command's own events.
-			    base.OnReceiveCallbacks();
             }
+			// Base callbacks run on every reply, after this command's own events.
+			base.OnReceiveCallbacks();
 		}
 
 

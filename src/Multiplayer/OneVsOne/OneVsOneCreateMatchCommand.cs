@@ -49,13 +49,13 @@ namespace Multiplayer.OneVsOne {
 		}
 
 		/// <summary>
-		/// Nothing is raised when decoding failed; the per-command event fires before the global
-		/// one, and both follow the base callbacks.
+		/// The base callbacks run on every reply. The match events are raised only when decoding
+		/// succeeded; the per-command event fires before the global one, and both follow the base
+		/// callbacks.
 		/// </summary>
 		protected override void OnReceiveCallbacks () {
+			base.OnReceiveCallbacks ();
 			if (DecodingError == ConverterError.NoError) {
-				base.OnReceiveCallbacks ();
-
 				this.RaiseEvent(OnOneVsOneMatchCreate, oneVsoneMatch);
 				this.RaiseEvent(OnGlobalOneVsOneMatchCreate, oneVsoneMatch);
 			}

@@ -53,14 +53,14 @@ namespace Multiplayer.OneVsOne {
 
 		/// <summary>
 		/// The specific and global events fire before the base callbacks, and only when decoding
-		/// succeeded.
+		/// succeeded; the base callbacks run on every reply.
 		/// </summary>
 		protected override void OnReceiveCallbacks () {
 			if (DecodingError == ConverterError.NoError) {
 				this.RaiseEvent(OnOneVsOneMatchListUpdate, retrievedOneVsOneMatches);
 				this.RaiseEvent(OnGlobalOneVsOneMatchListUpdate, retrievedOneVsOneMatches);
-				base.OnReceiveCallbacks ();
 			}
+			base.OnReceiveCallbacks ();
 		}
 
 		/// <summary>

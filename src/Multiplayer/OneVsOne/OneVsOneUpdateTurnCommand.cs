@@ -52,8 +52,8 @@ namespace Multiplayer.OneVsOne {
 			if (DecodingError == ConverterError.NoError) {
 				this.RaiseEvent(OnOneVsOneTurnUpdate, _retrievedMatch);
 				this.RaiseEvent(OnGlobalOneVsOneTurnUpdate, _retrievedMatch);
-				base.OnReceiveCallbacks ();
 			}
+			base.OnReceiveCallbacks ();
 		}
 
 		public static OneVsOneUpdateTurnCommand Create(OneVsOneMatch match, AccountCredentials player, params UpdateTurnCommand.UpdateTurnOption[] options) {
