@@ -198,7 +198,8 @@ public class UISidebarInfo : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds the convocation text and button colour from the current match. The button colour
-	/// starts as green and is replaced only for the not-picked and reserve cases.
+	/// and title start as green and the label's own text, and are replaced only for the not-picked
+	/// and reserve cases.
 	/// </summary>
 	protected virtual void UpdateUI()
 	{
@@ -206,6 +207,7 @@ public class UISidebarInfo : MonoBehaviour
 		unconvocabilityReasons = null;//(2 Years later) Inizializzato qui per evitare NullPointerException
 		reserveReasons = null; //(2 Years later) Inizializzato qui per evitare NullPointerException
 		buttonPressedColor.SetColor(StaticConf.Game.UIColorPreset.buttonGreenColor);
+		labelButton.setKey(labelButton.dictionaryKey);
 
 		FootballManagement.Player mainPlayer = FootballManagement.ManagementDataManager.GetInstance().MainPlayer;
 
@@ -251,7 +253,7 @@ public class UISidebarInfo : MonoBehaviour
 		// If neither list produced text, the player is shown as a regular.
 		if(info == string.Empty) { info = LanguageLabelManager.Instance().GetText("Regular").ToUpper(); }
 
-		// For ConvocableRegular the button label is left as it was and only the colour is reset.
+		// For ConvocableRegular the button keeps the green colour and the label's own text.
 		if(convocationResult == FootballManagement.PlayerConvocability.Unconvocable)
 		{
 			labelButton.text = LanguageLabelManager.Instance().GetText("notPicked").ToUpper();
@@ -382,6 +384,7 @@ public class UISidebarMultiplayer : UISidebarInfo
 			return;
 		}
 		buttonPressedColor.SetColor(StaticConf.Game.UIColorPreset.buttonGreenColor);
+		labelButton.setKey(labelButton.dictionaryKey);
 		covocationInfo.text = string.Empty;
 	}
 

@@ -68,6 +68,15 @@ public class CareerMenuTests
             stats.energy = energy;
             stats.injuryLevel = 2;
             Assert.Equal("YOU ARE INJURED AND CAN'T BE CALLED UP (2 WEEKS)", Reason());
+            // Healed again, the button is back to its own title as well as to green.
+            UISidebarMultiplayer sidebar = new UnityEngine.GameObject("multiplayerSidebar").AddComponent<UISidebarMultiplayer>();
+            UILabelLocalized button = Run.Field<UILabelLocalized>(sidebar, "labelButton");
+            button.setKey("Multiplayer-PlayMatch");
+            sidebar.RefreshInfo(UISidebarMultiplayer.INFO.PLAY_MATCH);
+            Assert.Equal("NOT PICKED", button.text);
+            stats.injuryLevel = injury;
+            sidebar.RefreshInfo(UISidebarMultiplayer.INFO.PLAY_MATCH);
+            Assert.Equal("Play", button.text);
         }
         finally
         {
