@@ -373,6 +373,8 @@ public class MultiplayerMatchesController : MonoBehaviour
             go_friendMatchDescription.transform.parent = m_uiGrid.transform;
             go_friendMatchDescription.transform.localScale = Vector3.one;
             m_gridObjectsList.Add(go_friendMatchDescription);
+            go_friendMatchDescription.GetComponent<FriendMatchDescriptionController>().UpdateInfo(i_matchInfoList[ii],
+                i_matchInfo => OnMatchPressed(i_matchInfo, go_friendMatchDescription.GetComponentInChildren<FacebookPictureLoader>().localTexture));
         }
     }
 

@@ -126,6 +126,12 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() { return Collect<T>(true, false, false); }
 
+        public T GetComponentInChildren<T>()
+        {
+            T[] all = Collect<T>(true, false, false);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
         public T GetComponentInParent<T>()
         {
             T[] all = Collect<T>(false, true, false);
