@@ -197,9 +197,9 @@ public class UISidebarInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Rebuilds the convocation text and button colour from the current match. The button colour
-	/// and title start as green and the label's own text, and are replaced only for the not-picked
-	/// and reserve cases.
+	/// Rebuilds the convocation text and button colour from the current match. The button starts
+	/// green with its label's own title; both are replaced only for the not-picked and reserve
+	/// cases.
 	/// </summary>
 	protected virtual void UpdateUI()
 	{
